@@ -1,0 +1,13 @@
+using System;
+
+[CfgType(EmCfgType.TaskAchievementData)]
+public class TaskAchievementConfig : ConfigData<TaskAchievementConfigItem>
+{
+}
+
+[Serializable]
+[CfgType(EmCfgType.TaskAchievementData)]
+public class TaskAchievementConfigItem : TaskConfigItem
+{
+    
+} 

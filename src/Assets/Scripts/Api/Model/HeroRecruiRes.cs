@@ -1,0 +1,11 @@
+namespace SerData
+{
+	public class HeroRecruiRes:HeroRes
+	{
+		public HeroRecruiRes ()
+		{
+		}
+		public int gold_bond{ get; set; }
+		public int gold_bond2{ get; set; }
+	}
+}

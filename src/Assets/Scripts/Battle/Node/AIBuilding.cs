@@ -1,0 +1,14 @@
+using UnityEngine;
+using LuaFramework;
+
+[AddComponentMenu("SGZ/Battle/AI/AIBuilding")]
+public class AIBuilding : BattleNodeAI
+{
+    protected override void OnInit()
+    {
+    }
+
+    protected override void OnUpdate()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using ConfigUtility;
+
+//地图表，不能指定枚举ID
+[CfgType(EmCfgType.MapHardData)]
+public class MapHardConfig : ConfigData<MapHardConfigItem>
+{
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public class FriendSearchRes : GameResponseBase
+{
+    public FriendBaseData role;
+    public FriendSearchRes()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace SerData
+{
+	public class HeroAddExpRes:GameResponseBase
+	{
+		public HeroAddExpRes ()
+		{
+		}
+		public SerRedHeroData general{ get; set; }
+	}
+}

@@ -1,0 +1,5 @@
+using GameData;
+
+public class BuildDefPanel : PopUIPanel
+{
+}

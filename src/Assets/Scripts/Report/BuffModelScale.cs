@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+using LK;
+using LK.Utils;
+using LK.Timer;
+using LK.math;
+using LK.Collide;
+/// <summary>
+/// 改变自身模型
+/// </summary>
+public class BuffModelScale : BuffStatus
+{
+    public Vector3 baseScale;
+    public override void  Calculation()
+    {
+        baseScale = BNode.gameObject.transform.localScale;
+    }
+    public override void  AttachBuff()
+    {
+        Calculation();
+        BNode.gameObject.transform.localScale = new Vector3(bci.ModelScale, bci.ModelScale, bci.ModelScale);
+        BNode.AddBuff(bci.CoverID, this);
+    }
+    public override void  DettchBuff()
+    {
+        BNode.gameObject.transform.localScale = baseScale;
+        BNode.RemoveBuffData(this);
+        UnityEngine.Object.Destroy(this);
+    }
+}

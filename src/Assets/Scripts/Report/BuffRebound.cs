@@ -1,0 +1,25 @@
+using UnityEngine;
+using LK;
+using LK.Utils;
+using LK.Timer;
+using LK.math;
+using LK.Collide;
+
+/// <summary>
+/// 反弹的伤害
+/// </summary>
+public class BuffRebound : BuffStatus
+{
+    public float reboundNum;
+    public bool bPercentage = true;
+    public override void  Calculation()
+    {
+        bPercentage = bci.Percentage;
+        reboundNum = Coefficient;
+    }
+    public override void  AttachBuff()
+    {
+        Calculation();
+        BNode.AddBuff(bci.CoverID, this);
+    }
+}

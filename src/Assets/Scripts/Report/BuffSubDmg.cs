@@ -1,0 +1,24 @@
+using UnityEngine;
+using LK;
+using LK.Utils;
+using LK.Timer;
+using LK.math;
+using LK.Collide;
+/// <summary>
+/// 伤害减免Buff
+/// </summary>
+public class BuffSubDmg : BuffStatus
+{
+    public bool bPercentage;
+    public float subDmg;
+    public override void  Calculation()
+    {
+        subDmg = Coefficient;
+        bPercentage = bci.Percentage;
+    }
+    public override void  AttachBuff()
+    {
+        Calculation();
+        BNode.AddBuff(bci.CoverID, this);
+    }
+}

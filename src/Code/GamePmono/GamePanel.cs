@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GamePanel : SUIPanel{
+	public GameUIManager Gui {
+		get {
+			return UIManager as GameUIManager;
+		}
+	}
+}

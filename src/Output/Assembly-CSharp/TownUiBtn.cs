@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TownUiBtn : MonoBehaviour
+{
+    void OnClick()
+    {
+        TownControl.SetMenu(0);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PropChildPanelM5 : MonoBehaviour
+{
+    public UILabel Des;
+}

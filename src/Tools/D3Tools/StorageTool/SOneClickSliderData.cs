@@ -1,0 +1,13 @@
+public class SOneClickSliderData : PlayerStoreData {
+	public SOneClickSliderData(string uid, string server) : base(uid, server)
+    {
+		Inited = false;
+    }
+
+    public bool Inited { get; set; }
+
+	protected override PlayerPrefsKey Prefix
+    {
+        get { return PlayerPrefsKey.OneClickSlider; }
+    }
+}

@@ -1,0 +1,12 @@
+public class SOperatorData : PlayerStoreData
+{
+	public SOperatorData(string uid, string server) : base(uid, server)
+    {
+		Inited = false;
+    }
+    public bool Inited { get; set; }
+	protected override PlayerPrefsKey Prefix
+    {
+        get { return PlayerPrefsKey.Operator; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SplashControl : MonoBehaviour
+{
+     internal void Start()
+    {
+    }
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TbClosingAccount
+{
+    public string name;
+    public int num;
+}

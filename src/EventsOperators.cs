@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using LitJson;
-using ProtoBuf;
 using GameData;
 using LingKingLib;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using GameData;
-using UnityEngine.SocialPlatforms;
 using System.Collections.Generic;
 using System;
 using System.Linq;

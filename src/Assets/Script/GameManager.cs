@@ -1,5 +1,4 @@
 using System;
-using Data;
 using SerData;
 using UnityEngine;
 using System.Collections;
@@ -8,7 +7,6 @@ using GameData;
 using LitJson;
 using LingKingLib;
 using System.Collections.Generic;
-using Net;
 using Object = UnityEngine.Object;
 using Random = System.Random;
 

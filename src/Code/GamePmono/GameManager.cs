@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using LingKing.Plusin.Tencent;
 using System.Collections.Generic;
 using System;
 using LingKingLib;

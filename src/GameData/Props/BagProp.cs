@@ -1,6 +1,5 @@
 using SerData;
 using System;
-using ProtoTypes;
 
 namespace GameData
 {

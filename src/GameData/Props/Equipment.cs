@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ProtoTypes;
 using SerData;
 
 namespace GameData

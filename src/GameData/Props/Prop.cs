@@ -1,4 +1,3 @@
-using ProtoTypes;
 using SerData;
 
 namespace GameData

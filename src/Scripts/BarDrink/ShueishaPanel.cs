@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameData;
-using Net;
 using SerData;
 using UnityEngine;
-using Config;
-using JetSea;
 
 public partial class ShueishaPanel : PopUIPanel
 {

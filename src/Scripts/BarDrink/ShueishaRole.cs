@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GameData;
 using SerData;
 using UnityEngine;
-using Config;
 public class ShueishaRole : MonoBehaviour
 {
     public UILabel roleName;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using LingKingLib;
-using com.game;
 
 public class LevelUpPanel : SUIMaskPanel
 {

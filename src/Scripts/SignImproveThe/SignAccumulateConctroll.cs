@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Config;
 using GameData;
-using Net;
 using SerData;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Config;
 using GameData;
-using Net;
 using SerData;
 using UnityEngine;
 
@@ -134,7 +132,7 @@ public class SignAccumulateManager : PopUIPanel {
         StartCoroutine(m_net.GetBussinessReward(bussiness_id, 8, OnGetBussinessRewardRes));
     }
 
-    private void OnGetBussinessRewardRes(SerData.GetBussinessRewardRes obj)
+    private void OnGetBussinessRewardRes(GetBussinessRewardRes obj)
     {
         Dictionary<String, int> dic = new Dictionary<string, int>();
         int reward_gold = 0;

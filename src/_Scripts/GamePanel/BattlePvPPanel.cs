@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GameData;
 using SerData;
 using UnityEngine;
-using UnitySG;
 
 public class BattlePvPPanel : GamePanel
 {

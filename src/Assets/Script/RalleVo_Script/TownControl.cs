@@ -1,5 +1,4 @@
 using LingKingLib;
-using LK.Unity;
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;

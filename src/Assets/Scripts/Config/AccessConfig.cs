@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //通路配置表，不能指定枚举ID
 [CfgType(EmCfgType.AccessData)]

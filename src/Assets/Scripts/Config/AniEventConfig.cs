@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ConfigUtility;
 
 public class AniEventConfig : ConfigData<AniEventConfigItem>
 {

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //音效表，不能指定enum
 [CfgType(EmCfgType.BgmData)]

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //Buff表，不能指定enum
 [CfgType(EmCfgType.BuffData)]

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //建筑表，不能指定枚举ID
 [CfgType(EmCfgType.BuildingData)]

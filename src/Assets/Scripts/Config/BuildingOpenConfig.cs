@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //建筑开启表，不能指定枚举ID
 [CfgType(EmCfgType.BuildingOpenData)]

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //合成表，不能指定枚举ID
 [CfgType(EmCfgType.EquipCompoundData)]

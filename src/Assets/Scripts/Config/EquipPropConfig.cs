@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 [CfgType(EmCfgType.EquipmentData)]
 public class EquipmentConfig : ConfigData<EquipmentConfigItem>

@@ -1,4 +1,3 @@
-using ConfigUtility;
 using System;
 using System.Collections.Generic;
 

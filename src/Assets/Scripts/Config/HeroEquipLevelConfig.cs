@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 [CfgType(EmCfgType.HeroEquipmentData)]
 public class HeroEquipLevelConfig : ConfigData<HeroEquipLevelConfigItem>

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 [CfgType(EmCfgType.HeroListData)]
 public class HeroListConfig : ConfigData<HeroListConfigItem>

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //武将开启表，不能指定枚举ID
 [CfgType(EmCfgType.HeroOpenData)]

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 [CfgType(EmCfgType.HeroTrial)]
 public class HeroTrialConfig : ConfigData<HeroTrialItemConfig>

@@ -1,4 +1,3 @@
-using ConfigUtility;
 using System.Collections.Generic;
 
 //队伍布局表，不能指定枚举ID

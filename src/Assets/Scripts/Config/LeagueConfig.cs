@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //军团表，不能指定枚举ID
 [CfgType(EmCfgType.LeagueData)]

@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //等级，不能指定enum
 [CfgType(EmCfgType.LevelData)]

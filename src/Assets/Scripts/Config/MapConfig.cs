@@ -1,4 +1,3 @@
-using ConfigUtility;
 
 //地图表，不能指定枚举ID
 [CfgType(EmCfgType.MapHardData)]

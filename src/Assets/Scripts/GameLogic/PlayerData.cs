@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Common;
 using UnityEngine;
 using SerData;
 using System.Runtime.InteropServices;

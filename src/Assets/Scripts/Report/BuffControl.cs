@@ -1,10 +1,5 @@
 using System;
 using UnityEngine;
-using LK;
-using LK.Utils;
-using LK.Timer;
-using LK.math;
-using LK.Collide;
 /// <summary>
 /// Buff形控制
 /// </summary>

@@ -1,9 +1,4 @@
 using System;
-using LK;
-using LK.Utils;
-using LK.Timer;
-using LK.math;
-using LK.Collide;
 using UnityEngine;
 /// <summary>
 /// 持续伤害或治疗

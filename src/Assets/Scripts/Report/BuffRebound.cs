@@ -1,9 +1,4 @@
 using UnityEngine;
-using LK;
-using LK.Utils;
-using LK.Timer;
-using LK.math;
-using LK.Collide;
 
 /// <summary>
 /// 反弹的伤害

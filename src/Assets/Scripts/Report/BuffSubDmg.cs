@@ -1,9 +1,4 @@
 using UnityEngine;
-using LK;
-using LK.Utils;
-using LK.Timer;
-using LK.math;
-using LK.Collide;
 /// <summary>
 /// 伤害减免Buff
 /// </summary>

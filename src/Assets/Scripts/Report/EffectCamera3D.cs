@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LK;
-using LK.Utils;
-using LK.Timer;
-using LK.math;
-using LK.Collide;
 /// <summary>
 /// 用于控制效果摄像机
 /// </summary>

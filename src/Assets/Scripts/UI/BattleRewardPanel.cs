@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using GameData;
-using LevelData;
 using SerData;
 using UnityEngine;
 

@@ -1,11 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Framework;
-using Game.Common;
-using Game.Event;
-using Game.UI;
-using Kube;
 using UnityEngine;
 
 //签到

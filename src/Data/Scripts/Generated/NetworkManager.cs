@@ -3,7 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using GameData;
 using LitJson;
+using SerData;
 using UnityEngine;
 
 public class NetworkManager : NetComponent, ILoading

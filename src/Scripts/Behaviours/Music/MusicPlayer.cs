@@ -75,6 +75,30 @@ public class MusicPlayer : MonoBehaviour
         audio.Stop();
     }
 
+    /// <summary>
+    /// 战斗开始音效(场景中播放器的第一段声音)
+    /// </summary>
+    public static void PlayStart()
+    {
+        var player = FindObjectOfType<MusicPlayer>();
+        if (player != null)
+        {
+            player.Play(0, false);
+        }
+    }
+
+    /// <summary>
+    /// 战斗胜利音效(场景中播放器的第二段声音)
+    /// </summary>
+    public static void PlayWin()
+    {
+        var player = FindObjectOfType<MusicPlayer>();
+        if (player != null)
+        {
+            player.Play(1, false);
+        }
+    }
+
     void OnDestroy()
     {
         Stop();

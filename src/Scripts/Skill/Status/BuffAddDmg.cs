@@ -1,4 +1,3 @@
-using Battle;
 using UnityEngine;
 
 public class BuffAddDmg : BuffStatus

@@ -1,5 +1,3 @@
-using Battle;
-using Config;
 using UnityEngine;
 
 public class BuffAttribute : BuffStatus

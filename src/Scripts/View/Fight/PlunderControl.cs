@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using GameData;
-using GameMain.GlobeDefine;
 using UnityEngine;
 
 public class PlunderControl : PopUIPanel, INetReciver

@@ -2,12 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameData;
-using LormeTia;
 using SerData;
 using UnityEngine;
-using Debug = UnityEngine.Debug;
 
-public class BattleManager : MonoBehaviour, IGameManager, INetReciver
+public class BattleManager : MonoBehaviour, LinKing.IGameManager, INetReciver
 {
     public const string Tb1 = "10000000";
     public const string Tb2 = "10110001";

@@ -1,4 +1,3 @@
-using LuaFramework;
 using UnityEngine;
 
 [AddComponentMenu("SGZ/Battle/AI/AIAttackableBuilding")]

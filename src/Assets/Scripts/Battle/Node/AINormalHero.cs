@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using LuaFramework;
 
 [AddComponentMenu("SGZ/Battle/AI/AINormalHero")]
 public class AINormalHero : AINormalUnit

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LuaFramework;
 
 [AddComponentMenu("SGZ/Battle/AI/AINormalUnit")]
 public class AINormalUnit : BattleNodeAI

@@ -185,7 +185,7 @@ public static class BattleNodeGenerater
             skillids.Add(mdata.LitSkillID);
         if (data.BattleData.Quality >= Quaity.Myth)
             skillids.Add(mdata.LitSkillID2);
-        AppendSkillData(nodedata, skillids.ToArray(), new[] { hbdata.BigSkillLvl, hbdata.SmallSkillLvl ,hbdata.SmallSkillLv2});
+        AppendSkillData(nodedata, skillids.ToArray(), new int[] { hbdata.BigSkillLvl, hbdata.SmallSkillLvl ,hbdata.SmallSkillLv2});
         AppendSoundData(data.Sound, nodedata);
         return nodedata;
     }

@@ -1,8 +1,4 @@
-using LingKingLib.Data;
-using LingKingLib.HotUpdate;
-using Data.SerData;
 using UnityEngine;
-using Main.Base.Network;
 using LingKingLib;
 
 public class HeroPartner : MonoBehaviour

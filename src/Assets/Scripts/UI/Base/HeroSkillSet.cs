@@ -1,4 +1,3 @@
-using Data.SerData;
 using UnityEngine;
 
 public class HeroSkillSet:MonoBehaviour{

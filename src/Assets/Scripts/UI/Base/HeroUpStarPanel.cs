@@ -1,8 +1,5 @@
-using Framework;
-using Data.SerData;
-using LingKingLib.Data;
-using LingKingLib.HotUpdate;
 using UnityEngine;
+using SerData;
 
 public class HeroUpStarPanel : SUIMaskPanel {
     public UISprite SprIcon;

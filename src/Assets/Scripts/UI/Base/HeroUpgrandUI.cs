@@ -1,9 +1,6 @@
-using Data.SerData;
 using LingKingLib;
-using LingKingLib.Data;
-using LingKingLib.HotUpdate;
-using UKnight.FSM.HFSM;
 using UnityEngine;
+using SerData;
 
 public class HeroUpgrandUI:SUIMaskPanel{
     public UISprite SprIcon;

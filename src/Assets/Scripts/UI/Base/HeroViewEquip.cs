@@ -1,6 +1,3 @@
-using Data.SerData;
-using LingKingLib.Data;
-using LingKingLib.HotUpdate;
 using UnityEngine;
 
 public class HeroViewEquip : MonoBehaviour {

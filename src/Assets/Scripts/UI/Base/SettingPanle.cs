@@ -1,7 +1,5 @@
 using GameData;
-using LingKingLib.Data;
 using UnityEngine;
-using LingKingLib.HotUpdate;
 
 public class SettingPanle:PopUIPanel{
 	public GameObject sp_icon;
@@ -29,7 +27,7 @@ public class SettingPanle:PopUIPanel{
 		Lab_info [1].text =  string.Concat(PlayerData.Exp,"/",config.Exp);
 		Lab_info [2].text = PlayerData.GetAllRedHeros().Count.ToString();
 		Lab_info [3].text = 99.ToString();
-		Lab_info[4].text = GameData.PlayerData.RoleData.league_name;
+		Lab_info[4].text = PlayerData.RoleData.league_name;
 		Head_icon.spriteName = PlayerData.Sex == 0 ? "role_0" : "role_1" ;
 		Lab_vip.text = PlayerData.Vip.ToString();
 		Show();

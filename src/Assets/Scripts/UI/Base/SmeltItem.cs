@@ -1,4 +1,3 @@
-using LingKingLib.HotUpdate;
 using UnityEngine;
 
 public class SmeltItem : MonoBehaviour {

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 using LitJson;
 using GameData;

@@ -1,10 +1,8 @@
 using System.Collections;
-using LingKing.Plusin.Tencent;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LitJson;
-using PlusinCommon;
 
 
 [Serializable]

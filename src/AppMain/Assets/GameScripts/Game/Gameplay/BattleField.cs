@@ -2,20 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Com.Game;
-using Com.Game.Data;
-using Com.Game.Manager;
-using Com.Game.Module.Battle;
-using Com.Game.Module.Effect;
-using Com.Game.Network;
-using Com.Game.SerData;
-using Com.Game.Unit;
-using LingKingLib.Coding;
-using LingKingLib.Gui.Localization;
-using LingKingLib.Siu.Serialization;
+using GameData;
+using SerData;
 using UnityEngine;
-using Com.Battle;
-using Debug = UnityEngine.Debug;
 using Request = Com.Game.Module.Battle.Request;
 
 // ReSharper disable once CheckNamespace
@@ -469,7 +458,7 @@ public class BattleField : BattleFieldCommon, INetReciver
         }
         if (IsWin)
         {
-            Musicplayer.PlayWin();
+            MusicPlayer.PlayWin();
         }
     }
     /// <summary>
@@ -825,7 +814,7 @@ public class BattleField : BattleFieldCommon, INetReciver
         Debug.Log("BattleStart");
         GameStart = true;
         GameOver = false;
-        Musicplayer.PlayStart();
+        MusicPlayer.PlayStart();
         StartAttack();
         StartDefence();
         if (Arg.LimitTime > 0)

@@ -1,5 +1,4 @@
 using System;
-using US;
 using UnityEngine;
 using System.Collections.Generic;
 

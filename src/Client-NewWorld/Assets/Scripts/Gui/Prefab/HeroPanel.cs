@@ -2,14 +2,10 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Data;
 using GameData;
 using UnityEngine;
-using ConfigObject;
 using SerData;
-using ProtoObject;
-using GameFramework;
-using LocalStoreData;
+using static LocalStoreData;
 using LingKingLib;
 
 public class HeroPanel : PopUIPanel

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets;
 using UnityEngine;
 
 [AddComponentMenu("SGZ/Battle/AttackAction/AttackNormalAction")]

@@ -70,7 +70,7 @@ public class RankControlUi : MonoBehaviour {
             grid.Reposition();
         }
         //控制主角
-        if (m_name == GameData.PlayerData.Name)
+        if (m_name == PlayerData.Name)
         {
             ObjectHelp.GetChildComponent<UISprite>(m_trs, "Spr/spr_bg").spriteName = "pm_bg2";
         }

@@ -113,9 +113,9 @@ public class RankingListPanel : PopUIPanel
         isClicked[0] = true;
         Debug.Log("ok");
         ObjectHelp.GetChildComponent<UILabel>(m_me, "me/Lab/lab_paiming").text = obj.myRank == -1 ? "没上榜" : obj.myRank.ToString();
-        ObjectHelp.GetChildComponent<UILabel>(m_me, "me/Lab/lab_name").text = GameData.PlayerData.Name;
-        ObjectHelp.GetChildComponent<UILabel>(m_me, "me/Lab/lab_level").text = GameData.PlayerData.Lv.ToString();
-        ObjectHelp.GetChildComponent<UILabel>(m_me, "me/Lab/lab_rongyu").text = GameData.PlayerData.Honor.ToString();
+        ObjectHelp.GetChildComponent<UILabel>(m_me, "me/Lab/lab_name").text = PlayerData.Name;
+        ObjectHelp.GetChildComponent<UILabel>(m_me, "me/Lab/lab_level").text = PlayerData.Lv.ToString();
+        ObjectHelp.GetChildComponent<UILabel>(m_me, "me/Lab/lab_rongyu").text = PlayerData.Honor.ToString();
         if (obj.myRank <= 0)
         {
             UISprite jibie = ObjectHelp.GetChildComponent<UISprite>(m_me, "me/Spr/spr_jibie");
@@ -228,6 +228,6 @@ public class RankingListPanel : PopUIPanel
         cost.Gold = 0;
         cost.Food = 0;
         cost.Ingot = -obj.goldBond2;
-        GameData.PlayerData.Cost(cost);
+        PlayerData.Cost(cost);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections;
 using GameData;
-using LdSocket;
 using UnityEngine;
 
 public class BuildInfoPanel : BuildPanel

@@ -1,5 +1,4 @@
 using GameData;
-using LdSocket;
 
 public abstract class BuildPanel : PopUIPanel
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LdSocket;
 
 public class BuyEngryUI : PopUIPanel
 {
@@ -58,14 +57,14 @@ public class BuyEngryUI : PopUIPanel
         networkManager.BuyEngry(OnBuySuccess);
     }
 
-    void OnBuySuccess(LdSocket.GameResponseBase obj)
+    void OnBuySuccess(GameResponseBase obj)
     {
         var data = AppRoot.GetInstance<CacheData>();
         data.Num_add(5, 1);
 
-        var cost = new GameData.PlayerCost { Ingot = 10 + m_count*10 };
-        GameData.PlayerData.Cost(cost);
-        GameData.PlayerData.EnergyChange(60);
+        var cost = new PlayerCost { Ingot = 10 + m_count*10 };
+        PlayerData.Cost(cost);
+        PlayerData.EnergyChange(60);
         var g = AppRoot.GetInstance<GameUIManager>();
         g.ShowWord("购买成功", new Vector3(0, 140, 0), new Vector3(0, 200, 0), Color.green);
         Close(); 

@@ -13,28 +13,28 @@ public class CfmCostPanel : PopUIPanel
     RankConfigItem m_nextData;
     int m_money = 0;
 
-    public void Show(GameData.PlayerCost cost)
+    public void Show(PlayerCost cost)
     {
         transform.position = new Vector3(0, -10.24536f, 0);
         StartCoroutine(ShowInfo(cost));
     }
-    IEnumerator ShowInfo(GameData.PlayerCost cost)
+    IEnumerator ShowInfo(PlayerCost cost)
     {
-        if (!GameData.PlayerData.PVPCount.HasValue)
+        if (!PlayerData.PVPCount.HasValue)
         {
             var go = AppRoot.GetInstance<NetworkManager>();
             yield return StartCoroutine(go.GetPVPCountRequire());
         }
-        Num.text = GameData.PlayerData.PVPCount.ToString() ;
+        Num.text = PlayerData.PVPCount.ToString() ;
         m_money = cost.Gold;
         LbGold.text = cost.Gold.ToString();
         var rc = ConfigManager.GetConfigs<RankConfig>();
-        Forage.text = GameData.PlayerData.Honor.ToString();
-        if (GameData.PlayerData.Honor < 4000)
+        Forage.text = PlayerData.Honor.ToString();
+        if (PlayerData.Honor < 4000)
         {
             foreach (RankConfigItem rcdata in rc.Datas)
             {
-                if (GameData.PlayerData.Honor >= rcdata.level)
+                if (PlayerData.Honor >= rcdata.level)
                 {
                     m_nextData = rcdata;
                     Guanjie.text = rcdata.Name;
@@ -76,13 +76,13 @@ public class CfmCostPanel : PopUIPanel
     {
         BattleManager br = AppRoot.GetInstance<BattleManager>();
         int gold = int.Parse(LbGold.text);
-        if (GameData.PlayerData.PVPCount==null || GameData.PlayerData.PVPCount<=0)
+        if (PlayerData.PVPCount==null || PlayerData.PVPCount<=0)
         {
             var go = AppRoot.GetInstance<GameUIManager>();
             go.ShowWord("征战次数不足", new Vector3(0, 140, 0), new Vector3(0, 200, 0), Color.red); 
         }
         else {
-            if (GameData.PlayerData.Gold >= m_money)
+            if (PlayerData.Gold >= m_money)
             {
                 br.SearchPvP();
             }

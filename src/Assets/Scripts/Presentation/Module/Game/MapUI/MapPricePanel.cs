@@ -1,10 +1,5 @@
-using Assets.Scripts.Data.ConfigModel;
-using Assets.Scripts.Data.DB;
-using Assets.Scripts.GameUtility;
-using Assets.Scripts.Model;
 using System.Collections.Generic;
 using UnityEngine;
-using BeyondFramework;
 using SerData = Assets.Scripts.Serialize.Data;
 using GameData = Assets.Scripts.Level.Hitbox;
 public class MapPricePanel : PopUIPanel {

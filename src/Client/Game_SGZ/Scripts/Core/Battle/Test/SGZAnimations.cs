@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetworkLib;
 
 public class SGZAnimations : ParticleAnimationControl
 {
@@ -18,7 +17,7 @@ public class SGZAnimations : ParticleAnimationControl
 
         foreach (Delay delayAll in delayAlls)
         {
-            if (delayAll.GetComponent<ParticleSystem>() != null || delayAll.GetComponent<Animation>() != null || delayAll.GetComponent<SpriteAnimation>() != null)
+            if (delayAll.GetComponent<ParticleSystem>() != null || delayAll.GetComponent<Animation>() != null || delayAll.GetComponent<SpriteAnimationControl>() != null)
             {
                 continue;
             }

@@ -1,7 +1,6 @@
 using System;
 using SerData;
 using UnityEngine;
-using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// 任务控件

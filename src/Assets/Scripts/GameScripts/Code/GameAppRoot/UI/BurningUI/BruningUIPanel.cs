@@ -1,6 +1,5 @@
 using UnityEngine;
 using SerData;
-using Logic;
 
 public class BruningUIPanel : SUIMaskPanel
 {

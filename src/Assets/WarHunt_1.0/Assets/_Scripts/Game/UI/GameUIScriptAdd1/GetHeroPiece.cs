@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameConfig;
 using UnityEngine;
 
 public class GetHeroPiece : SUIMaskPanel
@@ -245,7 +244,7 @@ public class GetHeroPiece : SUIMaskPanel
         var rm = AppRoot.GetInstance<RedPointManager>();
         rm.OnMapNodeSaodang(m_lastSaodangId.ToString());
 
-        var cfg = ConfigManager.GetConfig<GameConfig.MapHardConfigItem>(NowSaodangId);
+        var cfg = ConfigManager.GetConfig<MapHardConfigItem>(NowSaodangId);
         BattleManager battleManager = AppRoot.GetInstance<BattleManager>();
         var tmp = battleManager.DealResultValueInPVE(obj, true, cfg.Energy, true);
 

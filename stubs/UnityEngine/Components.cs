@@ -1,0 +1,154 @@
+// Stand-in for the Unity engine's built-in components that src touches (Collider, BoxCollider, Rigidbody, Light,
+// Renderer, MeshRenderer, SkinnedMeshRenderer, TrailRenderer, ParticleSystem, NavMeshAgent, Material, and the
+// global-namespace NavMeshPathStatus): plain holders of the values that src sets and reads. Nothing is simulated
+// or drawn; ParticleSystem.Play only records that it plays.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        private bool m_enabled = true;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set { m_enabled = value; }
+        }
+
+        public bool isTrigger;
+
+        // No physics world: a ray never hits.
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+        {
+            hitInfo = new RaycastHit();
+            return false;
+        }
+    }
+
+    public sealed class BoxCollider : Collider
+    {
+    }
+
+    public sealed class Rigidbody : Component
+    {
+        public bool useGravity = true;
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+
+        public void AddRelativeForce(Vector3 force, ForceMode mode)
+        {
+        }
+    }
+
+    public sealed class Light : Behaviour
+    {
+        public float range = 10f;
+    }
+
+    public class Renderer : Component
+    {
+        private bool m_enabled = true;
+        private Material m_material;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set { m_enabled = value; }
+        }
+
+        public Material material
+        {
+            get
+            {
+                if (m_material == null)
+                {
+                    m_material = new Material();
+                }
+                return m_material;
+            }
+            set { m_material = value; }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return material; }
+            set { m_material = value; }
+        }
+    }
+
+    public sealed class MeshRenderer : Renderer
+    {
+    }
+
+    public sealed class SkinnedMeshRenderer : Renderer
+    {
+    }
+
+    public sealed class TrailRenderer : Renderer
+    {
+    }
+
+    public class Material : Object
+    {
+        private readonly System.Collections.Generic.Dictionary<string, Color> m_colors = new System.Collections.Generic.Dictionary<string, Color>();
+
+        public Texture mainTexture;
+
+        public bool HasProperty(string propertyName)
+        {
+            return m_colors.ContainsKey(propertyName);
+        }
+
+        public void SetColor(string propertyName, Color color)
+        {
+            m_colors[propertyName] = color;
+        }
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        public float duration = 5f;
+        public bool loop = true;
+        public float startDelay;
+        internal bool m_isPlaying;
+
+        public void Play()
+        {
+            m_isPlaying = true;
+        }
+    }
+
+    public sealed class NavMeshAgent : Behaviour
+    {
+        private Vector3 m_destination;
+
+        public float speed = 3.5f;
+
+        // No navigation mesh: the agent is at its destination at once.
+        public Vector3 destination
+        {
+            get { return m_destination; }
+            set
+            {
+                m_destination = value;
+                transform.position = value;
+            }
+        }
+
+        public NavMeshPathStatus pathStatus
+        {
+            get { return NavMeshPathStatus.PathComplete; }
+        }
+
+        public float remainingDistance
+        {
+            get { return 0f; }
+        }
+    }
+}
+
+public enum NavMeshPathStatus
+{
+    PathComplete = 0,
+    PathPartial = 1,
+    PathInvalid = 2
+}

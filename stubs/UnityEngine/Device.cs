@@ -1,0 +1,101 @@
+// Stand-in for the Unity engine's device and input APIs (Screen, SystemInfo, Input, KeyCode, SleepTimeout,
+// Handheld, FullScreenMovieControlMode): fixed plain values of a 960x640 screen with no touch, no mouse button and
+// no key pressed; Handheld.PlayFullScreenMovie plays nothing.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width
+        {
+            get { return 960; }
+        }
+
+        public static int height
+        {
+            get { return 640; }
+        }
+
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel
+        {
+            get { return "Stand-in PC"; }
+        }
+
+        public static string deviceUniqueIdentifier
+        {
+            get { return "standin-device-0001"; }
+        }
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition
+        {
+            get { return Vector3.zero; }
+        }
+
+        public static Vector3 acceleration
+        {
+            get { return Vector3.zero; }
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return false;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return false;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return false;
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return false;
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return false;
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Escape = 27,
+        T = 116
+    }
+
+    public static class Handheld
+    {
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+        {
+            Debug.Log("Handheld.PlayFullScreenMovie " + path);
+            return true;
+        }
+    }
+}
+
+public enum FullScreenMovieControlMode
+{
+    Full = 0,
+    Minimal = 1,
+    CancelOnInput = 2,
+    Hidden = 3
+}

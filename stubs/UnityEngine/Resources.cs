@@ -1,0 +1,357 @@
+// Stand-in for UnityEngine.Resources (Unity engine): Load reads Unity's Assets/Resources from JSON files under
+// EngineLoop.ResourcesRoot ("A/B" -> A/B.json, or A/B.txt as a TextAsset; letter case does not matter, as in
+// Unity). A missing file gives null, as in Unity.
+// Loaded assets are cached, so two loads of one path give the same object. Formats:
+//   {"script": "PropConfig", "data": {...}}  -> a ScriptableObject of that type (looked up by name), its fields
+//       filled the way Unity serializes: public and [SerializeField] fields (not properties), nested classes,
+//       arrays and List<T>, enums as numbers or names; a string given for an engine-object field is loaded as a
+//       Resources path.
+//   {"scripts": ["UIPanel", "LoginPanel"]}  -> a prefab: a GameObject named after the file, in no scene (a template
+//       that Instantiate copies), carrying those components. As Unity fills inspector fields from a prefab, every
+//       null public or [SerializeField] field of a game script whose type is GameObject, Transform or a concrete
+//       Component is bound to a new blank child object (named after the field) carrying it, recursively to depth 2;
+//       an array or List of those gets 3 elements (children named field0, field1, field2). Fields of the engine and
+//       library stand-ins (NGUI widgets' own fields) are left as they are.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private const int BindDepth = 2;
+        private const int ListBindCount = 3;
+        private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        private static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+
+        public static Object Load(string path)
+        {
+            if (path == null)
+            {
+                return null;
+            }
+            Object cached;
+            if (s_cache.TryGetValue(path, out cached) && !Object.IsNull(cached))
+            {
+                return cached;
+            }
+            Object asset = Read(path);
+            if ((object)asset != null)
+            {
+                s_cache[path] = asset;
+            }
+            return asset;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation done = new AsyncOperation();
+            done.m_isDone = true;
+            return done;
+        }
+
+        internal static void ClearCache()
+        {
+            s_cache.Clear();
+        }
+
+        private static Object Read(string path)
+        {
+            string jsonFile = Find(path + ".json");
+            if (jsonFile != null)
+            {
+                string assetName = Path.GetFileNameWithoutExtension(jsonFile);
+                JObject json = JObject.Parse(File.ReadAllText(jsonFile));
+                JToken scripts = json["scripts"];
+                if (scripts != null)
+                {
+                    return MakePrefab(assetName, scripts);
+                }
+                JToken script = json["script"];
+                if (script != null)
+                {
+                    return MakeAsset(assetName, (string)script, json["data"] as JObject);
+                }
+                Debug.LogError("Resources.Load: " + path + ".json is neither a prefab nor an asset");
+                return null;
+            }
+            string textFile = Find(path + ".txt");
+            if (textFile != null)
+            {
+                TextAsset text = new TextAsset();
+                text.name = Path.GetFileNameWithoutExtension(textFile);
+                text.m_text = File.ReadAllText(textFile);
+                return text;
+            }
+            return null;
+        }
+
+        // The file of a Resources path; as in Unity the path's letter case does not matter.
+        private static string Find(string relativePath)
+        {
+            string exact = Path.Combine(EngineLoop.ResourcesRoot, relativePath.Replace('\\', '/'));
+            if (File.Exists(exact))
+            {
+                return exact;
+            }
+            string current = EngineLoop.ResourcesRoot;
+            string[] parts = relativePath.Replace('\\', '/').Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (!Directory.Exists(current))
+                {
+                    return null;
+                }
+                string match = null;
+                IEnumerable<string> entries = i == parts.Length - 1 ? Directory.EnumerateFiles(current) : Directory.EnumerateDirectories(current);
+                foreach (string entry in entries)
+                {
+                    if (string.Equals(Path.GetFileName(entry), parts[i], StringComparison.OrdinalIgnoreCase))
+                    {
+                        match = entry;
+                        break;
+                    }
+                }
+                if (match == null)
+                {
+                    return null;
+                }
+                current = match;
+            }
+            return current;
+        }
+
+        #region ScriptableObject assets
+
+        private static Object MakeAsset(string assetName, string scriptName, JObject data)
+        {
+            Type type = TypeFinder.Find(scriptName);
+            if (type == null || !typeof(Object).IsAssignableFrom(type))
+            {
+                Debug.LogError("Resources.Load: script '" + scriptName + "' not found");
+                return null;
+            }
+            Object asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = assetName;
+            if (data != null)
+            {
+                FillFields(asset, type, data);
+            }
+            return asset;
+        }
+
+        private static void FillFields(object target, Type type, JObject data)
+        {
+            for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(ScriptableObject); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(FieldFlags))
+                {
+                    if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
+                    {
+                        continue;
+                    }
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+                    {
+                        continue;
+                    }
+                    JToken token = data[f.Name];
+                    if (token != null)
+                    {
+                        f.SetValue(target, Convert(token, f.FieldType));
+                    }
+                }
+            }
+        }
+
+        private static object Convert(JToken token, Type type)
+        {
+            if (token.Type == JTokenType.Null)
+            {
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                return token.Type == JTokenType.String ? Load((string)token) : null;
+            }
+            if (type.IsEnum)
+            {
+                if (token.Type == JTokenType.String)
+                {
+                    return Enum.Parse(type, (string)token, true);
+                }
+                return Enum.ToObject(type, token.Value<long>());
+            }
+            if (type.IsPrimitive || type == typeof(string) || type == typeof(decimal))
+            {
+                return token.ToObject(type);
+            }
+            if (type.IsArray)
+            {
+                Type element = type.GetElementType();
+                JArray items = token as JArray ?? new JArray();
+                Array array = Array.CreateInstance(element, items.Count);
+                for (int i = 0; i < items.Count; i++)
+                {
+                    array.SetValue(Convert(items[i], element), i);
+                }
+                return array;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                Type element = type.GetGenericArguments()[0];
+                IList list = (IList)Activator.CreateInstance(type);
+                JArray items = token as JArray ?? new JArray();
+                foreach (JToken item in items)
+                {
+                    list.Add(Convert(item, element));
+                }
+                return list;
+            }
+            JObject fields = token as JObject;
+            if (fields != null && !type.IsInterface && !type.IsAbstract && !(type.IsGenericType && type.Namespace != null && type.Namespace.StartsWith("System")))
+            {
+                object value;
+                try
+                {
+                    value = Activator.CreateInstance(type, true);
+                }
+                catch (MissingMethodException)
+                {
+                    return token.ToObject(type);
+                }
+                FillFields(value, type, fields);
+                return value;
+            }
+            return token.ToObject(type);
+        }
+
+        #endregion
+
+        #region Prefab placeholders
+
+        private static Object MakePrefab(string assetName, JToken scripts)
+        {
+            GameObject go = new GameObject(assetName, false);
+            foreach (JToken script in scripts)
+            {
+                Type type = TypeFinder.Find((string)script);
+                if (type == null || !typeof(Component).IsAssignableFrom(type))
+                {
+                    Debug.LogError("Resources.Load: script '" + (string)script + "' of prefab " + assetName + " not found");
+                    continue;
+                }
+                if ((object)go.GetComponent(type) == null || type == typeof(Transform))
+                {
+                    if (type != typeof(Transform))
+                    {
+                        go.AddComponent(type);
+                    }
+                }
+            }
+            BindFields(go, 1);
+            return go;
+        }
+
+        // Binds the null inspector fields of the game scripts on `go` to blank children.
+        private static void BindFields(GameObject go, int depth)
+        {
+            if (depth > BindDepth)
+            {
+                return;
+            }
+            foreach (Component c in go.m_components.ToArray())
+            {
+                if (c is Transform || IsStandIn(c.GetType()))
+                {
+                    continue;
+                }
+                for (Type t = c.GetType(); t != null && !IsStandIn(t) && t != typeof(object); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(FieldFlags))
+                    {
+                        if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
+                        {
+                            continue;
+                        }
+                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+                        {
+                            continue;
+                        }
+                        if (f.GetValue(c) != null)
+                        {
+                            continue;
+                        }
+                        Type fieldType = f.FieldType;
+                        if (IsBindable(fieldType))
+                        {
+                            f.SetValue(c, MakeChild(go, f.Name, fieldType, depth));
+                        }
+                        else if (fieldType.IsArray && fieldType.GetArrayRank() == 1 && IsBindable(fieldType.GetElementType()))
+                        {
+                            Array array = Array.CreateInstance(fieldType.GetElementType(), ListBindCount);
+                            for (int i = 0; i < ListBindCount; i++)
+                            {
+                                array.SetValue(MakeChild(go, f.Name + i, fieldType.GetElementType(), depth), i);
+                            }
+                            f.SetValue(c, array);
+                        }
+                        else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>) && IsBindable(fieldType.GetGenericArguments()[0]))
+                        {
+                            IList list = (IList)Activator.CreateInstance(fieldType);
+                            for (int i = 0; i < ListBindCount; i++)
+                            {
+                                list.Add(MakeChild(go, f.Name + i, fieldType.GetGenericArguments()[0], depth));
+                            }
+                            f.SetValue(c, list);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static bool IsBindable(Type type)
+        {
+            if (type == typeof(GameObject) || type == typeof(Transform))
+            {
+                return true;
+            }
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component)
+                && !type.ContainsGenericParameters;
+        }
+
+        private static bool IsStandIn(Type type)
+        {
+            string assembly = type.Assembly.GetName().Name;
+            return assembly == "UnityEngine" || assembly == "NGUI" || assembly == "iTween" || assembly == "Tencent";
+        }
+
+        private static object MakeChild(GameObject parent, string name, Type type, int depth)
+        {
+            GameObject child = new GameObject(name, false);
+            child.transform.parent = parent.transform;
+            child.layer = parent.layer;
+            object result;
+            if (type == typeof(GameObject))
+            {
+                result = child;
+            }
+            else if (type == typeof(Transform))
+            {
+                result = child.transform;
+            }
+            else
+            {
+                result = child.AddComponent(type);
+            }
+            BindFields(child, depth + 1);
+            return result;
+        }
+
+        #endregion
+    }
+}

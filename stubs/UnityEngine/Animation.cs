@@ -60,6 +60,11 @@ namespace UnityEngine
             get { return m_playing != null; }
         }
 
+        public bool IsPlaying(string name)
+        {
+            return m_playing == name;
+        }
+
         public AnimationState this[string name]
         {
             get { return State(name); }

@@ -115,6 +115,11 @@ namespace UnityEngine
         {
             m_isPlaying = true;
         }
+
+        public void Stop()
+        {
+            m_isPlaying = false;
+        }
     }
 
     public sealed class NavMeshAgent : Behaviour

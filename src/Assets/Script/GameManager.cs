@@ -330,7 +330,7 @@ public class GameUIManager : SUIManager
                 gameUIManager.ShowInsUI<SmeltPanel>("smeltui", 100);
                 break;
             case EmMainUIBtnFuncType.RankingListUi:
-                gameUIManager.ShowInsUI<AllRankingList>("AllRankingListui", 100);
+                gameUIManager.ShowInsUI<RankingListPanel>("AllRankingListui", 100);
                 break;
             case EmMainUIBtnFuncType.VipUi:
                 gameUIManager.ShowInsUI<VipPanel>("VipUI", 100);
@@ -667,9 +667,9 @@ public class GameUIManager : SUIManager
 
     private IEnumerator WaitShowHeroList_Expui(int bindex, int addExp)
     {
-        var uic = new SUIContainer<HeroListPanel2>("HeroListui2", 100);
+        var uic = new SUIContainer<HeroListPanel>("HeroListui2", 100);
         yield return StartCoroutine(ShowInsTipDialog(uic));
-        var msgpanel = uic.GetPanel<HeroListPanel2>();
+        var msgpanel = uic.GetPanel<HeroListPanel>();
         msgpanel.ShowInfo(bindex, addExp);
     }
 
@@ -721,9 +721,9 @@ public class GameUIManager : SUIManager
 
     private IEnumerator WaitShowHeroUIAgain(int num)
     {
-        var uic = new SUIContainer<HeroListPanel2>("HeroListui2", 100);
+        var uic = new SUIContainer<HeroListPanel>("HeroListui2", 100);
         yield return StartCoroutine(ShowInsTipDialog(uic));
-        var propui = uic.GetPanel<HeroListPanel2>();
+        var propui = uic.GetPanel<HeroListPanel>();
         propui.Show(num);
 
     }
@@ -964,7 +964,7 @@ public class GameUIManager : SUIManager
         }
     }
 
-    public void ShowLevelUpUI(float time, RoleData role, LevelUpData curlv, GameObject obj, bool isDef = true)
+    public void ShowLevelUpUI(float time, RoleData role, LevelUpData curlv, GameObject obj = null, bool isDef = true)
     {
         StartCoroutine(WaitShowLevelUpUI(time, role, curlv, obj, isDef));
     }
@@ -1220,7 +1220,7 @@ public class GameUIManager : SUIManager
         panel.Show(iswin,res, battle, oldrole);
     }
 
-    public IEnumerator ShowSpecialReport(BattleField battle, SpecialRewardRes data)
+    public IEnumerator ShowSpecialReport(BattleField battle, SpecialRewardRes data = null)
     {
         var iswin = battle.IsWin;
         var suim = AppRoot.GetInstance<GameUIManager>();

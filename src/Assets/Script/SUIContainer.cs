@@ -55,6 +55,14 @@ public class SUIContainer<T> : SUIContainer where T : SUIPanel
     {
     }
 
+    /// <summary>
+    /// 取界面实例上的面板脚本
+    /// </summary>
+    public T GetPanel()
+    {
+        return GetPanel<T>();
+    }
+
     internal override SUIPanel BindPanel(GameObject ui)
     {
         var panel = base.BindPanel(ui);

@@ -364,7 +364,7 @@ public class GameManager : MonoBehaviour, LinKing.IGameManager, INetReciver {
 		}
 	}
 
-	public void SetLoading(int percent, string msg)
+	public void SetLoading(int percent, string msg = "")
 	{
 		int maxwidth = TxPercent.mainTexture.width;
 		float hight = TxPercent.transform.localScale.y;
@@ -475,7 +475,7 @@ public class GameManager : MonoBehaviour, LinKing.IGameManager, INetReciver {
 	}
 #endregion
 
-	public static void EnterHome(bool needload)
+	public static void EnterHome(bool needload = false)
 	{
 		LoadLevel(TownTag, needload);
 	}

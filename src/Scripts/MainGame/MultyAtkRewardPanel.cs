@@ -27,7 +27,7 @@ public class MultyAtkRewardPanel : PopUIPanel
 
     public BoxCollider coll;
 
-    public void Show(SerData.BattleRewardRes res, RewardOldData olddata, int addexp, MapPassUI mUI)
+    public void Show(SerData.BattleRewardRes res, RewardOldData olddata, int addexp, MapPassUI mUI = null)
     {
         LbGold.text = res.gold.ToString();
         LbWine.text = res.food.ToString();

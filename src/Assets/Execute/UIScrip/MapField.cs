@@ -117,8 +117,8 @@ public class MapField : MonoBehaviour
         CData.isLoadOK = true;
         if (obj.infos == null)
         {
-            MapHardConfigItem mapHardConfig = ConfigManager.GetConfig<MapHardConfigItem>(m_nodeUILst[0].name);
-            mapUI.InitMapData(MapStarCount, m_nodeUILst.Length * mapHardConfig.LockCount);
+            MapHardConfigItem hardConfig = ConfigManager.GetConfig<MapHardConfigItem>(m_nodeUILst[0].name);
+            mapUI.InitMapData(MapStarCount, m_nodeUILst.Length * hardConfig.LockCount);
             return;
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 
 /// <summary>
@@ -214,7 +213,7 @@ public abstract class NetComponent : MonoBehaviour
         NetMsg.Clear();
         Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         m_socket = socket;
-        Task task = socket.ConnectAsync(host, port);
+        System.Threading.Tasks.Task task = socket.ConnectAsync(host, port);
         float start = Time.realtimeSinceStartup;
         while (!task.IsCompleted)
         {

@@ -54,6 +54,7 @@ public class NetworkManager : NetComponent, ILoading
     }
 
     public EmNetType NetType;
+    public string ServerListUrl; // 服务器列表地址的格式({0}=pf, {1}=area), 设置时代替Servers中的固定地址
 
     public NetworkManager()
     {
@@ -85,6 +86,7 @@ public class NetworkManager : NetComponent, ILoading
 
     public string Servers(int pf, int area)
     {
+        if (!string.IsNullOrEmpty(ServerListUrl)) return string.Format(ServerListUrl, pf, area);
         switch (NetType)
         {
             case EmNetType.Test117:

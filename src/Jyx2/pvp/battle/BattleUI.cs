@@ -564,7 +564,7 @@ public class BattleUI : MonoBehaviour
                     break;
                 case EmBattleArgType.PVESpecial:
                     {
-                        SUIContainer<SpecialBattleUIPanel> ui = new SUIContainer<SpecialBattleUIPanel>("battlespeicalui", -10);
+                        SUIContainer<BattleUIPanel> ui = new SUIContainer<BattleUIPanel>("battlespeicalui", -10);
                         yield return StartCoroutine(sui.ShowUI(ui, null, null));
                         m_ui = ui.GetPanel();
                     }

@@ -179,7 +179,7 @@ public class CacheData : MonoBehaviour {
                 break;
         }
     }
-    public void Num_add(int type, int num)
+    public void Num_add(int type, int num = 1)
     {
         switch (type)
         {

@@ -677,7 +677,7 @@ public class BattleManager : MonoBehaviour, LinKing.IGameManager, INetReciver
         PlayerData.DoPvP();
         return data;
     }
-    public RewardOldData DealResultValueInPVE(BattleRewardRes obj, bool iswin, int energycost, bool isSaodang)
+    public RewardOldData DealResultValueInPVE(BattleRewardRes obj, bool iswin, int energycost, bool isSaodang = false)
     {
         RewardOldData data = new RewardOldData
         {

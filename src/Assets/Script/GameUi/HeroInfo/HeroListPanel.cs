@@ -370,6 +370,8 @@ public class HeroListPanel : PopUIPanel
 
     public int M_bindex;
     public int M_addExp;
+    public int BIndex { get { return M_bindex; } }
+    public int AddExp { get { return M_addExp; } }
     public void OnUseNull(int jishu,int heroid)
     {   if (jishu == 0)
         {

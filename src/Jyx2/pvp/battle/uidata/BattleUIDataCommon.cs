@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public abstract class BattleUIDataCommon : MonoBehaviour
 {
-    public abstract void Init(object[] args = null);
+    public abstract void Init(params object[] args);
     
     
     /// <summary>

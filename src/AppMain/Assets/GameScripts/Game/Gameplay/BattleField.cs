@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using GameData;
 using SerData;
 using UnityEngine;
-using Request = Com.Game.Module.Battle.Request;
 
 // ReSharper disable once CheckNamespace
 

@@ -291,8 +291,8 @@ public class SmeltPanel2 : PopUIPanel
     {
         if (Dict_temp.ContainsKey(Si.Bindex) == false && Dict_temp.Count >= 6)
         {
-            GameUIManager gui = AppRoot.GetInstance<GameUIManager>();
-            gui.ShowWord("熔炼材料不能超过6种");
+            GameUIManager gui2 = AppRoot.GetInstance<GameUIManager>();
+            gui2.ShowWord("熔炼材料不能超过6种");
             return;
         }
         if (Si.M_count1 >= Si.M_count2)

@@ -68,7 +68,7 @@ public class HeroExpControl : MonoBehaviour
     public UILabel Lab_manji;
 
     public HeroListPanel HaePanel;
-    public HeroListPanel2 HaePanel2;
+    public HeroListPanel HaePanel2 { get { return HaePanel; } }
 
     public GameObject M_Mask;  //当满级时 遮挡 
     public UILabel Lab_useCount; //使用的道具数量 

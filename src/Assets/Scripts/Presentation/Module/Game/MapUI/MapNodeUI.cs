@@ -1,4 +1,4 @@
-using Assets.Scripts.Data.ConfigModel; using Assets.Scripts.Model; using System; using System.Collections; using System.Collections.Generic; using UnityEngine; using UnityObject = UnityEngine.Object; using Assets.Scripts.Presentation.UI.GameUI; using Assets.Scripts.Data.DB; using SerData = Assets.Scripts.Serialize.Data; using Assets.Scripts.GameUtility; using BeyondFramework;   public class MapNodeUI : MonoBehaviour {
+using System; using System.Collections; using System.Collections.Generic; using UnityEngine; using UnityObject = UnityEngine.Object; public class MapNodeUI : MonoBehaviour {
 
     public GameObject StarBG;
 

@@ -1,4 +1,4 @@
-using UnityEngine; using System.Collections; using System.Collections.Generic; using Assets.Scripts.Model; using Assets.Scripts.Data.DB; using BeyondFramework;  public class MapPassData : MonoBehaviour {
+using UnityEngine; using System.Collections; using System.Collections.Generic; public class MapPassData : MonoBehaviour {
     private List<int> MapPassLst = new List<int>();
 	// Use this for initialization
 	void Start () {

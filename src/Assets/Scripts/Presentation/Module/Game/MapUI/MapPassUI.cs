@@ -1,4 +1,4 @@
-using UnityEngine; using System.Collections; using System.Collections.Generic; using System.Linq; using Assets.Scripts.Data.ConfigModel; using SerData = Assets.Scripts.Serialize.Data; using GameData = Assets.Scripts.Level.Hitbox; using ConfigData = Assets.Scripts.Data.ConfigModel; using Assets.Scripts.Model; using Assets.Scripts.GameUtility; using BeyondFramework;  public class MapPassUI : PopUIPanel {
+using UnityEngine; using System.Collections; using System.Collections.Generic; using System.Linq; public class MapPassUI : PopUIPanel {
 
     public int M_gkId;
 

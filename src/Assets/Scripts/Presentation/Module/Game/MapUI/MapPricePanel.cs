@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SerData = Assets.Scripts.Serialize.Data;
-using GameData = Assets.Scripts.Level.Hitbox;
 public class MapPricePanel : PopUIPanel {
 
     public UILabel StarCount;

@@ -54,7 +54,7 @@ public class BcWarUI : PopUIPanel
     }
     public void Restart()
     {
-        StagePanel panel = ObjectHelp.GetChildComponent<StagePanel>(transform.parent, "stage");
+        Stagecontrl panel = ObjectHelp.GetChildComponent<Stagecontrl>(transform.parent, "stage");
 
         panel.OnRes();
         Close();

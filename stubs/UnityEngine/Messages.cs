@@ -104,6 +104,16 @@ namespace UnityEngine
             return Invoke(m, target, args) as IEnumerator;
         }
 
+        // A message method that returns IEnumerator runs as a coroutine, as Unity does.
+        private static void StartIfRoutine(MonoBehaviour target, object result)
+        {
+            IEnumerator routine = result as IEnumerator;
+            if (routine != null && !target.m_destroyed)
+            {
+                Coroutines.Start(target, routine, null);
+            }
+        }
+
         // Calls `name` on every script of `go`; returns whether some script had it.
         private static bool SendTo(GameObject go, string name, object value, bool hasValue)
         {
@@ -132,17 +142,17 @@ namespace UnityEngine
                             Debug.LogError("SendMessage " + name + ": argument of type " + argument.GetType().Name + " does not fit " + b.GetType().Name + "." + name);
                             continue;
                         }
-                        Invoke(none, b, null);
+                        StartIfRoutine(b, Invoke(none, b, null));
                     }
                     else
                     {
-                        Invoke(one, b, new object[] { argument });
+                        StartIfRoutine(b, Invoke(one, b, new object[] { argument }));
                     }
                     received = true;
                 }
                 else if (none != null)
                 {
-                    Invoke(none, b, null);
+                    StartIfRoutine(b, Invoke(none, b, null));
                     received = true;
                 }
             }
@@ -194,6 +204,24 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Type> s_cache = new Dictionary<string, Type>();
 
+        // Unity has every script assembly loaded; here an assembly loads on first use, so load what the loaded ones reference.
+        private static void LoadReferences()
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                foreach (AssemblyName reference in assembly.GetReferencedAssemblies())
+                {
+                    try
+                    {
+                        Assembly.Load(reference);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+        }
+
         // A type by full name or, failing that, by simple name, in the loaded assemblies.
         internal static Type Find(string name)
         {
@@ -205,6 +233,7 @@ namespace UnityEngine
                     return cached;
                 }
             }
+            LoadReferences();
             Type found = null;
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {

@@ -10,8 +10,10 @@
 //       that Instantiate copies), carrying those components. As Unity fills inspector fields from a prefab, every
 //       null public or [SerializeField] field of a game script whose type is GameObject, Transform or a concrete
 //       Component is bound to a new blank child object (named after the field) carrying it, recursively to depth 2;
-//       an array or List of those gets 3 elements (children named field0, field1, field2). Fields of the engine and
-//       library stand-ins (NGUI widgets' own fields) are left as they are.
+//       an array or List of those gets 3 elements (field0, field1, field2, under a blank child named after the field,
+//       as a prefab keeps such a group under one parent). Fields of the engine and
+//       library stand-ins (NGUI widgets' own fields) are left as they are. An optional "layer" (a layer name or
+//       number, e.g. "UI") is the prefab's layer, which its bound children share.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,7 +72,7 @@ namespace UnityEngine
                 JToken scripts = json["scripts"];
                 if (scripts != null)
                 {
-                    return MakePrefab(assetName, scripts);
+                    return MakePrefab(assetName, scripts, json["layer"]);
                 }
                 JToken script = json["script"];
                 if (script != null)
@@ -234,9 +236,13 @@ namespace UnityEngine
 
         #region Prefab placeholders
 
-        private static Object MakePrefab(string assetName, JToken scripts)
+        private static Object MakePrefab(string assetName, JToken scripts, JToken layer)
         {
             GameObject go = new GameObject(assetName, false);
+            if (layer != null)
+            {
+                go.layer = layer.Type == JTokenType.String ? LayerMask.NameToLayer((string)layer) : (int)layer;
+            }
             foreach (JToken script in scripts)
             {
                 Type type = TypeFinder.Find((string)script);
@@ -294,18 +300,20 @@ namespace UnityEngine
                         else if (fieldType.IsArray && fieldType.GetArrayRank() == 1 && IsBindable(fieldType.GetElementType()))
                         {
                             Array array = Array.CreateInstance(fieldType.GetElementType(), ListBindCount);
+                            GameObject group = (GameObject)MakeChild(go, f.Name, typeof(GameObject), depth);
                             for (int i = 0; i < ListBindCount; i++)
                             {
-                                array.SetValue(MakeChild(go, f.Name + i, fieldType.GetElementType(), depth), i);
+                                array.SetValue(MakeChild(group, f.Name + i, fieldType.GetElementType(), depth), i);
                             }
                             f.SetValue(c, array);
                         }
                         else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>) && IsBindable(fieldType.GetGenericArguments()[0]))
                         {
                             IList list = (IList)Activator.CreateInstance(fieldType);
+                            GameObject group = (GameObject)MakeChild(go, f.Name, typeof(GameObject), depth);
                             for (int i = 0; i < ListBindCount; i++)
                             {
-                                list.Add(MakeChild(go, f.Name + i, fieldType.GetGenericArguments()[0], depth));
+                                list.Add(MakeChild(group, f.Name + i, fieldType.GetGenericArguments()[0], depth));
                             }
                             f.SetValue(c, list);
                         }

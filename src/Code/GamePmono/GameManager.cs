@@ -127,6 +127,7 @@ public class GameManager : MonoBehaviour, LinKing.IGameManager, INetReciver {
 		if (!LocalTest) {
 			yield return StartCoroutine(WaitGotoLogin(false));
 		} else {
+			LocalStoreData.Init("test", "local");	// 本地测试账户的数据(登录时由PrepareData初始化)
 			SetPlayerTestData();
 			OnLogin();
 			GameReady = true;
@@ -186,6 +187,7 @@ public class GameManager : MonoBehaviour, LinKing.IGameManager, INetReciver {
 		PlayerData.SetData(new RoleData(){ 
 		                   sex = 1,
 		                   r_name = "test",
+		                   level = 3,	// 2级以下登录后进入地图(新手), 测试数据进主城
 		                   gold = 1020,
 		                   food = 875});
 	}

@@ -1,0 +1,215 @@
+// Issue 4: the rules that the game's classes carry and a job rests on, each through the game's own code: a battle
+// node's damage, dodge and death (AttackNormalAction -> HurtAction -> BattleNodeAI/DeathAction on a BattleFieldCommon);
+// a hero's exp crossing a level as LevelData says (HeroExpControl on the exp list of HeroListPanel); achievements
+// counted by TaskManager when a PvE reward levels the player up (BattleManager -> RedPointManager) and the task red
+// point that reads the count.
+using System.Collections;
+using System.Collections.Generic;
+using GameData;
+using SerData;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class GameClassTests
+    {
+        [Fact]
+        public void BattleNodeTakesAtkMinusDefDodgesOnTheSeededRollAndLeavesTheFieldAtZeroHp()
+        {
+            TestScene.Reset();
+            // as BattleField.OnCreateBattle seeds it from the battle arg; seed 1 gives the first attack's dodge roll 11
+            // and the second's 77 (each attack draws its animation first)
+            BattleRandom.Init(1, 1000);
+            SmallField field = new GameObject("battle").AddComponent<SmallField>();
+            BattleNode castle = NewNode("leftboss", typeof(AIBuilding), typeof(AttackNormalAction));
+            BattleNode soldier = NewNode("soldier", typeof(AINormalUnit), typeof(DeathAction));
+            field.Add(new BattleNodeData { HeroType = -1, MaxHp = 1000, HP = 1000, AtkMax = 50, AtkRate = 0.1f }, castle, true);
+            field.Add(new BattleNodeData { HeroType = 1, CfgID = "4100001", MaxHp = 100, HP = 100, Def = 20, Dge = 50 }, soldier, false);
+            field.StartCoroutine(field.Create());
+            EngineLoop.Step();
+
+            Attack(castle, soldier); // dodge 50 - hit 0: the roll 11 is below it
+            Assert.Equal(100, soldier.Hp);
+
+            Attack(castle, soldier); // roll 77: hit for AtkMax - Def
+            Assert.Equal(70, soldier.Hp);
+
+            soldier.Dge = 0;
+            soldier.Def = 80;
+            Attack(castle, soldier); // defence above the attack: still 1
+            Assert.Equal(69, soldier.Hp);
+
+            castle.AtkMax = 500;
+            Attack(castle, soldier);
+            Assert.Equal(0, soldier.Hp);
+            EngineLoop.Run(30, () => !field.Nodes.Contains(soldier)); // its AI turns to DeathAction, which leaves the field
+            Assert.DoesNotContain(soldier, field.Nodes);
+            Assert.Contains(castle, field.Nodes);
+            EngineLoop.Run(120, () => soldier == null); // destroyed after DeadDelay
+            Assert.True(soldier == null);
+        }
+
+        [Fact]
+        public void HeroExpCrossesALevelAsLevelDataSays()
+        {
+            TestScene.Reset();
+            GameObject root = TestScene.NewAppRoot(true, typeof(ConfigManager), typeof(NetworkManager), typeof(GameUIManager));
+            TestScene.LoadConfigs(root);
+            LocalStoreData.Init("tests34", "local");
+            PlayerData.SetData(new RoleData { level = 3 });
+            PlayerData.ClearBag();
+            PlayerData.AddProp(new SerBagPropData { b_index = 7, item_id = "5500060", item_count = 5 });
+            RedHeroData hero = new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200034, level = 1, exp = 90, quality = 1 }));
+
+            // the bag's exp pill (50 exp each) opens the exp list (GameUIManager.ShowHeroList_Expui: the HeroListui2
+            // panel, then ShowInfo); each hero of it is a HeroExpControl
+            HeroListPanel list = ((GameObject)Object.Instantiate(Resources.Load("UI/HeroListui2"))).GetComponent<HeroListPanel>();
+            list.ShowInfo(7, 50);
+            HeroExpControl control = NewExpControl();
+            control.Data = hero;
+            control.HaePanel = list;
+            Assert.Equal("1", control.Lab_Lv.text);
+
+            control.OnClick();
+
+            // LevelData: level 1 holds 100 exp, so 90 + 50 is level 2 with 40
+            Assert.Equal("2", control.Lab_Lv.text);
+            Assert.Equal(40, hero.BattleData.Exp);
+            Assert.Equal(4, PlayerData.GetPropByIndex(7).Count);
+        }
+
+        [Fact]
+        public void PvELevelUpCountsTheClaimableAchievementsAndLightsTheTaskRedPoint()
+        {
+            TestScene.Reset();
+            GameObject root = TestScene.NewAppRoot(false, typeof(ConfigManager), typeof(NetworkManager),
+                typeof(RedPointManager), typeof(BattleManager), typeof(TaskManager));
+            TestScene.LoadConfigs(root);
+            LocalStoreData.Init("tests34", "local");
+            PlayerData.SetData(new RoleData { level = 1 });
+            PlayerData.ClearHeros();
+            PlayerData.AddHero(new RedHeroBattleData(new SerRedHeroData { general_id = 4999000, level = 1 }));
+            // TaskAchievementData: 3001 has no predecessor, 3002 waits for 3001 to be completed
+            CacheData.Task_chengjiuRes = new AchievementRes
+            {
+                uncommitted = new Dictionary<string, string> { { "3001", "1" }, { "3002", "1" } }
+            };
+            TaskManager tasks = root.GetComponent<TaskManager>();
+            Assert.False(LocalStoreData.SRedPoint.IsAnyTaskCompleted);
+
+            BattleRewardRes reward = new BattleRewardRes
+            {
+                roleGold = 100,
+                roleUpgradeAwards = new LevelUpData { role = new RoleData { level = 2 } },
+                generals = new List<SerRedHeroData> { new SerRedHeroData { general_id = 4999000, level = 2 } }
+            };
+            root.GetComponent<BattleManager>().DealResultValueInPVE(reward, true, 6);
+            EngineLoop.Step();
+
+            Assert.Equal(1, tasks.AnyAchieveCompletedCount);
+            Assert.True(LocalStoreData.SRedPoint.IsAnyTaskCompleted);
+        }
+
+        #region Helpers
+
+        // A battle node as the NodeLoader prefab and its AI prefab make it: BattleNode and HurtAction, and a child
+        // carrying the AI and its actions.
+        private static BattleNode NewNode(string name, params System.Type[] ai)
+        {
+            GameObject go = new GameObject(name);
+            BattleNode node = go.AddComponent<BattleNode>();
+            go.AddComponent<HurtAction>();
+            GameObject aigo = new GameObject("ai");
+            aigo.transform.parent = go.transform;
+            foreach (System.Type script in ai)
+            {
+                aigo.AddComponent(script);
+            }
+            return node;
+        }
+
+        // One attack as the AI starts it (AINormalUnit.OnUpdate), run until the attack action is done.
+        private static void Attack(BattleNode attacker, BattleNode target)
+        {
+            AttackAction attack = attacker.SetState<AttackAction>();
+            attack.StartCoroutine(attack.DoAttack(target, new List<BattleNode> { target }));
+            EngineLoop.Run(60, () => !attack.IsPlaying);
+            Assert.False(attack.IsPlaying);
+        }
+
+        // A hero of the exp list as HeroListPanel's ControlPrefab2 holds it: HeroExpControl and its widgets.
+        private static HeroExpControl NewExpControl()
+        {
+            GameObject go = new GameObject("hero");
+            go.SetActive(false);
+            HeroExpControl control = go.AddComponent<HeroExpControl>();
+            control.Spr_frame = Widget<UISprite>(go, "Spr_frame");
+            control.M_texiao1 = Widget(go, "M_texiao1");
+            control.M_texiao2 = Widget(go, "M_texiao2");
+            control.M_texiao3 = Widget(go, "M_texiao3");
+            control.Lab_manji = Widget<UILabel>(go, "Lab_manji");
+            control.M_Mask = Widget(go, "M_Mask");
+            control.Lab_useCount = Widget<UILabel>(go, "Lab_useCount");
+            control.Lab_Name = Widget<UILabel>(go, "Lab_Name");
+            control.Lab_Lv = Widget<UILabel>(go, "Lab_Lv");
+            control.Lab_lv2 = Widget<UILabel>(go, "Lab_lv2");
+            control.Spr_exp = Widget<UISprite>(go, "Spr_exp");
+            control.Spr_icon = Widget<UISprite>(go, "Spr_icon");
+            control.AtrType = Widget<UISprite>(go, "AtrType");
+            control.M_star = Widget(go, "M_star");
+            control.M_star.AddComponent<UIGrid>();
+            for (int i = 0; i < 5; i++)
+            {
+                Widget(control.M_star, "star" + i);
+            }
+            go.SetActive(true);
+            return control;
+        }
+
+        private static GameObject Widget(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent.transform;
+            return go;
+        }
+
+        private static T Widget<T>(GameObject parent, string name) where T : Component
+        {
+            return Widget(parent, name).AddComponent<T>();
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// The smallest battle field that BattleFieldCommon accepts: it adds the given nodes when the battle is created.
+    /// </summary>
+    public class SmallField : BattleFieldCommon
+    {
+        private readonly List<BattleNodeData> m_datas = new List<BattleNodeData>();
+        private readonly List<BattleNode> m_nodes = new List<BattleNode>();
+        private readonly List<bool> m_lefts = new List<bool>();
+
+        public void Add(BattleNodeData data, BattleNode node, bool isleft)
+        {
+            m_datas.Add(data);
+            m_nodes.Add(node);
+            m_lefts.Add(isleft);
+        }
+
+        public IEnumerator Create()
+        {
+            return CreateBattle(null);
+        }
+
+        protected override IEnumerator OnCreateBattle(IBattleArg arg)
+        {
+            for (int i = 0; i < m_nodes.Count; i++)
+            {
+                AddNode(m_datas[i], m_lefts[i], 1, m_nodes[i]);
+            }
+            yield break;
+        }
+    }
+}

@@ -57,11 +57,15 @@ public class GameHost
         Root.AddComponent<RedPointManager>();
         Root.AddComponent<CacheData>();
         Root.AddComponent<BattleManager>();
+        Root.AddComponent<EffectManager>(); // the battles' buffs, effects and pauses
         Root.AddComponent<TaskManager>();
+        Root.AddComponent<TableManager>();
+        Root.AddComponent<BarManager>();
         Root.AddComponent<ChatManager>();
         Root.AddComponent<GuideManager>();
-        Root.AddComponent<BgmHelp>();
+        Root.AddComponent<BgmHelp>().MusicOnAwake = true; // music on at the start, as the settings' music button expects
         Root.AddComponent<PlusinUnitySend>();
+        Root.AddComponent<AutoUpdateManager>(); // GameManager.VersionCheck: GetComponent<AutoUpdateManager>()
         GameManager gm = Root.AddComponent<GameManager>();
 
         net.ServerListUrl = ServerListUrl;
@@ -125,7 +129,53 @@ public class GameHost
             case GameManager.LoginTag:
                 LoginPanel login = CreateSceneScript<LoginPanel>("LoginPanel");
                 login.Config = Resources.Load("Localization/UI") as LocalizationConfig;
+                login.ServerControlPrefab = Resources.Load("UI/ServerControl") as GameObject; // one server of the list
                 login.gameObject.SetActive(true);
+                break;
+            case "Game_RoleCreate": // GameManager.LoginSuccess: no role yet
+                RoleCreatePanel role = CreateSceneScript<RoleCreatePanel>("RoleCreatePanel");
+                role.gameObject.AddComponent<MusicPlayer>(); // RoleCreatePanel: GetComponent<MusicPlayer>()
+                role.FirstName = Resources.Load("Config/FirstName") as ENameConfig;
+                role.SecondName = Resources.Load("Config/SecondName") as ENameConfig;
+                RoleSexChoose sex = AddSceneScript<RoleSexChoose>(role.gameObject, "Sex");
+                sex.gameObject.AddComponent<UICheckbox>();
+                AddSceneScript<UISprite>(sex.gameObject, "F"); // RoleSexChoose: FindChild("F"), FindChild("M")
+                AddSceneScript<UISprite>(sex.gameObject, "M");
+                role.gameObject.SetActive(true);
+                break;
+            case "Game_MapS1": // GameUIManager.Show(ToMapScene), MapController.NextMapClick and BackMapClick
+            case "Game_MapS2":
+            case "Game_MapS3":
+            case "Game_MapS4":
+            case "Game_MapS5":
+                MapController map = CreateSceneScript<MapController>("MapController");
+                Object.DestroyImmediate(map.mapUI.gameObject); // the scene's MapUI object, made below
+                map.mapUI = CreateSceneScript<MapUI>("mapUI");
+                Object.DestroyImmediate(map.mapUI.mapField.gameObject); // MapController sets it to the map it loads
+                map.MapLst = MapPrefabs(map.gameObject);
+                map.mapUI.gameObject.SetActive(true);
+                map.gameObject.SetActive(true);
+                break;
+            case "Game_Battle": // BattleManager.EnterBattle: the field tagged "battle", its buildings and camera
+                BattleField battle = CreateSceneScript<BattleField>("BattleField");
+                battle.gameObject.tag = "battle";
+                battle.gameObject.AddComponent<BattleUI>();
+                BindFields(battle.gameObject, 1);
+                battle.NodeLoader = Resources.Load("Prefabs/NodeLoader") as GameObject;
+                CameraSkillUI closeUp = battle.transform.Find("m_effectUI").GetComponent<CameraSkillUI>();
+                closeUp.transform.parent = null; // the big skill's close-up: its own root, hidden when the battle ends
+                foreach (GameObject roleImg in new[] { closeUp.roleImg, closeUp.roleImg2, closeUp.roleImg3 })
+                {
+                    AddSceneScript<UITexture>(roleImg, "Img"); // CameraSkillUI.SetData
+                }
+                closeUp.SkillLst1 = new Texture[] { new Texture2D() }; // its background frames 0..count
+                BattleBuildings();
+                GameObject camera = new GameObject("Main Camera");
+                camera.tag = "MainCamera";
+                camera.AddComponent<Camera>();
+                camera.AddComponent<GodViewBehivor>();
+                camera.AddComponent<CameraDrag>();
+                battle.gameObject.SetActive(true);
                 break;
             case GameManager.TownTag:
                 TownControl town = CreateSceneScript<TownControl>("home"); // found as "/home"
@@ -136,7 +186,115 @@ public class GameHost
                 }
                 town.gameObject.SetActive(true);
                 break;
+            case "Game_Burning": // GameUIManager.Show(SpecialBattle2), PVEBurningArg.BackLevel
+                GameObject burningCamera = new GameObject("MainCamera"); // BcMapField.Awake: Camera.main's CameraDrag
+                burningCamera.tag = "MainCamera";
+                burningCamera.AddComponent<Camera>();
+                burningCamera.AddComponent<CameraDrag>();
+                BcMapField burningMap = CreateSceneScript<BcMapField>("Map"); // found as "bg/Map"
+                burningMap.transform.parent = new GameObject("bg").transform;
+                Object.DestroyImmediate(burningMap.mainUI.gameObject); // the burning panel, found once shown
+                burningMap.mainUI = null;
+                burningMap.OffsetArr = new Vector3[burningMap.bcNodes.Length]; // a camera stop per stage
+                for (int i = 0; i < burningMap.bcNodes.Length; i++)
+                {
+                    burningMap.bcNodes[i].gameObject.AddComponent<BoxCollider>(); // the stage and box buttons
+                    burningMap.bcBoxs[i].gameObject.AddComponent<BoxCollider>();
+                }
+                burningMap.gameObject.SetActive(true);
+                break;
+            case "Game_Table":
+                CreateSceneScript<TableField>("TableField").gameObject.SetActive(true); // the wheel table scene
+                break;
+            case "Game_TownFriend": // GameManager.OnGetFriendInfo
+                FriendTownControl friendTown = CreateSceneScript<FriendTownControl>("home");
+                AddSceneScript<EffectFriend>(friendTown.gameObject, "Effect"); // FriendTownControl: GetComponentInChildren<EffectFriend>()
+                friendTown.UI.BuildingName.AddComponent<IconOpenFriend>(); // FriendHomeUI: BuildingName.GetComponent<IconOpenFriend>()
+                friendTown.gameObject.SetActive(true);
+                break;
+            case "Game_Def": // GameUIManager.Show(ToDefSecen)
+                BattleDefField defence = CreateSceneScript<BattleDefField>("DefenceManager"); // found as "/DefenceManager"
+                defence.NodeLoader = Resources.Load("Prefabs/NodeLoader") as GameObject; // the saved formation's nodes
+                defence.gameObject.SetActive(true);
+                break;
+            case "Game_Bar": // BarManager.CreateBar, after the bar's drink request
+                CreateSceneScript<BarPanel>("BarPanel").gameObject.SetActive(true); // the bar scene's UI: its Start reads BarManager.winRes
+                break;
         }
+    }
+
+    // The battle scene's buildings (BattleField finds them by name; those the battle has no data for it destroys):
+    // each a BattleNode with HurtAction and a box over its rows; the castles shoot arrows (AIAttackableBuilding with
+    // AttackBuildingCasteLineAction) and carry the meshes that BattleField.OnDrawBg textures.
+    private static void BattleBuildings()
+    {
+        string[] names = { BattleField.TagLeftBoss, BattleField.TagRightBoss, BattleField.TagRightRes1, BattleField.TagRightRes2, BattleField.TagRightWall };
+        Vector3[] positions = { new Vector3(-16f, 0f, -3.5f), new Vector3(22f, 0f, -3.5f), new Vector3(19f, 0f, 0f), new Vector3(19f, 0f, -7f), new Vector3(12f, 0f, -3.5f) };
+        for (int i = 0; i < names.Length; i++)
+        {
+            GameObject go = new GameObject(names[i]);
+            go.AddComponent<BattleNode>();
+            go.AddComponent<HurtAction>();
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            bool castle = names[i] == BattleField.TagLeftBoss || names[i] == BattleField.TagRightBoss;
+            box.center = new Vector3(0f, 2f, 0f);
+            box.size = castle ? new Vector3(3f, 4f, 10f) : new Vector3(2f, 4f, 3f);
+            if (castle)
+            {
+                GameObject ai = new GameObject("ai");
+                ai.transform.parent = go.transform;
+                ai.AddComponent<AIAttackableBuilding>();
+                AttackBuildingCasteLineAction shoot = ai.AddComponent<AttackBuildingCasteLineAction>();
+                shoot.FlyObj = Resources.Load("Prefabs/Arrow") as GameObject;
+                shoot.Offset = new Vector3(1f, 3f, 0f);
+                shoot.Speed = 12f;
+                ai.AddComponent<DeathAction>();
+                ai.AddComponent<StopState>();
+                AddSceneScript<MeshRenderer>(go, "zhu");
+            }
+            if (names[i] == BattleField.TagLeftBoss)
+            {
+                AddSceneScript<MeshRenderer>(go, "wall2");
+            }
+            if (names[i] == BattleField.TagRightWall)
+            {
+                GameObject build = new GameObject("build");
+                build.transform.parent = go.transform;
+                AddSceneScript<MeshRenderer>(build, "wall2");
+            }
+            go.transform.position = positions[i]; // its children with it
+        }
+    }
+
+    // The five maps that MapController instantiates (prefabs, kept under an inactive object): "Map<n>" with its
+    // MapField and a MapNodeUI per normal stage of area n in MapHardConfig, named after the stage id.
+    private static List<GameObject> MapPrefabs(GameObject parent)
+    {
+        GameObject prefabs = new GameObject("MapPrefabs");
+        prefabs.transform.parent = parent.transform;
+        prefabs.SetActive(false);
+        List<GameObject> maps = new List<GameObject>();
+        for (int area = 1; area <= 5; area++)
+        {
+            GameObject go = new GameObject("Map" + area);
+            go.transform.parent = prefabs.transform;
+            List<MapNodeUI> nodes = new List<MapNodeUI>();
+            foreach (MapHardConfigItem stage in ConfigManager.GetConfigs<MapHardConfig>().Datas)
+            {
+                if ((Convert.ToInt32(stage.ID) / 100000) % 100 == area && stage.ID[3] == '1')
+                {
+                    MapNodeUI node = AddSceneScript<MapNodeUI>(go, stage.ID);
+                    foreach (string clip in new[] { "TTZZ_anim_0053", "TTZZ_anim_1165", "TTZZ_anim_1166", "TTZZ_anim_1167" })
+                    {
+                        node.FrameAnim.AddClip(new AnimationClip { name = clip, length = 1f }, clip); // MapNodeUI.PlayDown, PlayStarEff
+                    }
+                    nodes.Add(node);
+                }
+            }
+            go.AddComponent<MapField>().m_nodeUILst = nodes.ToArray(); // its mapUI: set by MapController
+            maps.Add(go);
+        }
+        return maps;
     }
 
     // The scene's object carrying T, still inactive: its null inspector fields that hold a GameObject, Transform or

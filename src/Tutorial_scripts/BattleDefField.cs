@@ -39,6 +39,7 @@ public class BattleDefField : BattleFieldCommon
     //站位 => 节点
     private readonly Dictionary<int, BattleNode> m_posNodes = new Dictionary<int, BattleNode>();
     private NetworkManager m_net;
+    private PvPDefData m_saving;
 
     #endregion
 
@@ -224,7 +225,8 @@ public class BattleDefField : BattleFieldCommon
                 defdata.blackheros.Add(new BlackHeroDefItem { ID = data.HeroID, pos = item.Key });
             }
         }
-        StartCoroutine(m_net.SaveDefData(defdata, res => OnSaveDefDataRes(defdata)));
+        m_saving = defdata;
+        StartCoroutine(m_net.SaveDefData(defdata, OnSaveDefDataRes));
     }
 
     /// <summary>
@@ -266,9 +268,10 @@ public class BattleDefField : BattleFieldCommon
         PlayerData.DefData = DataHelp.GetFormationData(obj);
     }
 
-    private void OnSaveDefDataRes(PvPDefData defdata)
+    //回调按方法名发给本对象(NetworkManager.Require),保存中的阵型记在m_saving
+    private void OnSaveDefDataRes(GameResponseBase res)
     {
-        PlayerData.DefData = defdata;
+        PlayerData.DefData = m_saving;
         Saved = true;
     }
 

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's built-in components that src touches (Collider, BoxCollider, Rigidbody, Light,
 // Renderer, MeshRenderer, SkinnedMeshRenderer, TrailRenderer, ParticleSystem, NavMeshAgent, Material, and the
 // global-namespace NavMeshPathStatus): plain holders of the values that src sets and reads. Nothing is simulated
-// or drawn; ParticleSystem.Play only records that it plays.
+// or drawn; ParticleSystem.Play only records that it plays. A BoxCollider's world box is what Physics rays hit.
+using System;
+
 namespace UnityEngine
 {
     public class Collider : Component
@@ -26,6 +28,53 @@ namespace UnityEngine
 
     public sealed class BoxCollider : Collider
     {
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
+
+        // The world box: position + center, size x the scales of the object and its parents (rotations ignored).
+        internal void GetBounds(out Vector3 min, out Vector3 max)
+        {
+            Vector3 scale = Vector3.one;
+            for (Transform t = transform; (object)t != null; t = t.parent)
+            {
+                scale = new Vector3(scale.x * t.localScale.x, scale.y * t.localScale.y, scale.z * t.localScale.z);
+            }
+            Vector3 half = new Vector3(Math.Abs(size.x * scale.x), Math.Abs(size.y * scale.y), Math.Abs(size.z * scale.z)) * 0.5f;
+            Vector3 c = transform.position + new Vector3(center.x * scale.x, center.y * scale.y, center.z * scale.z);
+            min = c - half;
+            max = c + half;
+        }
+
+        // Ray against the world box (slab test): the distance along the ray where it enters (0 when it starts inside).
+        internal bool IntersectRay(Ray ray, out float enter)
+        {
+            Vector3 min, max;
+            GetBounds(out min, out max);
+            float near = 0f;
+            float far = float.PositiveInfinity;
+            float[] o = { ray.m_Origin.x, ray.m_Origin.y, ray.m_Origin.z };
+            float[] d = { ray.m_Direction.x, ray.m_Direction.y, ray.m_Direction.z };
+            float[] lo = { min.x, min.y, min.z };
+            float[] hi = { max.x, max.y, max.z };
+            for (int i = 0; i < 3; i++)
+            {
+                if (d[i] == 0f)
+                {
+                    if (o[i] < lo[i] || o[i] > hi[i])
+                    {
+                        enter = 0f;
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (lo[i] - o[i]) / d[i];
+                float t2 = (hi[i] - o[i]) / d[i];
+                near = Math.Max(near, Math.Min(t1, t2));
+                far = Math.Min(far, Math.Max(t1, t2));
+            }
+            enter = near;
+            return near <= far;
+        }
     }
 
     public sealed class Rigidbody : Component

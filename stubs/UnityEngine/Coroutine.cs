@@ -2,8 +2,9 @@
 // WaitForSeconds, WaitForEndOfFrame, AsyncOperation). A coroutine runs to its first yield inside StartCoroutine,
 // then EngineLoop resumes it: `yield return null` or a number -> next frame; WaitForSeconds -> after that much
 // scaled virtual time; WaitForEndOfFrame -> at the end of the frame; WWW / AsyncOperation -> when isDone;
-// a Coroutine -> when it has finished; an IEnumerator -> runs it nested, then goes on. A coroutine stops when its
-// behaviour is destroyed or its object deactivated; an exception in it is logged and ends it.
+// a Coroutine -> when it has finished (at once if it already has); an IEnumerator -> runs it nested, then goes on.
+// A coroutine stops when its behaviour is destroyed or its object deactivated; an exception in it is logged and
+// ends it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -127,6 +128,11 @@ namespace UnityEngine
                     {
                         c.m_stack.Push(nested);
                         continue;
+                    }
+                    Coroutine finished = current as Coroutine;
+                    if (finished != null && finished.m_done)
+                    {
+                        continue; // as Unity: a coroutine that has already finished is not waited for
                     }
                     Wait(c, current);
                     return;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's device and input APIs (Screen, SystemInfo, Input, KeyCode, SleepTimeout,
-// Handheld, FullScreenMovieControlMode): fixed plain values of a 960x640 screen with no touch, no mouse button and
-// no key pressed; Handheld.PlayFullScreenMovie plays nothing.
+// Handheld, FullScreenMovieControlMode): fixed plain values of a 960x640 screen with no touch and no key pressed;
+// the left mouse button goes down and up only in the frame of a tap that the host or a test gives (EngineLoop.Tap);
+// Handheld.PlayFullScreenMovie plays nothing.
 namespace UnityEngine
 {
     public static class Screen
@@ -54,14 +55,17 @@ namespace UnityEngine
             return false;
         }
 
+        // The frame of the player's tap (EngineLoop.Tap): the left button goes down and up in it.
+        internal static int s_tapFrame = -1;
+
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && s_tapFrame == EngineLoop.FrameCount;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return button == 0 && s_tapFrame == EngineLoop.FrameCount;
         }
 
         public static bool GetKeyDown(KeyCode key)

@@ -1,6 +1,7 @@
 // Part of the stand-in for the Unity engine: its player loop. EngineLoop is not a Unity type; the host and the
 // tests drive the player through it. It keeps the live scene (every GameObject made with `new` or Instantiate,
-// until destroyed), sends the MonoBehaviour messages and runs a frame: pending Start, FixedUpdate, Update, due
+// until destroyed), sends the MonoBehaviour messages and runs a frame: pending Start, FixedUpdate, the physics
+// contacts (Physics: OnTriggerEnter / OnCollisionEnter), Update, due
 // invokes and coroutines, LateUpdate, end-of-frame coroutines, pending destroys, then a pending
 // Application.LoadLevel (every root object not marked DontDestroyOnLoad is destroyed, Application.loadedLevelName
 // is set and LevelLoaded is called). Time is virtual: each frame lasts FrameTime; while a WWW request is in flight
@@ -46,6 +47,7 @@ namespace UnityEngine
             Time.s_time += Time.deltaTime;
             StartPending();
             SendToStarted("FixedUpdate");
+            Physics.SendContacts();
             SendToStarted("Update");
             Invokes.RunDue();
             Coroutines.RunDue();
@@ -53,6 +55,12 @@ namespace UnityEngine
             Coroutines.RunEndOfFrame();
             DestroyPending();
             LoadPendingLevel();
+        }
+
+        /// <summary>A player's tap on the screen: the left mouse button goes down and up in the next frame.</summary>
+        public static void Tap()
+        {
+            Input.s_tapFrame = FrameCount + 1;
         }
 
         /// <summary>Steps until Application.Quit, `until()` returns true, or maxFrames; returns the frames run.</summary>
@@ -84,7 +92,9 @@ namespace UnityEngine
             s_pendingLevel = null;
             Coroutines.Clear();
             Invokes.Clear();
+            Physics.ClearContacts();
             FrameCount = 0;
+            Input.s_tapFrame = -1;
             QuitRequested = false;
             Time.Reset();
             Application.s_loadedLevelName = "";

@@ -13,7 +13,16 @@
 //       an array or List of those gets 3 elements (field0, field1, field2, under a blank child named after the field,
 //       as a prefab keeps such a group under one parent). Fields of the engine and
 //       library stand-ins (NGUI widgets' own fields) are left as they are. An optional "layer" (a layer name or
-//       number, e.g. "UI") is the prefab's layer, which its bound children share.
+//       number, e.g. "UI") is the prefab's layer, which its bound children share. Optional, as the inspector has them:
+//       "values": {"BoxCollider": {"size": {"x": 1, "y": 2, "z": 1}}, "BattleUIPanel": {"NodePrefab": "Battle/X"}}
+//       sets fields of the prefab's own components (filled as asset fields, before binding); "elements": 5 gives bound
+//       arrays and Lists that many elements; "clips": {"idle11": 1.0} adds clips (name: length) to its Animation;
+//       "children": {"M_star": 5} gives each bound object of that name that many blank children ("0", "1", ...)
+//       or, for a list of names, children of those names, as a prefab's rows hold their items; "components":
+//       {"Btn1": ["UILabel"]} adds those components to each object of that name (widgets that the prefab's object
+//       carries beside the bound one); "depth": 3 binds one level deeper. A field typed as a game script that the
+//       object or one of its parents carries is pointed at that script (a child's field pointing at its panel, as
+//       in the prefab) instead of a new child.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +35,7 @@ namespace UnityEngine
     public static class Resources
     {
         private const int BindDepth = 2;
+        private static int s_bindDepth = BindDepth;
         private const int ListBindCount = 3;
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -72,7 +82,7 @@ namespace UnityEngine
                 JToken scripts = json["scripts"];
                 if (scripts != null)
                 {
-                    return MakePrefab(assetName, scripts, json["layer"]);
+                    return MakePrefab(assetName, scripts, json);
                 }
                 JToken script = json["script"];
                 if (script != null)
@@ -236,9 +246,10 @@ namespace UnityEngine
 
         #region Prefab placeholders
 
-        private static Object MakePrefab(string assetName, JToken scripts, JToken layer)
+        private static Object MakePrefab(string assetName, JToken scripts, JObject json)
         {
             GameObject go = new GameObject(assetName, false);
+            JToken layer = json["layer"];
             if (layer != null)
             {
                 go.layer = layer.Type == JTokenType.String ? LayerMask.NameToLayer((string)layer) : (int)layer;
@@ -259,14 +270,74 @@ namespace UnityEngine
                     }
                 }
             }
-            BindFields(go, 1);
+            JObject values = json["values"] as JObject;
+            if (values != null)
+            {
+                foreach (JProperty component in values.Properties())
+                {
+                    Component c = go.GetComponent(TypeFinder.Find(component.Name));
+                    FillFields(c, c.GetType(), (JObject)component.Value);
+                }
+            }
+            JObject clips = json["clips"] as JObject;
+            if (clips != null)
+            {
+                Animation animation = go.GetComponent<Animation>();
+                foreach (JProperty clip in clips.Properties())
+                {
+                    AnimationClip c = new AnimationClip();
+                    c.name = clip.Name;
+                    c.length = (float)clip.Value;
+                    animation.AddClip(c, clip.Name);
+                }
+            }
+            JToken elements = json["elements"];
+            JToken depth = json["depth"];
+            int count = elements == null ? ListBindCount : (int)elements;
+            s_bindDepth = depth == null ? BindDepth : (int)depth;
+            BindFields(go, 1, count);
+            AddToBound(go.transform, json["children"] as JObject, json["components"] as JObject, count);
+            s_bindDepth = BindDepth;
             return go;
         }
 
-        // Binds the null inspector fields of the game scripts on `go` to blank children.
-        private static void BindFields(GameObject go, int depth)
+        // "children": {"M_star": 5} or {"Lab": ["lab_num1", "lab_num2"]}: each bound object of that name gets that many
+        // blank children ("0", "1", ...) or children of those names; "components": {"Btn1": ["UILabel"]}: each object
+        // of that name gets those components (a game script's fields bound one level).
+        private static void AddToBound(Transform t, JObject children, JObject components, int count)
         {
-            if (depth > BindDepth)
+            foreach (Transform child in t.m_children.ToArray())
+            {
+                AddToBound(child, children, components, count);
+            }
+            JToken kids = children == null ? null : children[t.name];
+            JArray names = kids as JArray;
+            for (int i = 0; kids != null && i < (names != null ? names.Count : (int)kids); i++)
+            {
+                GameObject child = new GameObject(names != null ? (string)names[i] : i.ToString(), false);
+                child.transform.parent = t;
+                child.layer = t.gameObject.layer;
+                AddToBound(child.transform, children, components, count);
+            }
+            JToken scripts = components == null ? null : components[t.name];
+            if (scripts != null)
+            {
+                foreach (JToken script in scripts)
+                {
+                    Type type = TypeFinder.Find((string)script);
+                    t.gameObject.AddComponent(type);
+                    if (!IsStandIn(type))
+                    {
+                        BindFields(t.gameObject, s_bindDepth, count);
+                    }
+                }
+            }
+        }
+
+        // Binds the null inspector fields of the game scripts on `go` to blank children.
+        private static void BindFields(GameObject go, int depth, int count)
+        {
+            if (depth > s_bindDepth)
             {
                 return;
             }
@@ -293,33 +364,55 @@ namespace UnityEngine
                             continue;
                         }
                         Type fieldType = f.FieldType;
-                        if (IsBindable(fieldType))
+                        Component owner = IsStandIn(fieldType) ? null : FindInParents(go.transform, fieldType);
+                        if ((object)owner != null)
                         {
-                            f.SetValue(c, MakeChild(go, f.Name, fieldType, depth));
+                            f.SetValue(c, owner);
+                        }
+                        else if (IsBindable(fieldType))
+                        {
+                            f.SetValue(c, MakeChild(go, f.Name, fieldType, depth, count));
                         }
                         else if (fieldType.IsArray && fieldType.GetArrayRank() == 1 && IsBindable(fieldType.GetElementType()))
                         {
-                            Array array = Array.CreateInstance(fieldType.GetElementType(), ListBindCount);
-                            GameObject group = (GameObject)MakeChild(go, f.Name, typeof(GameObject), depth);
-                            for (int i = 0; i < ListBindCount; i++)
+                            Array array = Array.CreateInstance(fieldType.GetElementType(), count);
+                            GameObject group = (GameObject)MakeChild(go, f.Name, typeof(GameObject), depth, count);
+                            for (int i = 0; i < count; i++)
                             {
-                                array.SetValue(MakeChild(group, f.Name + i, fieldType.GetElementType(), depth), i);
+                                array.SetValue(MakeChild(group, f.Name + i, fieldType.GetElementType(), depth, count), i);
                             }
                             f.SetValue(c, array);
                         }
                         else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>) && IsBindable(fieldType.GetGenericArguments()[0]))
                         {
                             IList list = (IList)Activator.CreateInstance(fieldType);
-                            GameObject group = (GameObject)MakeChild(go, f.Name, typeof(GameObject), depth);
-                            for (int i = 0; i < ListBindCount; i++)
+                            GameObject group = (GameObject)MakeChild(go, f.Name, typeof(GameObject), depth, count);
+                            for (int i = 0; i < count; i++)
                             {
-                                list.Add(MakeChild(group, f.Name + i, fieldType.GetGenericArguments()[0], depth));
+                                list.Add(MakeChild(group, f.Name + i, fieldType.GetGenericArguments()[0], depth, count));
                             }
                             f.SetValue(c, list);
                         }
                     }
                 }
             }
+        }
+
+        // A game script that the object or one of its parents in the prefab carries (a child's field pointing at
+        // its panel, as in the prefab).
+        private static Component FindInParents(Transform t, Type type)
+        {
+            for (; (object)t != null; t = t.m_parent)
+            {
+                foreach (Component c in t.m_gameObject.m_components)
+                {
+                    if (type.IsInstanceOfType(c))
+                    {
+                        return c;
+                    }
+                }
+            }
+            return null;
         }
 
         private static bool IsBindable(Type type)
@@ -338,7 +431,7 @@ namespace UnityEngine
             return assembly == "UnityEngine" || assembly == "NGUI" || assembly == "iTween" || assembly == "Tencent";
         }
 
-        private static object MakeChild(GameObject parent, string name, Type type, int depth)
+        private static object MakeChild(GameObject parent, string name, Type type, int depth, int count)
         {
             GameObject child = new GameObject(name, false);
             child.transform.parent = parent.transform;
@@ -356,7 +449,7 @@ namespace UnityEngine
             {
                 result = child.AddComponent(type);
             }
-            BindFields(child, depth + 1);
+            BindFields(child, depth + 1, count);
             return result;
         }
 

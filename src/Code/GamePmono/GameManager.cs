@@ -361,6 +361,7 @@ public class GameManager : MonoBehaviour, LinKing.IGameManager, INetReciver {
 			rpm.Init();
 			rpm.InitNotice();
 			rpm.InitHeart2();
+			rpm.InitLeijiSign();
 			ChatManager cm = AppRoot.GetInstance<ChatManager>();
 			StartCoroutine(cm.Connect());
 		}
@@ -403,6 +404,7 @@ public class GameManager : MonoBehaviour, LinKing.IGameManager, INetReciver {
 
 	IEnumerator WaitDoLogin(LoginInfo info)
 	{
+	    yield return StartCoroutine(VersionCheck(info));
 	    if (info.Platform != EmPlatform.ACCOUNT || !string.IsNullOrEmpty(info.Token)) {
 		    yield return StartCoroutine(WaitLoginLink(info));
 	    } else
@@ -535,6 +537,7 @@ public class GameManager : MonoBehaviour, LinKing.IGameManager, INetReciver {
             LocalStoreData.ClearAllExceptApp();
 		}
 		m_net.SetSession(response.sessionToken);
+		LocalStoreData.SAccount.Token = response.token;
 		LoginSuccess(response);
 	}
 

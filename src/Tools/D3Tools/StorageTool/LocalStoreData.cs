@@ -121,9 +121,11 @@ public static class LocalStoreData
         Debug.Log("ClearAllExceptAccount");
         string account = SGame.Account;
         string server = SGame.Server;
+        string version = SGame.Version;
         PlayerPrefs.DeleteAll();
         SGame.Account = account;
         SGame.Server = server;
+        SGame.Version = version;
     }
 
 	public static void ClearAllAboutThisAccount()

@@ -185,6 +185,7 @@ public class HeroListPanel : PopUIPanel
         }
         yield return StartCoroutine(PlayerData.WaitGetHero());
         yield return StartCoroutine(PlayerData.WaitGetBagProps());
+        yield return 1; //等ShowInfo交来经验模式
         m_heros = PlayerData.GetAllRedHeros();
         ShowHeros(m_heros);
 

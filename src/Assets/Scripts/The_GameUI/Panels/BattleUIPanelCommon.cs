@@ -175,7 +175,8 @@ public abstract class BattleUIPanelCommon : SUIPanel
             return;
         }
         BlackHeroBattleData blackdata = uidata.Data.Data as BlackHeroBattleData;
-        if (blackdata != null && (int)blackdata.Count <= 0)
+        //布阵时士兵不计数量(BattleUIData.Init清零), 战斗中没有士兵了不能再出
+        if (State == EmState.Battle && blackdata != null && (int)blackdata.Count <= 0)
         {
             return;
         }

@@ -62,6 +62,12 @@ public class BarUIPanel : PopUIPanel {
         instan.GetZPData();
         GoldLab.text = PlayerData.RoleData.gold.ToString();
         LiwuLab.text = PlayerData.Ingot.ToString();
+        StartCoroutine(AppRoot.GetInstance<NetworkManager>().GetDrinkLst(OnDrinkLstRes));
+    }
+
+    void OnDrinkLstRes(SerData.WineQualificationsList obj)
+    {
+        wineData = obj;
     }
 
     void Update()

@@ -41,6 +41,10 @@ public class TaskManager : MonoBehaviour
     /// </summary>
     public List<string> ZhuxianTaskId = new List<string>();
 
+    //应答以方法名送到AppRoot上(NetworkManager.Require), 接取/提交时的参数先记下
+    private bool m_reciveZhuxian;
+    private string m_submitTaskId;
+
     #endregion
 
     #region MonoBehaviour
@@ -74,7 +78,8 @@ public class TaskManager : MonoBehaviour
     /// <param name="isZhuxian">是否主线任务</param>
     public void ReciveTask(string taskId, bool isZhuxian)
     {
-        StartCoroutine(m_net.ReciveTask(taskId, res => OnReciveTaskRes(res, isZhuxian)));
+        m_reciveZhuxian = isZhuxian;
+        StartCoroutine(m_net.ReciveTask(taskId, OnTaskReciveRes));
     }
 
     /// <summary>
@@ -82,23 +87,25 @@ public class TaskManager : MonoBehaviour
     /// </summary>
     public void SubmitTask(string taskId)
     {
-        StartCoroutine(m_net.SubmitTask(taskId, res => OnSubmitTaskRes(taskId, res)));
+        m_submitTaskId = taskId;
+        StartCoroutine(m_net.SubmitTask(taskId, OnTaskSubmitRes));
     }
 
     #endregion
 
     #region 协议接收
 
-    private void OnReciveTaskRes(TaskReciveRes obj, bool isZhuxian)
+    private void OnTaskReciveRes(TaskReciveRes obj)
     {
-        if (isZhuxian && obj.task != null)
+        if (m_reciveZhuxian && obj.task != null)
         {
             AddZhuxianTask(obj.task);
         }
     }
 
-    private void OnSubmitTaskRes(string taskId, TaskSubmitRes obj)
+    private void OnTaskSubmitRes(TaskSubmitRes obj)
     {
+        string taskId = m_submitTaskId;
         ZhuxianTaskId.Remove(taskId);
         if (CacheData.Task_zhuxianRes != null && CacheData.Task_zhuxianRes.tasks != null)
         {

@@ -609,7 +609,7 @@ public class RedPointManager : MonoBehaviour, IMsgLevelUp,IMsgMapNodeComplete
     private void InitLottery()
     {
         Invoke("CheckLottery", 1);
-        StartCoroutine("StartTimeLottery");
+        StartTimeLottery();
     }
 
     public void StartTimeLottery()

@@ -163,7 +163,11 @@ public abstract class BattleFieldCommon : MonoBehaviour
         avatar.Angle = new Vector3(0, isleft ? 90 : -90, 0);
         avatar.Scale = new Vector3(data.Size, data.Size, data.Size);
         yield return StartCoroutine(avatar.CreateModel(data.ModelID, false));
-        yield return StartCoroutine(avatar.AddAI(data.DefaultModel));
+        if (this is BattleField)
+        {
+            //布阵战场上的节点不战斗,不加AI(同BattleUIPanelCommon.WaitDrag)
+            yield return StartCoroutine(avatar.AddAI(data.DefaultModel));
+        }
         avatar.PlayAni(EmAnimation.Idle11);
         loader.collider.enabled = true;
     }

@@ -47,7 +47,7 @@ public class BattleNode : MonoBehaviour
     public float DeadDelay = 2f;
 
     /// <summary>
-    /// 每秒回怒
+    /// 每秒回怒（预制上设置，Buff 可加减）
     /// </summary>
     public float sencodAngry;
 
@@ -244,8 +244,6 @@ public class BattleNode : MonoBehaviour
         AtkAreaY = data.AtkAreaY;
         AtkRate = data.AtkRate;
         Angry = data.Angry;
-        sencodAngry = data.SecondAngry;
-        attAngry = data.AttAngry;
         gameObject.tag = isleft ? "leftTeam" : "rightTeam";
         m_ai = GetComponentInChildren<BattleNodeAI>();
         if (m_ai != null)

@@ -80,9 +80,12 @@ public class PVESpecialBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
         set;
     }
 
+    /// <summary>
+    /// 己方主城（与其他战斗一样按主城等级）：战场开始时重启左右主城
+    /// </summary>
     public BattleNodeData Home
     {
-        get { return null; }
+        get { return BattleNodeGenerater.GetDataFrom(EmBuildType.Castle, LocalStoreData.SBuilding != null ? LocalStoreData.SBuilding.GetBuildingLevel("101001") : 0); }
     }
 
 

@@ -87,6 +87,7 @@ public class BcMapField : MonoBehaviour
         }
         else
         {
+            AppRoot.GetInstance<GameUIManager>().ShowBCMap();
             GameObject bruningInit = GameObject.Find("UI/Camera/Panel/burning");
             mainUI = bruningInit.GetComponent<BruningUIPanel>();
             if (m_bm.BurningInfo.resetCount == 0)

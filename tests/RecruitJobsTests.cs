@@ -1,0 +1,524 @@
+// Issue 8, jobs 20 to 24: the bar (drink with a hero, the bar scene), the recruit hall, hiring a friend's hero in the
+// battle preparation, the lottery (free, one and ten draws) and the shop. Each starts from the host logged in online
+// against stubs/GameServer and reaching the town, taps the job's main-UI button, then the buttons of the panel (its own
+// handlers, as their UIButtonMessage sends them), and reads the result: the request the server logged, PlayerData,
+// LocalStoreData, the panel shown. Where a blank placeholder lacks what the game's prefab has at a path (a grid that the
+// panel finds by name, a list item's parts), the test completes the cached prefab before the panel is made.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using GameData;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    public class RecruitJobsTests
+    {
+        private const string ServerConf = "{\"recommend\":[\"1\"],\"server_list\":[{\"id\":\"1\",\"name\":\"test\",\"api\":\"http://127.0.0.1:{{port}}/game\",\"socket_host\":\"127.0.0.1\",\"socket_port\":{{socket_port}},\"ver\":\"\",\"needUpdate\":false,\"updateUrl\":\"\"}]}";
+        private const string Role = "\"role\":{\"uid\":\"20002\",\"r_name\":\"online\",\"sex\":1,\"level\":5,\"gold\":4321,\"food\":678,\"gold_bond\":3000,\"tokens\":0,\"energy\":40,\"energy_max\":60}";
+        private const string Player = "\"general\":{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":5,\"quality\":1,\"star_level\":1}";
+
+        private readonly Dictionary<string, string> m_answers = new Dictionary<string, string>
+        {
+            { "serverconf.json", ServerConf },
+            { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\"," + Role + "," + Player + ",\"lottery_info\":{\"freeCount\":0,\"freeLastTime\":0,\"goldLastTime\":100}}" },
+            { "build.getBuild.json", "{\"state\":0,\"build\":{\"build_id\":{{build_id}},\"build_level\":1}}" },
+            { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1}}}" },
+        };
+        private readonly List<string> m_requests = new List<string>();
+        private GameHost m_host;
+
+        #region 20 bar
+
+        [Fact]
+        public void BarDrinkRequestTakesTheHeroIntoTheBarSceneAndBackToTown()
+        {
+            m_answers["wine.wineQualificationsList.json"] = "{\"state\":0,\"list\":[{\"general_id\":4200034,\"time\":600}]}";
+            m_answers["wine.startWine.json"] = "{\"state\":0,\"wineState\":{\"uid\":\"20002\",\"role_wine\":678,\"general_id\":{{general_id}},\"general_wine\":0,\"general_wine_max\":300}}";
+            using (Town())
+            {
+                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI, BarPrefab);
+                Assert.True(Sent("api=wine&c=wineQualificationsList"));
+
+                bar.SendMessage("OnDrinkClick");
+                m_host.Run(300, () => Application.loadedLevelName == "Game_Bar" && Object.FindObjectOfType<BarPanel>() != null);
+
+                Assert.True(Sent("api=wine&c=startWine&general_id=4200034&type=1"));
+                Assert.Equal(4200034, AppRoot.GetInstance<BarManager>().winRes.general_id);
+                BarPanel scene = Object.FindObjectOfType<BarPanel>();
+                m_host.Run(2);
+                Assert.True(scene.BuyHeroBtn.activeSelf); // 关羽 can be bought (ModelData CanBuy 1)
+
+                scene.SendMessage("OnCloseBtnClick");
+                m_host.Run(300, () => m_host.TownShown);
+                Assert.True(m_host.TownShown);
+            }
+        }
+
+        [Fact]
+        public void BarDrinkErrorStaysInTownAndAHeroNotForSaleHidesTheBuyButton()
+        {
+            m_answers["wine.wineQualificationsList.json"] = "{\"state\":0,\"list\":[{\"general_id\":4200034,\"time\":600}]}";
+            m_answers["wine.startWine.json"] = "{\"state\":5}";
+            using (Town())
+            {
+                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI, BarPrefab);
+                bar.SendMessage("OnDrinkClick");
+                m_host.Run(100, () => Sent("api=wine&c=startWine"));
+                m_host.Run(60);
+                Assert.Null(AppRoot.GetInstance<BarManager>().winRes);
+                Assert.Equal(GameManager.TownTag, Application.loadedLevelName);
+
+                m_answers["wine.startWine.json"] = "{\"state\":0,\"wineState\":{\"general_id\":4100001}}"; // ModelData CanBuy 0
+                bar.SendMessage("OnDrinkClick");
+                m_host.Run(300, () => Object.FindObjectOfType<BarPanel>() != null);
+                m_host.Run(2);
+                Assert.False(Object.FindObjectOfType<BarPanel>().BuyHeroBtn.activeSelf);
+            }
+        }
+
+        #endregion
+
+        #region 21 recruit hall
+
+        [Fact]
+        public void RecruitHallBuysTheSelectedHeroForWine()
+        {
+            m_answers["wine.buyGeneral.json"] = "{\"state\":0,\"general\":{\"uid\":\"20002\",\"general_id\":{{general_id}},\"level\":1,\"quality\":1,\"star_level\":1}}";
+            using (Town())
+            {
+                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI, RecruitHallPrefab);
+                m_host.Run(100, () => hall.Roles.Count > 0);
+                Assert.Equal(new[] { "4200034", "4200035" }, hall.Roles.ConvertAll(r => r.name)); // ShueishaData rows not owned
+                Assert.Equal("关羽", hall.m_name.text);
+                Assert.Equal("3", hall.WineText.text); // ModelData DrinkMaxCount
+
+                hall.SendMessage("OnStartDrink");
+                m_host.Run(100, () => PlayerData.GetRedHero(4200034) != null);
+                m_host.Run(5);
+
+                Assert.True(Sent("api=wine&c=buyGeneral&general_id=4200034"));
+                Assert.NotNull(PlayerData.GetRedHero(4200034));
+                Assert.Equal(678 - 3, PlayerData.Food);
+                Assert.Equal(1, LocalStoreData.SSoftBoot.GetInt("SoftBoot_bar_zhaomu"));
+                Assert.Equal("关羽", Object.FindObjectOfType<BarWinUIPanel>().Name.text);
+                Assert.Equal(new[] { "4200035" }, hall.Roles.ConvertAll(r => r.name));
+            }
+        }
+
+        [Fact]
+        public void RecruitHallRefusesAHeroAboveTheRankOrWithoutTheWine()
+        {
+            using (Town())
+            {
+                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI, RecruitHallPrefab);
+                m_host.Run(100, () => hall.Roles.Count > 0);
+
+                hall.SendMessage("OnSelectRoleClick", hall.Roles[1]); // 张飞: ShueishaData CheckPoint 2, RankData 伍长 needs 100 tokens
+                Assert.Equal("需要官职：伍长", hall.LockText.text);
+                hall.SendMessage("OnStartDrink");
+                m_host.Run(5);
+                Assert.Equal("条件不足无法购买", Object.FindObjectOfType<ConfirmPanel>().LbMsg.text);
+
+                PlayerData.RoleData.food = 2; // 关羽 takes 3
+                hall.SendMessage("OnSelectRoleClick", hall.Roles[0]);
+                hall.SendMessage("OnStartDrink");
+                m_host.Run(30);
+
+                Assert.False(Sent("c=buyGeneral"));
+                Assert.Null(PlayerData.GetRedHero(4200034));
+            }
+        }
+
+        #endregion
+
+        #region 22 hire a friend's hero
+
+        [Fact]
+        public void FriendsHeroIsHiredInTheBattlePreparationAndJoinsTheBattle()
+        {
+            m_answers["cps.getMaxCpid.json"] = "{\"state\":0,\"maxCpid_Normal\":10110008}";
+            m_answers["employ.getEmploys.json"] = "{\"state\":0,\"infos\":[" + Employ("friend", true, "30003", 4200035, 800) + "]}";
+            using (Town())
+            {
+                HeroIntoBattlePanel team = Preparation();
+                Assert.True(team.panel2.activeSelf); // friends help from stage 10110007 on
+                FriendBattleControl friend = Object.FindObjectOfType<FriendBattleControl>();
+                Assert.Equal("friend", friend.LabRoleName.text);
+
+                team.OnFriendSelectBtnClick(friend.gameObject);
+                team.SendMessage("OnAtkBtnClick", team.gameObject);
+                m_host.Run(600, () => Object.FindObjectOfType<BattleField>() != null && Object.FindObjectOfType<BattleField>().Arg != null);
+
+                Assert.True(Sent("api=employ&c=decideEmploy&target_uid=30003&target_general_id=4200035"));
+                RedHeroData hired = ((PVEBattleArg)Object.FindObjectOfType<BattleField>().Arg).Employe;
+                Assert.Equal(4200035, hired.BattleData.GeneralID);
+                Assert.Equal("30003", hired.BattleData.Uid);
+            }
+        }
+
+        [Fact]
+        public void StrangersHeroCostsGoldForItsPowerAndOnlyOneHelperJoins()
+        {
+            m_answers["employ.getEmploys.json"] = "{\"state\":0,\"infos\":[" + Employ("stranger", false, "30004", 4200034, 60000) + "," + Employ("friend", true, "30003", 4200035, 60000) + "," + Employ("other", false, "30005", 4200034, 900) + "]}";
+            using (Town())
+            {
+                HeroIntoBattlePanel team = Preparation();
+                Assert.False(team.panel2.activeSelf); // stage 0: the friend list stays hidden
+                FriendBattleControl[] helpers = team.GetComponentsInChildren<FriendBattleControl>(true);
+                Assert.Equal(6000, helpers[0].Gold); // power / 10 > 4321 gold
+
+                team.OnFriendSelectBtnClick(helpers[0].gameObject);
+                Assert.Equal(0, team.grid_friend.transform.childCount);
+                team.OnFriendSelectBtnClick(helpers[1].gameObject); // a friend's hero is free
+                team.OnFriendSelectBtnClick(helpers[2].gameObject);
+
+                HeroControl joined = team.grid_friend.GetComponentInChildren<HeroControl>();
+                Assert.Equal(1, team.grid_friend.transform.childCount);
+                Assert.Equal("30003", joined.Data.BattleData.Uid);
+            }
+        }
+
+        [Fact]
+        public void LentHeroIsSwappedInTheHireListAndTakenBackWithItsCommission()
+        {
+            m_answers["general.getGeneral.json"] = "{\"state\":0,\"generals\":{\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1,\"state\":2},\"2\":{\"uid\":\"20002\",\"general_id\":4200034,\"level\":2,\"quality\":1,\"star_level\":1}}}";
+            using (Town())
+            {
+                m_host.Run(100, () => PlayerData.GetRedHero(4200034) != null);
+                // a hire slot of the friends panel (FriendFindPanel.CreateEmployUI): 4200033 lent, 2 hires, 150 gold earned
+                EmployUI slot = Part(new GameObject("EmployControl"), null, typeof(EmployUI)).GetComponent<EmployUI>();
+                slot.SetEmployUI(new GameObject("friendui"));
+                slot.SetData("4200033", 150, 2, PlayerData.GetRedHero(4200033));
+
+                slot.OnImgBtnClick();
+                m_host.Run(100, () => Object.FindObjectOfType<EmployListUI>() != null);
+                EmployListUI row = Object.FindObjectOfType<EmployListUI>(); // the heroes not lent: 4200034
+                row.OnClickEmploy(row.imgSp1.gameObject);
+                m_host.Run(100, () => Sent("c=registerEmploy"));
+
+                Assert.True(Sent("api=employ&c=unRegisterEmploy&general_id=4200033"));
+                Assert.True(Sent("api=employ&c=registerEmploy&general_id=4200034"));
+                Assert.Equal(2, PlayerData.GetRedHero(4200034).BattleData.State);
+                Assert.Equal(0, PlayerData.GetRedHero(4200033).BattleData.State);
+
+                slot.SetData("4200034", 150, 2, PlayerData.GetRedHero(4200034));
+                slot.OnRemoveHeroClick();
+                m_host.Run(100, () => Sent("general_id=4200034") && Sent("c=acquireCommission"));
+
+                Assert.True(Sent("api=employ&c=acquireCommission&general_id=4200034"));
+                Assert.Equal(4321 + 150, PlayerData.Gold);
+                Assert.Equal(0, PlayerData.GetRedHero(4200034).BattleData.State);
+            }
+        }
+
+        #endregion
+
+        #region 23 lottery
+
+        [Fact]
+        public void LotteryFreeOneAndTenDraws()
+        {
+            using (Town())
+            {
+                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery, LotteryPrefab);
+                Assert.Equal("今日免费次数剩余5/5", lottery.Lab_des1.text);
+
+                m_answers["lottery.lottery.json"] = "{\"state\":0,\"items\":[{\"b_index\":20,\"item_id\":\"5500060\",\"item_count\":2}],\"itemCounts\":[2],\"rewards\":[" + Reward(5500060, 0) + "],\"gold\":0}";
+                Draw(lottery, 1);
+                Assert.Equal(1, AppRoot.GetInstance<RedPointManager>().Lottery_res.freeCount);
+                Assert.Equal(2, PlayerData.GetPropByIndex(20).Count);
+                Assert.Equal("获得经验丹（小）*2", lottery.Lof.Lab_Des.text);
+                Assert.Equal(4321, PlayerData.Gold);
+                lottery.OnCloseOneFa();
+
+                m_answers["lottery.lottery.json"] = "{\"state\":0,\"rewards\":[" + Reward(4200035, 1) + "],\"generals\":[{\"uid\":\"20002\",\"general_id\":4200035,\"level\":1,\"quality\":1,\"star_level\":1}],\"gold_b2\":280}";
+                Draw(lottery, 2);
+                Assert.Equal(3000 - 280, PlayerData.Ingot);
+                Assert.Equal("张飞", lottery.Lbw.Name.text);
+                Assert.NotNull(PlayerData.GetRedHero(4200035));
+                lottery.CloseGetHeroPanel();
+
+                string rewards = Reward(5500060, 0);
+                for (int i = 1; i < 10; i++)
+                {
+                    rewards += "," + Reward(5500060, 0);
+                }
+                m_answers["lottery.lottery.json"] = "{\"state\":0,\"items\":[{\"b_index\":20,\"item_id\":\"5500060\",\"item_count\":12}],\"rewards\":[" + rewards + "]}";
+                Draw(lottery, 3);
+                m_host.Run(400, () => lottery.Ltf.Two_btn.activeSelf); // the ten cards turned one by one
+                Assert.Equal(3000 - 280 - 2500, PlayerData.Ingot);
+                Assert.Equal(12, PlayerData.GetPropByIndex(20).Count);
+                Assert.True(lottery.Ltf.Two_btn.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void FreeDrawWaitsForItsTimeAndPaidDrawsNeedTheirPrice()
+        {
+            m_answers["user.json"] = m_answers["user.json"].Replace("\"freeLastTime\":0", "\"freeLastTime\":3");
+            m_answers["lottery.lottery.json"] = "{\"state\":0,\"rewards\":[" + Reward(5500060, 0) + "]}";
+            using (Town())
+            {
+                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery, LotteryPrefab);
+                PlayerData.RoleData.gold_bond = 100;
+                foreach (string button in new[] { "btn_bf1", "btn_bf2", "btn_bf3" })
+                {
+                    lottery.OnClickBf(new GameObject(button)); // 10000 gold (4321), 280 ingots, 2500 ingots (100)
+                }
+                m_host.Run(30);
+                Assert.False(Sent("c=lottery&type"));
+                Assert.True(Shown("金币不足10000"));
+
+                m_host.Run(200, () => AppRoot.GetInstance<RedPointManager>().Lottery_res.freeLastTime <= 0); // the free draw's countdown
+                Draw(lottery, 1);
+                Assert.Equal(4321, PlayerData.Gold);
+            }
+        }
+
+        #endregion
+
+        #region 24 shop
+
+        [Fact]
+        public void ShopListsATabAndBuysItemsForIngots()
+        {
+            m_answers["shop.shopItems.json"] = ShopItems;
+            m_answers["shop.buy.json"] = "{\"state\":0,\"bagItem\":{\"b_index\":21,\"item_id\":\"5500060\",\"item_count\":{{count}}}}";
+            using (Town())
+            {
+                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi, ShopPrefab);
+                Assert.Equal("3000", shop.Lab_gold.text);
+                ShopControl item = OpenTab(shop);
+                Assert.Equal("经验丹（小）", item.Lab_name.text);
+                Assert.Equal("20", item.Lab_cost.text);
+
+                shop.OnClickBuy(item.transform.Find("btn_buy").gameObject);
+                shop.yijianBuy.OnPress(1);
+                Assert.Equal("40", shop.yijianBuy.Lab_cost.text);
+                shop.yijianBuy.yijianTure();
+                m_host.Run(100, () => PlayerData.GetPropByIndex(21) != null);
+
+                Assert.True(Sent("api=shop&c=buy&shop_id=11&tag_id=2&count=2"));
+                Assert.Equal(2, PlayerData.GetPropByIndex(21).Count);
+                Assert.Equal(3000 - 40, PlayerData.Ingot);
+                Assert.Equal("2960", shop.Lab_gold.text);
+            }
+        }
+
+        [Fact]
+        public void ShopCountStopsAtWhatTheIngotsPayAndAFailedBuyCostsNothing()
+        {
+            m_answers["shop.shopItems.json"] = ShopItems;
+            m_answers["shop.buy.json"] = "{\"state\":7}";
+            using (Town())
+            {
+                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi, ShopPrefab);
+                ShopControl item = OpenTab(shop);
+                PlayerData.RoleData.gold_bond = 50;
+
+                shop.OnClickBuy(item.transform.Find("btn_buy").gameObject);
+                shop.yijianBuy.OnPress(5);
+                Assert.Equal("2", shop.yijianBuy.Lab_num.text); // 50 / 20
+                shop.yijianBuy.yijianTure();
+                m_host.Run(100, () => Sent("c=buy"));
+                m_host.Run(10);
+
+                Assert.Equal(50, PlayerData.Ingot);
+                Assert.Null(PlayerData.GetPropByIndex(21));
+            }
+        }
+
+        #endregion
+
+        #region Helpers
+
+        // The host logged in online against the stand-in server (answers: m_answers), in the town with its main UI.
+        private GameServer.Server Town()
+        {
+            GameServer.Server server = GameServer.Server.Start(0, 0, m_answers, line => { lock (m_requests) { m_requests.Add(line); } });
+            EngineLoop.PrefsPath = Path.Combine(Path.GetTempPath(), "jobs8a-prefs-" + Environment.ProcessId + ".json");
+            File.Delete(EngineLoop.PrefsPath);
+            m_host = new GameHost { ServerListUrl = "http://127.0.0.1:" + server.Port + "/serverconf/?pf={0}&area={1}" };
+            m_host.Start();
+            m_host.Run(1800, () => m_host.TownShown);
+            Assert.True(m_host.TownShown);
+            m_host.Run(30);
+            return server;
+        }
+
+        // Taps a main-UI button and returns the panel it shows, once started; `prefab` completes the cached prefab first.
+        private T Tap<T>(EmMainUIBtnFuncType button, Action prefab = null) where T : Component
+        {
+            if (prefab != null)
+            {
+                prefab();
+            }
+            m_host.TapMainUIButton(button);
+            m_host.Run(100, () => Object.FindObjectOfType<T>() != null);
+            m_host.Run(30);
+            return Object.FindObjectOfType<T>();
+        }
+
+        private bool Sent(string query)
+        {
+            lock (m_requests)
+            {
+                return m_requests.Exists(r => r.Contains(query));
+            }
+        }
+
+        private bool Shown(string word)
+        {
+            return Array.Exists(Object.FindObjectsOfType<UILabel>(), l => l.text == word);
+        }
+
+        private static string Employ(string role, bool friend, string uid, int hero, int power)
+        {
+            return "{\"roleName\":\"" + role + "\",\"isFriend\":" + (friend ? "true" : "false") + ",\"general\":{\"uid\":\"" + uid + "\",\"general_id\":" + hero + ",\"level\":10,\"quality\":2,\"star_level\":2,\"fight_power\":" + power + "}}";
+        }
+
+        private static string Reward(int item, int hero)
+        {
+            return "{\"lottery_id\":1,\"type\":1,\"item_id\":" + item + ",\"count\":1,\"is_general\":" + hero + "}";
+        }
+
+        private const string ShopItems = "{\"state\":0,\"shopItems\":{\"1\":{\"shop_id\":\"11\",\"tag_id\":\"{{tag_id}}\",\"name\":\"经验丹（小）\",\"gold_bond\":\"20\",\"tokens\":\"0\",\"gold\":\"0\",\"item_id\":\"5500060\",\"item_count\":\"1\",\"state\":\"1\"}}}";
+
+        // The battle preparation of a daily battle (stage 10110003): the daily battles' panel, its stage button.
+        private HeroIntoBattlePanel Preparation()
+        {
+            DayBattlePanel daily = Tap<DayBattlePanel>(EmMainUIBtnFuncType.DialyBattle, TeamPrefab);
+            daily.SendMessage("OnBattleHardBtnClick", new GameObject("10110003"));
+            m_host.Run(100, () => Sent("c=getEmploys"));
+            m_host.Run(5);
+            return Object.FindObjectOfType<HeroIntoBattlePanel>();
+        }
+
+        // A draw button of the lottery tapped and answered.
+        private void Draw(LotteryPanel lottery, int type)
+        {
+            lottery.OnClickBf(new GameObject("btn_bf" + type));
+            m_host.Run(100, () => Sent("c=lottery&type=" + type));
+            m_host.Run(10);
+            Assert.True(Sent("c=lottery&type=" + type));
+        }
+
+        // The shop's items tab (its checkbox "btn_1") tapped: the list of tag 2 asked for and its first item.
+        private ShopControl OpenTab(ShopPanel shop)
+        {
+            UICheckbox tab = new GameObject("btn_1").AddComponent<UICheckbox>();
+            tab.isChecked = true;
+            shop.SendMessage("OnOperationSelect", tab);
+            m_host.Run(100, () => Sent("api=shop&c=shopItems&tag_id=2"));
+            m_host.Run(5);
+            return shop.m_listTwoPanel.GetComponentInChildren<ShopControl>();
+        }
+
+        // As the game's prefab: the bar's tip label, which the bar finds by its path.
+        private static void BarPrefab()
+        {
+            Part(Prefab<BarUIPanel>("barui").gameObject, "Left/Lab/lab_tip", typeof(UILabel));
+        }
+
+        // As the game's prefab: the hall's role grid (UIGrid) and its rank flags (UISprite).
+        private static void RecruitHallPrefab()
+        {
+            ShueishaPanel hall = Prefab<ShueishaPanel>("jiyingsheui");
+            Part(hall.m_roleGrid, null, typeof(UIGrid));
+            Part(hall.Bg5, null, typeof(UISprite));
+            Part(hall.Xiaoguanjie, null, typeof(UISprite));
+        }
+
+        // As the game's prefab: the ten marks of the special ratio, the ten cards of the ten draws (named 0 to 9, as
+        // LotteryTenFaControll places itself by its name); the one-draw and ten-draw parts point at the panel.
+        private static void LotteryPrefab()
+        {
+            LotteryPanel lottery = Prefab<LotteryPanel>("Lotteryui");
+            LotteryTenFaControll[] cards = new LotteryTenFaControll[10];
+            for (int i = 0; i < 10; i++)
+            {
+                Part(lottery.Grid_SpecialRatio.gameObject, "mark" + i);
+                cards[i] = Part(lottery.Ltf.gameObject, i.ToString(), typeof(LotteryTenFaControll)).GetComponent<LotteryTenFaControll>();
+                cards[i].Lp = lottery;
+            }
+            lottery.Ltf.Ltfc = cards;
+            lottery.Lof.Lp = lottery;
+        }
+
+        // As the game's prefab: each list's grid, the item's buy button and icon (which send to the panel), the
+        // one-click buy part pointing at the panel and its -, +, max buttons with their colliders.
+        private static void ShopPrefab()
+        {
+            ShopPanel shop = Prefab<ShopPanel>("shopui");
+            foreach (UIPanel list in new[] { shop.m_listOnePanel, shop.m_listTwoPanel, shop.m_listThreePanel, shop.m_listFourPanel, shop.m_listFivePanel })
+            {
+                Part(list.gameObject, "grid", typeof(UIGrid));
+            }
+            Part(shop.shopControl, "btn_buy", typeof(UIForwardEvents), typeof(UIButtonMessage));
+            Part(shop.shopControl, "spr_icon", typeof(UIForwardEvents), typeof(UIButtonMessage), typeof(UISprite));
+            shop.yijianBuy.Shop_panel = shop;
+            foreach (UISprite button in shop.yijianBuy.Spr_Minus_Add_Max)
+            {
+                Part(button.gameObject, null, typeof(BoxCollider));
+            }
+        }
+
+        // As the game's prefab: the grids of the hero list and the friend list.
+        private static void TeamPrefab()
+        {
+            HeroIntoBattlePanel team = Prefab<HeroIntoBattlePanel>("teamui");
+            Part(team.panel1, "grid", typeof(UIGrid));
+            Part(team.panel2, "grid", typeof(UIGrid));
+            Prefab<FriendBattleControl>("FriendBattleControl").Frame.gameObject.SetActive(false);
+            Prefab<HeroControl>("HeroControl").Frame.gameObject.SetActive(false);
+        }
+
+        private static T Prefab<T>(string ui) where T : Component
+        {
+            return ((GameObject)Resources.Load("UI/" + ui)).GetComponent<T>();
+        }
+
+        // The object at `path` under `parent` (made if missing) carrying the scripts; a game script's NGUI widget and
+        // GameObject fields that are null are bound to blank children, as the prefab has them.
+        private static GameObject Part(GameObject parent, string path, params Type[] scripts)
+        {
+            GameObject go = parent;
+            foreach (string name in string.IsNullOrEmpty(path) ? new string[0] : path.Split('/'))
+            {
+                Transform t = go.transform.Find(name);
+                if (t == null)
+                {
+                    t = new GameObject(name).transform;
+                    t.parent = go.transform;
+                }
+                go = t.gameObject;
+            }
+            foreach (Type script in scripts)
+            {
+                Component c = go.GetComponent(script) ?? go.AddComponent(script);
+                foreach (FieldInfo f in script.Assembly == typeof(GameManager).Assembly ? script.GetFields(BindingFlags.Instance | BindingFlags.Public) : new FieldInfo[0])
+                {
+                    Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    if (f.GetValue(c) != null || (t != typeof(GameObject) && t.Assembly != typeof(UIWidget).Assembly))
+                    {
+                        continue;
+                    }
+                    Array widgets = Array.CreateInstance(t, f.FieldType.IsArray ? 5 : 1);
+                    for (int i = 0; i < widgets.Length; i++)
+                    {
+                        GameObject w = Part(go, f.FieldType.IsArray ? f.Name + "/" + i : f.Name);
+                        widgets.SetValue(t == typeof(GameObject) ? w : (object)w.AddComponent(t), i);
+                    }
+                    f.SetValue(c, f.FieldType.IsArray ? widgets : widgets.GetValue(0));
+                }
+            }
+            return go;
+        }
+
+        #endregion
+    }
+}

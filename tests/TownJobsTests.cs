@@ -1,0 +1,648 @@
+// Issue 6, jobs 7 to 12 (the town): each job runs from the start (GameHost online against stubs/GameServer, logged in
+// as the answers below say: level 3, gold 1020, food 875, ingot 100, energy 60/60, every building at level 1) through
+// the game's own code, on the taps that the player gives (a main-UI button, the button of an open panel, sent to the
+// panel's handler as its UIButtonMessage would), to its result: PlayerData, LocalStoreData, RedPointManager, a request
+// sent (the server's log), a panel or word shown. The scene objects that the host does not make (building nodes, the
+// resource node, the building sprites) and prefab values that a blank placeholder cannot carry (a button's named
+// children, a slider's soldier id) are added here, as the scene and the prefab have them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    public class TownJobsTests
+    {
+        #region The town
+
+        // The answers of a town start; a test adds or replaces some.
+        private static Dictionary<string, string> Answers(params string[] more)
+        {
+            Dictionary<string, string> answers = new Dictionary<string, string>
+            {
+                { "serverconf.json", "{\"recommend\":[\"1\"],\"server_list\":[{\"id\":\"1\",\"name\":\"test\",\"api\":\"http://127.0.0.1:{{port}}/game\",\"socket_host\":\"127.0.0.1\",\"socket_port\":{{socket_port}},\"ver\":\"\",\"needUpdate\":false,\"updateUrl\":\"\"}]}" },
+                { "user.json", "{\"state\":0,\"uid\":\"10001\",\"sessionToken\":\"s-1\",\"isSign\":0,\"role\":{\"uid\":\"10001\",\"r_name\":\"test\",\"sex\":1,\"level\":3,\"gold\":1020,\"food\":875,\"gold_bond\":100,\"energy\":60,\"energy_max\":60,\"league_name\":\"\"},\"general\":{\"general_id\":4999000,\"level\":3,\"quality\":1,\"star_level\":1,\"hp_max\":1000}}" },
+                { "cps.getMaxCpid.json", "{\"state\":0,\"maxCpid_Normal\":10110003}" },
+                { "build.getBuild.json", "{\"state\":0,\"build\":{\"build_id\":{{build_id}},\"build_level\":1},\"buildResources\":{\"gold\":120,\"food\":0}}" },
+                { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"4999000\":{\"general_id\":4999000,\"level\":3,\"quality\":1,\"star_level\":1,\"hp_max\":1000},\"4200033\":{\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1,\"hp_max\":1000}},\"blackGenerals\":{\"4100001\":{\"general_id\":4100001,\"type\":4100001,\"level\":1,\"count\":3}}}" },
+            };
+            for (int i = 0; i + 1 < more.Length; i += 2)
+            {
+                answers[more[i]] = more[i + 1];
+            }
+            return answers;
+        }
+
+        // The game started online and shown in its town; the server's log of the requests it got.
+        private sealed class Town : IDisposable
+        {
+            public GameHost Host;
+            public GameServer.Server Server;
+            public readonly List<string> Log = new List<string>();
+
+            public bool Sent(string request)
+            {
+                lock (Log)
+                {
+                    return Log.Any(line => line.Contains(request));
+                }
+            }
+
+            public void Run(int frames, Func<bool> until = null)
+            {
+                Host.Run(frames, until);
+            }
+
+            public void Dispose()
+            {
+                Server.Dispose();
+            }
+        }
+
+        // `prefabs` runs before the first frame, while the placeholders loaded by then are the ones the game will use.
+        private static Town StartTown(Dictionary<string, string> answers, Action prefabs = null)
+        {
+            Town town = new Town();
+            town.Server = GameServer.Server.Start(0, 0, answers, line => { lock (town.Log) { town.Log.Add(line); } });
+            EngineLoop.PrefsPath = Path.Combine(Path.GetTempPath(), "town-prefs-" + Environment.ProcessId + ".json");
+            File.Delete(EngineLoop.PrefsPath);
+            PlayerData.DefData = null; // a new player process: no formation fetched yet
+            PlayerData.Dict_System = null;
+            PlayerData.Dict_Normal = null;
+            PlayerData.Bofang_system = null;
+            PlayerData.Bofang_normal = null;
+            town.Host = new GameHost { Account = "tester", ServerListUrl = "http://127.0.0.1:" + town.Server.Port + "/serverconf/?pf={0}&area={1}" };
+            town.Host.Start();
+            if (prefabs != null)
+            {
+                prefabs();
+            }
+            town.Run(1800, () => town.Host.TownShown);
+            Assert.True(town.Host.TownShown);
+            town.Run(150); // the loading screen closes, RedPointManager.Init (1 s after)
+            return town;
+        }
+
+        // The words that GameUIManager.ShowWord shows now.
+        private static List<string> Words()
+        {
+            return Object.FindObjectsOfType<RiseWord>().Select(w => w.Label.text).ToList();
+        }
+
+        private static T Find<T>() where T : Object
+        {
+            return Object.FindObjectOfType<T>();
+        }
+
+        // A scene object of the town: a child of `parent` carrying T.
+        private static T SceneObject<T>(string name, GameObject parent = null) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            if (parent != null)
+            {
+                go.transform.parent = parent.transform;
+            }
+            return go.AddComponent<T>();
+        }
+
+        #endregion
+
+        #region Job 7: town, buildings, levels, clocks, a friend's town
+
+        [Fact]
+        public void TownShowsBuildingsByLevelAndOpensAFriendsTown()
+        {
+            Dictionary<string, string> answers = Answers("friend.visit.json",
+                "{\"state\":0,\"role\":{\"uid\":\"20002\",\"r_name\":\"buddy\",\"level\":4,\"sex\":1,\"quality\":1},\"helpCount\":2,\"generalIds\":[],\"builds\":{\"101001\":{\"build_id\":101001,\"build_level\":2},\"105001\":{\"build_id\":105001,\"build_level\":2}}}");
+            using (Town t = StartTown(answers))
+            {
+                TownControl town = Find<TownControl>();
+                Assert.True(t.Sent("api=build&c=getBuild&build_id=105001"));
+                Assert.Equal(1, LocalStoreData.SBuilding.GetBuildingLevel("105001"));
+                Assert.False(town.Clock[1].activeSelf); // 金矿 opens at level 2
+                Assert.True(town.Clock[3].activeSelf);  // 竞技场 opens at level 5
+                Assert.True(town.Btn_buildUp[3].gameObject.activeSelf); // 105001_2: level 2, 1000 gold
+
+                BuildingNode gold = SceneObject<BuildingNode>("bd_gold", town.gameObject);
+                gold.BuildingID = EmBuildType.GoldMaker;
+                gold.SelectTexture = new GameObject("select");
+                gold.SelectTexture.SetActive(false);
+                gold.SendMessage("OnClick");
+                Assert.Same(town.GoldUi, town.m_cur);
+                Assert.True(town.GoldUi.activeSelf);
+                Assert.True(gold.SelectTexture.activeSelf);
+                TownMainUIPanel2 main = Find<TownMainUIPanel2>();
+                Assert.False(main.MenuDefault.activeSelf);
+
+                SceneObject<TownUiBtn>("back", town.gameObject).SendMessage("OnClick");
+                Assert.False(town.GoldUi.activeSelf);
+                SceneObject<BuildingEmptyNode>("ground", town.gameObject).SendMessage("OnClick");
+                t.Run(3);
+                Assert.False(gold.SelectTexture.activeSelf);
+                Assert.True(main.MenuDefault.activeSelf);
+
+                GameManager.EnterFriendHome("20002"); // FriendUI's visit button
+                t.Run(300, () => Find<FriendHomeUI>() != null && Find<FriendHomeUI>().LbName.text == "buddy");
+                Assert.True(t.Sent("api=friend&c=visit&target_uid=20002"));
+                Assert.Equal("Game_TownFriend", Application.loadedLevelName);
+                FriendTownControl friend = Find<FriendTownControl>();
+                Assert.Equal("Lv2", friend.Lab_buildLv[0].text);
+                Assert.Equal("Lv2", friend.Lab_buildLv[3].text);
+                Assert.Equal("4", friend.UI.LbiLv.text);
+                Assert.True(friend.GoldFood[1].activeSelf); // the friend's 酒坛 is open at level 4
+                t.Run(5);
+                Assert.Equal("今日还可帮助18次", friend.UI.LbCount.text);
+                t.Run(60, () => !AppRoot.GetInstance<GameManager>().Loading); // taps wait for the loading screen
+
+                friend.UI.SendMessage("OnBackBtnClick", friend.UI.gameObject);
+                t.Run(300, () => t.Host.TownShown);
+                Assert.True(t.Host.TownShown);
+            }
+        }
+
+        [Fact]
+        public void LockedBuildingAndUnaffordableUpgradeAreRefused()
+        {
+            using (Town t = StartTown(Answers()))
+            {
+                TownControl town = Find<TownControl>();
+                BuildingNode pvp = SceneObject<BuildingNode>("bd_pvp", town.gameObject);
+                pvp.BuildingID = EmBuildType.PvP;
+                pvp.SelectTexture = new GameObject("select");
+                pvp.SendMessage("OnClick");
+                Assert.Contains("玩家等级达到5级开放", Words());
+                Assert.NotSame(town.PvpUi, town.m_cur);
+
+                PlayerData.RoleData.gold = 999; // 105001_2 costs 1000
+                GameUIManager.Show(EmMainUIBtnFuncType.MainUI); // the main UI shown again checks the upgrades
+                Assert.False(town.Btn_buildUp[3].gameObject.activeSelf);
+                Assert.False(town.Btn_buildUp[3].collider.enabled);
+
+                PlayerData.RoleData.gold = 5000;
+                PlayerData.RoleData.level = 1; // 101001_2 needs level 2
+                GameUIManager.Show(EmMainUIBtnFuncType.MainUI);
+                Assert.False(town.Btn_buildUp[1].gameObject.activeSelf);
+                Assert.False(town.Btn_buildUp[3].gameObject.activeSelf); // 105001_2 needs level 2 too
+                Assert.True(town.Clock[1].activeSelf); // 金矿 (open at level 2) locked again, its gold not shown
+                Assert.False(town.Resouses[1].activeSelf);
+            }
+        }
+
+        #endregion
+
+        #region Job 8: building info, upgrade, collecting, its CD
+
+        [Fact]
+        public void BuildingUpgradesAndItsResourcesAreCollected()
+        {
+            Dictionary<string, string> answers = Answers(
+                "build.levelUp.json", "{\"state\":0,\"build\":{\"build_id\":{{build_id}},\"build_level\":2}}",
+                "build.collet.json", "{\"state\":0,\"gold\":300,\"food\":0,\"multiple\":1}");
+            using (Town t = StartTown(answers))
+            {
+                TownControl town = Find<TownControl>();
+                GameObject building = new GameObject("Building");
+                building.transform.parent = town.transform;
+                new GameObject("bd_gold").transform.parent = building.transform; // /home/Building/bd_gold, the mine's sprite
+
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildGoldMakerLevelUpUI);
+                t.Run(30);
+                BuildInfoPanel info = Find<BuildInfoPanel>();
+                Assert.Equal("1", info.Lv.Text);
+                Assert.Equal("120", info.LbRes.text); // the mine's gold from build.getBuild
+                info.SendMessage("OnUpgradBtnClick", info.gameObject);
+                t.Run(60, () => Words().Contains("金矿提升至2级"));
+                Assert.True(t.Sent("api=build&c=levelUp&build_id=105001"));
+                Assert.Equal(2, LocalStoreData.SBuilding.GetBuildingLevel("105001"));
+                Assert.Equal(520, PlayerData.RoleData.gold); // 105001_1 costs 500
+                Assert.Null(Find<BuildInfoPanel>());
+                Assert.NotNull(Find<TownMainUIPanel2>());
+                Assert.Contains("金矿提升至2级", Words());
+
+                // the town's gold mine node (Resouses[1]), as the scene has it
+                GameObject mine = town.Resouses[1];
+                mine.AddComponent<BoxCollider>();
+                BuildNodeRes node = mine.AddComponent<BuildNodeRes>();
+                node.M_townControl = town;
+                node.BuildType = EmBuildType.GoldMaker;
+                node.EftPrefab = new GameObject("eft");
+                node.Display = new GameObject("display");
+                node.Spr_duobei = new UISprite[0];
+                t.Run(1);
+                node.SendMessage("OnClick");
+                t.Run(30, () => PlayerData.RoleData.gold != 520);
+                Assert.True(t.Sent("api=build&c=collet&build_id=105001"));
+                Assert.Equal(820, PlayerData.RoleData.gold);
+                Assert.Contains("获得金币300", Words());
+                Assert.False(node.Display.activeSelf); // CD: a minute before the next collect
+                Assert.False(node.collider.enabled);
+                t.Run(61 * 30);
+                Assert.True(node.Display.activeSelf);
+                Assert.True(node.collider.enabled);
+            }
+        }
+
+        [Fact]
+        public void UpgradeErrorAnswerLeavesTheBuildingAndGold()
+        {
+            using (Town t = StartTown(Answers("build.levelUp.json", "{\"state\":15}")))
+            {
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildGoldMakerLevelUpUI);
+                t.Run(30);
+                BuildInfoPanel info = Find<BuildInfoPanel>();
+                info.SendMessage("OnUpgradBtnClick", info.gameObject);
+                t.Run(60, () => t.Sent("api=build&c=levelUp"));
+                t.Run(10);
+                Assert.Equal(1, LocalStoreData.SBuilding.GetBuildingLevel("105001"));
+                Assert.Equal(1020, PlayerData.RoleData.gold);
+                Assert.NotNull(Find<BuildInfoPanel>());
+            }
+        }
+
+        // A row of the camp's building info (Building_info_controll with its widgets), under the panel's blank layout.
+        private static Building_info_controll SoldierEntry()
+        {
+            Building_info_controll entry = SceneObject<Building_info_controll>("entry");
+            entry.Spr_new = SceneObject<UISprite>("new", entry.gameObject);
+            entry.Spr_icon = SceneObject<UISprite>("icon", entry.gameObject);
+            entry.Lab_name = SceneObject<UILabel>("name", entry.gameObject);
+            entry.Lab_lv = SceneObject<UILabel>("lv", entry.gameObject);
+            return entry;
+        }
+
+        [Fact]
+        public void CampInfoListsTheSoldiersThatItsLevelOpens()
+        {
+            TestScene.Reset();
+            TestScene.LoadConfigs(TestScene.NewAppRoot(false, typeof(ConfigManager)));
+            PlayerData.ClearHeros();
+            List<HeroOpenConfigItem> soldiers = ConfigManager.GetConfigs<HeroOpenConfig>().Datas;
+            Building_info_controll[] entries = soldiers.Select(cfg => SoldierEntry()).ToArray();
+            for (int i = 0; i < entries.Length; i++)
+            {
+                entries[i].Show(3, soldiers[i], 0); // camp level 3
+            }
+            Assert.Equal("Lv15", entries[0].Lab_lv.text); // 铜氏 (open at 1): its highest level at camp level 3
+            Assert.Equal("铜氏", entries[0].Lab_name.text);
+            Assert.False(entries[0].Spr_new.enabled);
+            Assert.True(entries[1].Spr_new.enabled);     // 火狼 opens at camp level 3: new
+            Assert.False(entries[1].Lab_lv.enabled);
+            Assert.False(entries[2].gameObject.activeSelf); // 傀儡 opens at 5
+
+            entries[0].Show(1, soldiers[0], 1); // the upgrade's view at camp level 1: the highest level at level 2
+            Assert.Equal("Lv10", entries[0].Lab_lv.text);
+        }
+
+        #endregion
+
+        #region Job 9: camp, soldiers, one-click soldiers
+
+        // The one-click panel's six sliders and their soldiers (the prefab's inspector values).
+        private static void OneClickSliders()
+        {
+            OneClickPanel panel = ((GameObject)Resources.Load("UI/OneClickSoldierui")).GetComponent<OneClickPanel>();
+            for (int i = 0; i < panel.ocs.Length; i++)
+            {
+                panel.ocs[i].M_id = (4100001 + i).ToString();
+                panel.ocs[i].M_renkou = ConfigManager.GetConfig<ModelConfigItem>(4100001 + i).CostPopulation;
+            }
+        }
+
+        [Fact]
+        public void CampRecruitsASoldierAndOneClickFillsTheRest()
+        {
+            using (Town t = StartTown(Answers("warWorkShop.json", "{\"state\":0}")))
+            {
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildCampUI);
+                t.Run(30);
+                BuildCampPanel camp = Find<BuildCampPanel>();
+                Assert.Equal("3/22", camp.lab_miaoshu.text); // 3 铜氏 of population 1; camp level 1: 20 + 2
+                Assert.Equal("58", camp.LbRecruitGold.text);
+                camp.SendMessage("OnRecruitBtnClick", camp.gameObject);
+                t.Run(30);
+                Assert.True(t.Sent("api=warWorkShop&c=buildSoldier&general_id=4100001"));
+                Assert.Equal(4, (int)PlayerData.GetBlackHero("4100001").BattleData.Count);
+                Assert.Equal(962, PlayerData.RoleData.gold);
+                Assert.Equal("4/22", camp.lab_miaoshu.text);
+
+                OneClickSliders();
+                AppRoot.GetInstance<GameUIManager>().ShowOneClickSoldierui(); // the one-click button; no code calls it
+                t.Run(2);
+                OneClickPanel oneClick = Find<OneClickPanel>();
+                Assert.Equal("10", oneClick.Lab_wdbl1.text); // recommended for camp level 1: 10 铜氏
+                Assert.Equal("60", oneClick.Lab_gold.text);  // 6 more, 10 gold each
+                oneClick.OnClickQueren(oneClick.gameObject);
+                t.Run(30);
+                Assert.True(t.Sent("api=warWorkShop&c=employSolider&general_ids=4100001&employ_counts=6"));
+                Assert.Equal(10, (int)PlayerData.GetBlackHero("4100001").BattleData.Count);
+                Assert.Equal(902, PlayerData.RoleData.gold);
+                Assert.Equal(1, LocalStoreData.SOneClickSlider.GetInt("OneClickSolider"));
+                Assert.Null(Find<OneClickPanel>());
+            }
+        }
+
+        [Fact]
+        public void SoldierAtTheCampLimitAndRefusedRecruitChangeNothing()
+        {
+            Dictionary<string, string> answers = Answers(
+                "general.getGeneral.json", "{\"state\":0,\"generals\":{\"4200033\":{\"general_id\":4200033,\"level\":3,\"quality\":1,\"hp_max\":1000}},\"blackGenerals\":{\"4100001\":{\"general_id\":4100001,\"type\":4100001,\"level\":5,\"count\":3}}}",
+                "warWorkShop.buildSoldier.json", "{\"state\":15}");
+            using (Town t = StartTown(answers))
+            {
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildCampUI);
+                t.Run(30);
+                BuildCampPanel camp = Find<BuildCampPanel>();
+                camp.SendMessage("OnUpgradeBtnClick", camp.gameObject);
+                Assert.Contains("需要兵营2级", Words()); // camp level 1 lets 铜氏 reach level 5
+                camp.SendMessage("OnRecruitBtnClick", camp.gameObject);
+                t.Run(30);
+                Assert.True(t.Sent("c=buildSoldier"));
+                Assert.False(t.Sent("c=upgradeSoldier"));
+                Assert.Equal(3, (int)PlayerData.GetBlackHero("4100001").BattleData.Count);
+                Assert.Equal(1020, PlayerData.RoleData.gold);
+                Assert.Equal("3/22", camp.lab_miaoshu.text);
+            }
+        }
+
+        [Fact]
+        public void BatchUseCountStaysWithinTheBagAndSellingShowsItsGold()
+        {
+            TestScene.Reset();
+            TestScene.LoadConfigs(TestScene.NewAppRoot(false, typeof(ConfigManager)));
+            PlayerData.ClearBag();
+            PlayerData.AddProp(new SerData.SerBagPropData { b_index = 4, item_id = "5100001", item_count = 3 });
+            OneClickUse use = SceneObject<OneClickUse>("Show_Use1");
+            use.Spr_icon = SceneObject<UISprite>("icon", use.gameObject);
+            use.Spr_gold = SceneObject<UISprite>("gold", use.gameObject);
+            use.Spr_frame = SceneObject<UISprite>("frame", use.gameObject);
+            foreach (string label in new[] { "Lab_name", "Lab_useDes", "Lab_num", "Lab_tip", "Lab_usenum", "Lab_sellnum" })
+            {
+                typeof(OneClickUse).GetField(label).SetValue(use, SceneObject<UILabel>(label, use.gameObject));
+            }
+
+            use.Show("5100001", 4, "批量出售"); // PropViewPanel's sell button
+            use.OnPress(5);
+            Assert.Equal("3", use.Lab_num.text); // no more than the bag holds
+            Assert.Equal("30[-]", use.Lab_sellnum.text); // 青釭剑 sells for 10
+            use.OnPress(-9);
+            Assert.Equal("1", use.Lab_num.text);
+            use.Show("5100001", 4); // 批量使用
+            use.OnClickMax();
+            Assert.Equal("3", use.Lab_usenum.text);
+            Assert.False(use.Lab_sellnum.enabled);
+        }
+
+        #endregion
+
+        #region Job 10: defence formation
+
+        // The formation panel's hero buttons, with their "icon" and "name" children, as the prefab has them; they
+        // outlive the town, as prefabs do.
+        private static void DefencePrefabs()
+        {
+            BattleDefUIPanel panel = ((GameObject)Resources.Load("UI/battledefui")).GetComponent<BattleDefUIPanel>();
+            panel.RedHeroBtnPrefab = HeroButton("RedHeroBtn");
+            panel.BlackHeroBtnPrefab = HeroButton("BlackHeroBtn");
+        }
+
+        private static GameObject HeroButton(string name)
+        {
+            GameObject button = new GameObject(name);
+            button.AddComponent<BoxCollider>();
+            button.AddComponent<UIButtonMessage>();
+            button.AddComponent<UIForwardEvents>();
+            SceneObject<UISprite>("icon", button);
+            SceneObject<UILabel>("name", button);
+            button.AddComponent<UIHeroData>();
+            Object.DontDestroyOnLoad(button);
+            return button;
+        }
+
+        // The formation scene's main camera, which the drag reads (the host makes only the scene's looked-up scripts).
+        private static void MainCamera()
+        {
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+        }
+
+        private static GameObject Button(UIGrid grid, int heroId)
+        {
+            return grid.GetComponentsInChildren<UIHeroData>().First(b => b.Data.Data.GeneralID == heroId).gameObject;
+        }
+
+        [Fact]
+        public void DefenceFormationIsPlacedAndSaved()
+        {
+            string saved = NetComponent.Encrypt("{\"redheros\":[{\"ID\":4999000,\"pos\":5}],\"blackheros\":[]}", NetComponent.Key);
+            Dictionary<string, string> answers = Answers(
+                "pvp.getFormation.json", "{\"state\":0,\"formation\":\"" + saved + "\"}",
+                "pvp.saveFormation.json", "{\"state\":0}");
+            using (Town t = StartTown(answers, DefencePrefabs))
+            {
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.ToDefSecen);
+                t.Run(300, () => Find<BattleDefUIPanel>() != null);
+                t.Run(5);
+                MainCamera();
+                Assert.Equal("Game_Def", Application.loadedLevelName);
+                Assert.True(t.Sent("api=pvp&c=getFormation"));
+                BattleDefUIPanel panel = Find<BattleDefUIPanel>();
+                BattleDefField field = Find<BattleDefField>();
+                Assert.Single(field.Nodes); // the formation saved before (主角 at pos 5), placed again
+
+                GameObject zhaoyun = Button(panel.RedGrid, 4200033);
+                panel.SendMessage("OnHeroBtnPress", zhaoyun);
+                t.Run(2);
+                panel.DragGo.transform.position = new Vector3(-1f, 0f, 0.5f); // near the front row's first place (pos 2)
+                panel.SendMessage("OnHeroBtnRelease", zhaoyun);
+                Assert.False(field.Saved);
+                GameObject soldiers = Button(panel.BlackGrid, 4100001);
+                panel.SendMessage("OnHeroBtnPress", soldiers);
+                t.Run(2);
+                panel.DragGo.transform.position = new Vector3(6f, 0f, -3.5f); // the middle row's second place (pos 6)
+                panel.SendMessage("OnHeroBtnRelease", soldiers);
+                Assert.Equal(3, field.Nodes.Count); // the saved 主角, 赵云 and 铜氏
+
+                panel.SendMessage("OnDefBtnClick", new GameObject("btn_save"));
+                t.Run(30, () => field.Saved);
+                Assert.True(t.Sent("api=pvp&c=saveFormation&formation="));
+                Assert.True(field.Saved);
+                Assert.Equal(new[] { "4200033@2", "4999000@5" }, PlayerData.DefData.redheros.Select(h => h.ID + "@" + h.pos).OrderBy(h => h));
+                Assert.Equal(new[] { "4100001@6" }, PlayerData.DefData.blackheros.Select(h => h.ID + "@" + h.pos));
+
+                panel.SendMessage("OnDefBtnClick", new GameObject("btn_back"));
+                t.Run(300, () => t.Host.TownShown);
+                Assert.True(t.Host.TownShown);
+            }
+        }
+
+        [Fact]
+        public void HeroDroppedAwayFromEveryPlaceIsNotPlaced()
+        {
+            using (Town t = StartTown(Answers("pvp.getFormation.json", "{\"state\":0,\"formation\":\"\"}"), DefencePrefabs))
+            {
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.ToDefSecen);
+                t.Run(300, () => Find<BattleDefUIPanel>() != null);
+                t.Run(5);
+                MainCamera();
+                BattleDefUIPanel panel = Find<BattleDefUIPanel>();
+                BattleDefField field = Find<BattleDefField>();
+                GameObject zhaoyun = Button(panel.RedGrid, 4200033);
+                panel.SendMessage("OnHeroBtnPress", zhaoyun);
+                t.Run(2);
+                GameObject dragged = panel.DragGo;
+                dragged.transform.position = new Vector3(20f, 0f, 20f);
+                panel.SendMessage("OnHeroBtnRelease", zhaoyun);
+                t.Run(1);
+                Assert.True(dragged == null);
+                Assert.Empty(field.Nodes);
+                Assert.True(field.Saved);
+                Assert.True(zhaoyun != null); // the hero's button stays
+            }
+        }
+
+        #endregion
+
+        #region Job 11: buying energy
+
+        [Fact]
+        public void BuyingEnergySpendsIngotAndAddsEnergy()
+        {
+            Dictionary<string, string> answers = Answers(
+                "role.getHasBuyEnergyCount.json", "{\"state\":0,\"count\":1}",
+                "role.buyEnergy.json", "{\"state\":0}");
+            using (Town t = StartTown(answers))
+            {
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuyEngryUI);
+                t.Run(30);
+                BuyEngryUI buy = Find<BuyEngryUI>();
+                Assert.Equal("2", buy.buyCount.text); // the second purchase today
+                Assert.Equal("30", buy.forGold.text);
+                buy.buyHungerOnClick(buy.buyButton.gameObject);
+                t.Run(30);
+                Assert.True(t.Sent("api=role&c=buyEnergy"));
+                Assert.Equal(70, PlayerData.RoleData.gold_bond);
+                Assert.Equal(120, PlayerData.RoleData.energy);
+                Assert.Contains("购买成功", Words());
+                Assert.Null(Find<BuyEngryUI>());
+                Assert.NotNull(Find<TownMainUIPanel2>());
+            }
+        }
+
+        [Fact]
+        public void RefusedPurchaseAndUnmetWarCostChangeNothing()
+        {
+            Dictionary<string, string> answers = Answers(
+                "role.getHasBuyEnergyCount.json", "{\"state\":0,\"count\":0}",
+                "role.buyEnergy.json", "{\"state\":15}",
+                "pvp.getPvpCount.json", "{\"state\":0,\"pvpInfo\":{\"leftCount\":1}}");
+            using (Town t = StartTown(answers))
+            {
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuyEngryUI);
+                t.Run(30);
+                BuyEngryUI buy = Find<BuyEngryUI>();
+                buy.buyHungerOnClick(buy.buyButton.gameObject);
+                t.Run(30);
+                Assert.True(t.Sent("api=role&c=buyEnergy"));
+                Assert.Equal(100, PlayerData.RoleData.gold_bond);
+                Assert.Equal(60, PlayerData.RoleData.energy);
+                Assert.NotNull(Find<BuyEngryUI>());
+
+                // the cost confirmation of a war (征战): gold short of the cost, then no war left
+                AppRoot.GetInstance<GameUIManager>().ShowWarRule(new PlayerCost { Gold = 2000 });
+                t.Run(30, () => Find<CfmCostPanel>() != null && Find<CfmCostPanel>().LbGold.text == "2000");
+                CfmCostPanel war = Find<CfmCostPanel>();
+                Assert.Equal("1", war.Num.text);
+                war.OnBtn(war.gameObject);
+                Assert.Contains("金币不足！ ", Words());
+                PlayerData.DoPvP(); // the last war of the day fought
+                war.OnBtn(war.gameObject);
+                Assert.Contains("征战次数不足", Words());
+                Assert.False(t.Sent("c=serach"));
+            }
+        }
+
+        #endregion
+
+        #region Job 12: main UI, red points, marquee, level-up
+
+        // The marquee's label prefab (Paomadeng.Perfab), which the blank placeholder has without its UILabel.
+        private static void MarqueeLabel()
+        {
+            ((GameObject)Resources.Load("UI/HomeUI")).GetComponent<TownMainUIPanel2>().Pmd.Perfab.AddComponent<UILabel>();
+        }
+
+        private static bool Marquee(string text)
+        {
+            return Object.FindObjectsOfType<UILabel>().Any(l => l.text == text);
+        }
+
+        [Fact]
+        public void MainUIShowsPlayerDataRedPointsMarqueeAndLevelUp()
+        {
+            Dictionary<string, string> answers = Answers("role.heartbeat.json",
+                "{\"state\":0,\"energy\":55,\"marquee\":{\"system\":[{\"id\":1,\"sys_id\":11,\"content\":\"服务器维护公告\",\"interval\":10,\"repeat_count\":1}],\"normal\":[{\"id\":7,\"r_name\":\"buddy\",\"type\":4,\"target_value\":[12]}]},\"heart_info\":{\"2\":{\"20002\":1}}}");
+            using (Town t = StartTown(answers, MarqueeLabel))
+            {
+                TownMainUIPanel2 main = Find<TownMainUIPanel2>();
+                Assert.Equal("1020", main.LbGold.text);
+                Assert.Equal("875", main.LbFood.text);
+                Assert.Equal("60/60", main.LbEnergy.text);
+                Assert.Equal("100", main.LbIngot.text);
+                Assert.Equal("3", main.LbiLv.Text);
+                Assert.Equal("test", main.LbName.text);
+                Assert.True(main.Spr_sign_RedPoint.enabled); // not signed in today (isSign 0)
+                Assert.False(main.Spr_friend_RedPoint.enabled);
+
+                // the heartbeat every 30 s: energy, a friend's gift, the marquee
+                t.Run(40 * 30, () => Marquee("服务器维护公告"));
+                Assert.True(t.Sent("api=role&c=heartbeat"));
+                Assert.Equal("55/60", main.LbEnergy.text);
+                Assert.True(main.Spr_friend_RedPoint.enabled);
+                Assert.True(Marquee("服务器维护公告"));
+                t.Run(10 * 30, () => Marquee("[FF0000]buddy[-]玩家经过不懈的努力,怒于将等级提升到了12级"));
+                Assert.True(Marquee("[FF0000]buddy[-]玩家经过不懈的努力,怒于将等级提升到了12级"));
+                Assert.Empty(PlayerData.Dict_System); // shown as often as it repeats
+
+                // a level-up (as a battle's reward brings it)
+                LevelUpData levelUp = new LevelUpData { role = new RoleData { uid = "10001", r_name = "test", sex = 1, level = 4, gold = 1020, food = 875, gold_bond = 100, energy = 64, energy_max = 64 } };
+                PlayerData.LevelUp(levelUp);
+                AppRoot.GetInstance<GameUIManager>().ShowLevelUpUI(0, PlayerData.RoleData, levelUp);
+                t.Run(5);
+                LevelUpPanel panel = Find<LevelUpPanel>();
+                Assert.Equal("3", panel.Lbori1.text);
+                Assert.Equal("4", panel.Lbtar1.text);
+                Assert.Equal("63", panel.Lbori2.text); // LevelData EnergyMax of levels 3 and 4
+                Assert.Equal("64", panel.Lbtar2.text);
+                t.Run(4 * 30);
+                panel.SendMessage("OnSureBtnClick", panel.gameObject);
+                t.Run(2);
+                Assert.Null(Find<LevelUpPanel>());
+                Assert.Equal("4", Find<TownMainUIPanel2>().LbiLv.Text);
+                Assert.Equal("64/64", Find<TownMainUIPanel2>().LbEnergy.text);
+            }
+        }
+
+        [Fact]
+        public void SignedInPlayerHasNoSignRedPointAndHeroRedPointWaitsForSkillGold()
+        {
+            string user = Answers()["user.json"].Replace("\"isSign\":0", "\"isSign\":1").Replace("\"gold\":1020", "\"gold\":50");
+            using (Town t = StartTown(Answers("user.json", user)))
+            {
+                TownMainUIPanel2 main = Find<TownMainUIPanel2>();
+                t.Run(6 * 30);
+                Assert.False(main.Spr_sign_RedPoint.enabled);
+                Assert.False(main.Spr_hero_RedPoint.enabled); // a skill level costs 80 gold (主角, skill level 0)
+                PlayerData.RoleData.gold = 80;
+                t.Run(6 * 30); // RedPointManager checks the heroes every 5 s
+                Assert.True(main.Spr_hero_RedPoint.enabled);
+            }
+        }
+
+        #endregion
+    }
+}

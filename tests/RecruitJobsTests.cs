@@ -293,6 +293,7 @@ namespace Tests
                 ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi, ShopPrefab);
                 Assert.Equal("3000", shop.Lab_gold.text);
                 ShopControl item = OpenTab(shop);
+                Assert.True(Sent("api=shop&c=shopItems&tag_id=2"));
                 Assert.Equal("经验丹（小）", item.Lab_name.text);
                 Assert.Equal("20", item.Lab_cost.text);
 
@@ -454,6 +455,7 @@ namespace Tests
         private static void ShopPrefab()
         {
             ShopPanel shop = Prefab<ShopPanel>("shopui");
+            PlayerData.AppShopData = null; // the shop lists a program keeps once asked for: none yet in a new run
             foreach (UIPanel list in new[] { shop.m_listOnePanel, shop.m_listTwoPanel, shop.m_listThreePanel, shop.m_listFourPanel, shop.m_listFivePanel })
             {
                 Part(list.gameObject, "grid", typeof(UIGrid));

@@ -18,11 +18,20 @@ namespace UnityEngine
 
         public bool isTrigger;
 
-        // No physics world: a ray never hits.
+        // A ray against this collider alone: only a box can be hit.
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
             hitInfo = new RaycastHit();
-            return false;
+            BoxCollider box = this as BoxCollider;
+            float enter;
+            if ((object)box == null || !box.IntersectRay(ray, out enter) || enter > distance)
+            {
+                return false;
+            }
+            hitInfo.m_Collider = this;
+            hitInfo.m_Point = ray.m_Origin + ray.m_Direction * enter;
+            hitInfo.m_Distance = enter;
+            return true;
         }
     }
 

@@ -1,0 +1,854 @@
+// Issue 10: jobs 39 to 47 (friends, mail, chat, league, rankings, notices, guide and story dialogs, music, GM hero
+// panel). Each starts as the host starts the game, online against stubs/GameServer with the answers the test gives
+// (written with ' for "), reaches the town and taps the main-UI button, then the buttons of the open panel as their
+// UIButtonMessage would. The blank placeholders carry the game scripts only; what a panel finds by path
+// (transform.Find("obj/anim/...")) or instantiates from an inspector reference (a row) is given by the test as the
+// prefab has it (Part, Row): made as Resources makes a placeholder's parts, in no scene, copied by Instantiate.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using GameData;
+using SerData;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    public class SocialJobsTests
+    {
+        #region Friends
+
+        [Fact]
+        public void FriendsFindAddGiftAndVisit()
+        {
+            using (Online game = new Online(5, PrepareFriends,
+                "friend.getEnergyList", "{'list':{'1':{'uid':'30003','name':'giver'}}}",
+                "friend.getFriendList", "{'list':['30002']}",
+                "friend.getFriendMsg", "{'msgs':{'30002':{'role':{'uid':'30002','r_name':'buddy','level':6,'sex':1}}}}",
+                "friend.randFriend", "{'users':[{'uid':'30001','r_name':'rand','level':4,'sex':1}]}",
+                "friend.addFriendByName", "{'role':{'uid':'30004','r_name':'{{name}}','level':9,'sex':0}}",
+                "friend.getEnergy", "{'energy':2}"))
+            {
+                FriendFindPanel panel = game.Tap<FriendFindPanel>(EmMainUIBtnFuncType.FriendUI);
+                game.Run(() => panel.GetEngryTip.text == "1"); // energy given by friends, listed as the panel starts
+                panel.GetComponentInChildren<EnergyListUI>().SendMessage("OnGetEnergyClick");
+                game.Run(() => PlayerData.FriendEnergyList.Count == 0);
+                Assert.True(game.Sent("getEnergy&sendUid=30003"));
+
+                panel.SendMessage("OnOperationSelect", Tab("btn_1")); // the friends tab, open first
+                FriendUI buddy = null;
+                game.Run(() => (buddy = panel.GetComponentInChildren<FriendUI>()) != null);
+                Assert.Equal("buddy", buddy.LabName.text);
+                buddy.SendMessage("OnClickSendEnergy"); // give a friend energy
+                game.Run(() => game.Sent("sendEnergy&targetUid=30002"));
+                Assert.Contains("30002", AppRoot.GetInstance<CacheData>().FriendSendEngrys.list);
+
+                panel.SendMessage("OnOperationSelect", Tab("btn_2")); // random players: add one
+                RandFriendUI rand = null;
+                game.Run(() => (rand = panel.GetComponentInChildren<RandFriendUI>()) != null);
+                rand.SendMessage("OnAddFriendBtnClick", rand.AddFriendBtn.gameObject);
+                game.Run(() => AppRoot.GetInstance<CacheData>().FriendUidDatas.list.Contains("30001"));
+                Assert.True(game.Sent("addFriend&target_uid=30001"));
+
+                panel.SendMessage("OnOperationSelect", Tab("btn_3")); // find one by name
+                RandFriendUI found = Search(game, panel, "found");
+                game.Run(() => found.gameObject.activeSelf);
+                Assert.Equal("found", found.LabName.text);
+
+                buddy.SendMessage("OnHomeFriendBtnClick", buddy.HomeEvent.gameObject); // visit the friend's town
+                game.Run(() => Application.loadedLevelName == "Game_TownFriend", 1500);
+                Assert.Equal("Game_TownFriend", Application.loadedLevelName);
+                Assert.True(game.Sent("visit&target_uid=30002"));
+            }
+        }
+
+        [Fact]
+        public void FriendsAlreadyMadeAreNotOfferedAndARefusedAddChangesNothing()
+        {
+            using (Online game = new Online(5, PrepareFriends,
+                "friend.getFriendList", "{'list':['30002']}",
+                "friend.getFriendMsg", "{'msgs':{'30002':{'role':{'uid':'30002','r_name':'buddy','level':6,'sex':1}}}}",
+                "friend.randFriend", "{'users':[{'uid':'30002','r_name':'buddy','level':6},{'uid':'30001','r_name':'rand','level':4}]}",
+                "friend.addFriendByName", "{'role':{'uid':'30002','r_name':'buddy','level':6}}",
+                "friend.addFriend", "{'state':5}"))
+            {
+                FriendFindPanel panel = game.Tap<FriendFindPanel>(EmMainUIBtnFuncType.FriendUI);
+                panel.SendMessage("OnOperationSelect", Tab("btn_1"));
+                game.Run(() => panel.GetComponentInChildren<FriendUI>() != null);
+
+                panel.SendMessage("OnOperationSelect", Tab("btn_2"));
+                Transform randList = panel.transform.Find("obj/anim/randfriendlist/panel/grid");
+                game.Run(() => randList.childCount > 0);
+                game.Run(() => false, 5);
+                Assert.Equal(1, randList.childCount); // the friend is left out
+                RandFriendUI rand = randList.GetComponentInChildren<RandFriendUI>();
+                Assert.Equal("rand", rand.LabName.text);
+                rand.SendMessage("OnAddFriendBtnClick", rand.AddFriendBtn.gameObject);
+                game.Run(() => game.Sent("addFriend&target_uid=30001"));
+                game.Run(() => false, 5);
+                Assert.Equal(new List<string> { "30002" }, AppRoot.GetInstance<CacheData>().FriendUidDatas.list); // state 5: not added
+                Assert.True(rand.AddFriendBtn.GetComponent<UIImageButton>().isEnabled);
+
+                panel.SendMessage("OnOperationSelect", Tab("btn_3"));
+                RandFriendUI found = Search(game, panel, "buddy");
+                game.Run(() => Words().Contains("您搜索的对象已经是您好友了！"));
+                Assert.False(found.gameObject.activeSelf);
+            }
+        }
+
+        private static RandFriendUI Search(Online game, FriendFindPanel panel, string name)
+        {
+            panel.transform.Find("obj/anim/friendsearch/iptname").GetComponent<UILabel>().text = name;
+            panel.SendMessage("OnSearchClick", panel.gameObject);
+            game.Run(() => game.Sent("addFriendByName&name=" + name));
+            return panel.transform.Find("obj/anim/friendsearch/con").GetComponent<RandFriendUI>();
+        }
+
+        // friendui: its lists, the search box, the red point of the energy gifts; the rows of each list.
+        private static void PrepareFriends()
+        {
+            GameObject prefab = Prefab("friendui", "friendlist/panel:UIPanel", "friendlist/panel/grid:FriendUIGrid", "randfriendlist/panel/grid:UIGrid",
+                "employUI/panel/grid:UIGrid", "friendlist2/panel/grid:UIGrid", "friendsearch/iptname:UILabel", "friendsearch/con:RandFriendUI");
+            FriendFindPanel template = prefab.GetComponent<FriendFindPanel>();
+            template.FindControl = Row<RandFriendUI>().gameObject;
+            template.FindControl.GetComponent<RandFriendUI>().AddFriendBtn.gameObject.AddComponent<UIImageButton>();
+            Part(prefab, "obj/anim/friendsearch/con").GetComponent<RandFriendUI>().AddFriendBtn.gameObject.AddComponent<UIImageButton>();
+            template.ListControl = Row<FriendUI>().gameObject;
+            template.EnergyControl = Row<EnergyListUI>().gameObject;
+            template.GetEngryTip = Part(prefab, "obj/anim/energy/tip", "UILabel").GetComponent<UILabel>();
+        }
+
+        #endregion
+
+        #region Mail
+
+        [Fact]
+        public void MailReadTakeAttachmentsAndDelete()
+        {
+            using (Online game = new Online(5, PrepareMail, Mails, MailList,
+                "mial.chargeAttachment", "{'gold':100,'items':[{'b_index':9,'item_id':'5500060','item_count':2}]}"))
+            {
+                EmailPanel panel = game.Tap<EmailPanel>(EmMainUIBtnFuncType.EmailUI);
+                Transform list = panel.transform.Find("obj/anim/page_shoujianxiang/list/Grid");
+                game.Run(() => list.childCount == 2);
+                EmailPageOneUi gift = list.GetChild(0).GetComponent<EmailPageOneUi>();
+                Assert.Equal("gift", gift.lab_neirong.text);
+                Assert.True(gift.Spr_redPoint.enabled); // unread
+
+                gift.SendMessage("OnClick"); // read it
+                game.Run(() => PlayerData.Emails["m1"].is_read == 1);
+                Transform open = panel.transform.Find("obj/anim/xitong/list/Grid");
+                Assert.Equal("gift", open.Find("lab_neirong").GetComponent<UILabel>().text);
+                Assert.Equal(3, open.childCount); // the text, the gold and the pills
+
+                panel.ShouquWp(); // take the attachments
+                game.Run(() => PlayerData.Emails["m1"].attachment == null);
+                Assert.True(game.Sent("chargeAttachment&mail_id=m1"));
+                Assert.Equal(5100, PlayerData.RoleData.gold);
+                Assert.Equal(2, PlayerData.GetPropByIndex(9).Count);
+                Assert.False(gift.transform.Find("btn_wp").gameObject.activeSelf);
+
+                list.GetChild(1).Find("btn_gou").SendMessage("OnClick"); // tick the old one and delete it
+                panel.OnClickClearMailsBtn();
+                Assert.True(panel.ShowDel.activeSelf); // the "delete?" box
+                panel.SendMessage("BrtDel");
+                game.Run(() => !PlayerData.Emails.ContainsKey("m2"));
+                Assert.True(game.Sent("deleteMail&mail_id=m2"));
+                game.Run(() => list.childCount == 1, 5);
+                Assert.Equal(1, list.childCount);
+
+                panel.Close();
+                Assert.False(AppRoot.GetInstance<RedPointManager>().BoolEmailRed); // nothing unread or untaken is left
+            }
+        }
+
+        [Fact]
+        public void MailAttachmentsRefusedStayAndNothingTickedDeletesNothing()
+        {
+            using (Online game = new Online(5, PrepareMail, Mails, MailList, "mial.chargeAttachment", "{'state':3}"))
+            {
+                EmailPanel panel = game.Tap<EmailPanel>(EmMainUIBtnFuncType.EmailUI);
+                Transform list = panel.transform.Find("obj/anim/page_shoujianxiang/list/Grid");
+                game.Run(() => list.childCount == 2);
+                list.GetChild(0).SendMessage("OnClick");
+                game.Run(() => PlayerData.Emails["m1"].is_read == 1);
+
+                panel.ShouquWp();
+                game.Run(() => game.Sent("chargeAttachment&mail_id=m1"));
+                game.Run(() => false, 5);
+                Assert.Equal(5000, PlayerData.RoleData.gold);
+                Assert.NotNull(PlayerData.Emails["m1"].attachment);
+
+                panel.OnClickClearMailsBtn(); // nothing ticked
+                panel.SendMessage("BrtDel");
+                game.Run(() => false, 5);
+                Assert.False(panel.ShowDel.activeSelf);
+                Assert.False(game.Sent("deleteMail"));
+                panel.Close();
+                Assert.True(AppRoot.GetInstance<RedPointManager>().BoolEmailRed); // an attachment is still to take
+            }
+        }
+
+        private const string Mails = "mial.getMail";
+        private const string MailList = "{'mails':[{'mail_id':'m1','content':'gift','is_read':0,'send_time':1400000000,"
+            + "'attachment':{'gold':100,'items':[{'item_id':'5500060','count':'2'}]}},{'mail_id':'m2','content':'old','is_read':1,'send_time':1400000000}]}";
+
+        // emailui: the inbox and the open mail with their grids; a mail's row (tick box, attachment mark); an attachment's row.
+        private static void PrepareMail()
+        {
+            GameObject prefab = Prefab("emailui", "page_shoujianxiang/list/Grid:UIGrid", "page_shoujianxiang/Spr/btn_clearGou:UICheckbox",
+                "xitong/list/Grid:UIGrid", "xitong/list/Grid/lab_neirong:UILabel");
+            EmailPanel template = prefab.GetComponent<EmailPanel>();
+            EmailPageOneUi row = Row<EmailPageOneUi>();
+            row.spr_wp = Part(row.gameObject, "btn_wp");
+            Part(row.gameObject, "btn_gou", "UICheckbox").AddComponent<EmailControlOneGou>().GetComponent<UICheckbox>().startsChecked = false;
+            template.page0Control = row.gameObject;
+            template.page2Control = NewPart("page2Control");
+            Part(template.page2Control, "lab_name", "UILabel");
+            Part(template.page2Control, "spr_icon", "UISprite");
+            Part(template.ShowDel, "obj/lab_des2");
+            template.ShowDel.SetActive(false); // the "delete?" box, hidden until asked
+        }
+
+        #endregion
+
+        #region Chat
+
+        [Fact]
+        public void ChatGoesOverTheSocketToEveryPlayer()
+        {
+            using (Online game = new Online(5, () => InputLabel(Prefab("chatui").GetComponent<ChatPanel>().InputMsg)))
+            using (TcpClient other = new TcpClient())
+            {
+                game.Run(() => game.Logged(" heart "), 1800); // ChatManager.Connect logged the socket in on entering the town (the heartbeat goes once it is)
+                other.Connect("127.0.0.1", game.Server.SocketPort); // another player, online
+                other.ReceiveTimeout = 5000;
+                game.Run(() => game.Logged("socket connected: " + other.Client.LocalEndPoint));
+
+                ChatPanel panel = game.Tap<ChatPanel>(EmMainUIBtnFuncType.ChatUi);
+                panel.InputMsg.label.text = "hello";
+                panel.SendMessage("OnSendBtnClick", panel.gameObject);
+                game.Run(() => panel.LabRecords.text == "me:hello"); // passed on by the server to every client, this one too
+                Assert.Equal(string.Empty, panel.InputMsg.label.text);
+                byte[] heard = new byte[256];
+                int count = other.GetStream().Read(heard, 0, heard.Length);
+                Assert.Contains("\"msg\":\"hello\"", Encoding.UTF8.GetString(heard, 8, count - 8));
+
+                Say(other, new ChatSendMsg { uid = "30005", name = "whisper", target = "30009", msg = "not to you" });
+                Say(other, new ChatSendMsg { uid = "30002", name = "buddy", msg = "hi" });
+                game.Run(() => panel.LabRecords.text != "me:hello");
+                game.Run(() => false, 5);
+                Assert.Equal("me:hello\nbuddy:hi", panel.LabRecords.text); // another pair's private word is not shown
+                Assert.True(PlayerData.ChatList.ContainsKey("buddy")); // a player who spoke to me
+                Assert.False(PlayerData.ChatList.ContainsKey("me"));
+            }
+        }
+
+        private static void Say(TcpClient client, ChatSendMsg chat)
+        {
+            byte[] frame = NetMsg.Serialize(chat);
+            client.GetStream().Write(frame, 0, frame.Length);
+        }
+
+        #endregion
+
+        #region League
+
+        [Fact]
+        public void LeagueSearchApplyCreateContributeAndShop()
+        {
+            using (Online game = new Online(20, PrepareLeague, LeagueList, Leagues,
+                "league.searchLeague", "{'league':{'league_name':'{{league_name}}','level':2},'memberCount':30}",
+                "league.createLeague", "{'league':{'league_name':'{{league_name}}','level':1}}",
+                "league.getLeagueInfo", "{'league':{'league_name':'Lions','level':1,'resource':0},'cmd_name':'me','members':{'20002':{'uid':'20002','position':9,"
+                    + "'flower_count':10}},'memberInfos':{'20002':{'r_name':'me','level':20}},'otherInfo':{'hasContribute':'0'}}",
+                "league.contribute", "{'contribute':10,'useGold':2000}",
+                "league.shopItemList", "{'itemList':[{'1':{'shop_id':'7','tag_id':'2','name':'pill','gold':'4','item_id':'5500060','item_count':'1'}}]}",
+                "league.buyItem", "{'bagItem':{'b_index':11,'item_id':'5500060','item_count':1}}"))
+            {
+                LeaguePanel panel = game.Tap<LeaguePanel>(EmMainUIBtnFuncType.LeagueUi); // no league yet: the list of leagues
+                LeagueListControll first = panel.M_LeagueListControll[0];
+                game.Run(() => first.Lab_leagueName.text == "Wolves");
+                Assert.False(panel.M_LeagueListControll[1].gameObject.activeSelf);
+
+                panel.ApplyIntoLeague(Part(first.gameObject, "Btn/btn_shenqing")); // apply to join it
+                game.Run(() => first.Spr_yishenqing.activeSelf);
+                Assert.True(game.Sent("apply&league_name=Wolves"));
+                Assert.True(LocalStoreData.SLeague.HasKey("Wolves"));
+
+                panel.Input_sousuo_0.label.text = "Bears"; // search
+                panel.OnClickSousuo(new GameObject("btn_sousuo_0"));
+                game.Run(() => first.Lab_leagueName.text == "Bears");
+                Assert.True(first.IsMax); // 30 of 30 members
+
+                CreateLeague(game, panel, "Lions"); // create one
+                UILabel name = panel.transform.Find("obj/anim/1/0/Lab/lab_name").GetComponent<UILabel>();
+                game.Run(() => name.text == "Lions");
+                Assert.Equal("Lions", PlayerData.RoleData.league_name);
+                Assert.Equal(100, PlayerData.RoleData.gold_bond); // 300 - 200
+                Assert.True(panel.League_GO[1].activeSelf);
+                UILabel mine = panel.transform.Find("obj/anim/1/0/Lab/lab_wdgx").GetComponent<UILabel>();
+                Assert.Equal("0/0", mine.text);
+
+                panel.SendMessage("OnJuanxianSelect", Tab("btn_1")); // contribute gold
+                panel.OnClickjx(panel.gameObject);
+                Assert.Equal("1000", panel.Lab_jx_today.text);
+                panel.Lab_jx_value.text = "20000";
+                panel.Jx_yes();
+                game.Run(() => PlayerData.RoleData.gold == 3000);
+                Assert.True(game.Sent("contribute&type=1&value=20000"));
+                Assert.Equal("10/10", mine.text);
+                Assert.Equal("990", panel.Lab_jx_today.text);
+
+                panel.SendMessage("OnOperationSelect", Tab("btn_3")); // the league shop: buy with contribution
+                ShopControl item = null;
+                game.Run(() => (item = panel.Shop_grid.GetComponentInChildren<ShopControl>()) != null);
+                panel.OnClickBuy(item.transform.Find("btn_buy").gameObject);
+                panel.yijianBuy.yijianTure();
+                game.Run(() => PlayerData.GetPropByIndex(11) != null);
+                Assert.True(game.Sent("buyItem&shop_id=7&tag_id=2&count=1"));
+                Assert.Equal(6, panel.My_Member.contribute);
+            }
+        }
+
+        [Fact]
+        public void LeagueCreatedOnlyFromLevel20AndASearchMayFindNone()
+        {
+            using (Online game = new Online(19, PrepareLeague, LeagueList, Leagues))
+            {
+                LeaguePanel panel = game.Tap<LeaguePanel>(EmMainUIBtnFuncType.LeagueUi);
+                game.Run(() => panel.M_LeagueListControll[0].Lab_leagueName.text == "Wolves");
+
+                CreateLeague(game, panel, "Lions");
+                game.Run(() => Words().Contains("角色达到20级方可创建军团"));
+                Assert.False(game.Sent("createLeague"));
+                Assert.Equal(300, PlayerData.RoleData.gold_bond);
+
+                panel.Input_sousuo_0.label.text = "Nobody";
+                panel.OnClickSousuo(new GameObject("btn_sousuo_0")); // answered without a league
+                game.Run(() => Words().Contains("未找到此军团"));
+                Assert.Equal("Wolves", panel.M_LeagueListControll[0].Lab_leagueName.text);
+            }
+        }
+
+        private const string LeagueList = "league.getLeagueListByPage";
+        private const string Leagues = "{'allCount':1,'result':{'1':{'league_name':'Wolves','level':1,'member_count':3}}}";
+
+        // The name typed in the "create league" input box, then its confirm button.
+        private static void CreateLeague(Online game, LeaguePanel panel, string name)
+        {
+            panel.OnClickCreatLeague(panel.gameObject);
+            ConfirmLeaguePanel box = null;
+            game.Run(() => (box = Object.FindObjectOfType<ConfirmLeaguePanel>()) != null);
+            box.InputName.label.text = name;
+            box.SendMessage("OnConfirmBtnClick", box.BtnConfirm);
+        }
+
+        // LeagueUi: the head labels, the apply list button, 5 leagues a page and 5 tabs, the shop's loaded flags, the
+        // search box; a member's and a shop item's rows; the buy-count box (League_panel only); the name input box.
+        private static void PrepareLeague()
+        {
+            GameObject prefab = Prefab("LeagueUi", "1/3/Lab/lab_wdgx:UILabel", "1/0/Spr/spr_res:UISprite", "1/0/Btn/btn_reqList/lab_number:UILabel",
+                "1/0/Btn/btn_reqList/spr_number:UISprite", "1/0/Lab/lab_name:UILabel", "1/0/Lab/lab_level:UILabel", "1/0/Lab/lab_cmd:UILabel",
+                "1/0/Lab/lab_members:UILabel", "1/0/Lab/lab_res:UILabel", "1/0/Lab/lab_wdgx:UILabel", "1/0/Lab/lab_info:UILabel");
+            LeaguePanel template = prefab.GetComponent<LeaguePanel>();
+            template.M_LeagueListControll = Elements<LeagueListControll>(prefab, "M_LeagueListControll", 5);
+            template.Lab_DownBtns = Elements<UILabel>(prefab, "Lab_DownBtns", 5);
+            template.isClicked = new bool[5];
+            InputLabel(template.Input_sousuo_0);
+            template.Prefab_member = Row<MemberControl>().gameObject;
+            Part(template.Prefab_member, "Btn/btn_songhua", "UIButtonMessage").AddComponent<UIForwardEvents>();
+            template.Prefab_member.AddComponent<UIButtonMessage>();
+            template.Prefab_member.AddComponent<UIForwardEvents>();
+            template.shopControl = Row<ShopControl>().gameObject;
+            template.shopControl.AddComponent<UICheckbox>();
+            template.shopControl.AddComponent<UIForwardEvents>();
+            Part(template.shopControl, "btn_buy", "UIButtonMessage").AddComponent<UIForwardEvents>();
+            Part(template.shopControl, "spr_icon", "UIButtonMessage").AddComponent<UIForwardEvents>();
+            Object.DestroyImmediate(template.yijianBuy.Shop_panel.gameObject);
+            foreach (UISprite button in template.yijianBuy.Spr_Minus_Add_Max)
+            {
+                button.gameObject.AddComponent<BoxCollider>();
+            }
+            InputLabel(Prefab("confirmui_League").GetComponent<ConfirmLeaguePanel>().InputName);
+        }
+
+        #endregion
+
+        #region Rankings and notices
+
+        [Fact]
+        public void RankingsListTheBestAndGiveTheRankAward()
+        {
+            using (Online game = new Online(5, PrepareRanks,
+                "rank.rank", "{'myRank':40,'rank':['900,30001,top,30,1,Wolves,2','800,20002,me,5,1,,-1']}", "rank.awards", "{'goldBond2':50}"))
+            {
+                RankingListPanel panel = game.Tap<RankingListPanel>(EmMainUIBtnFuncType.RankingListUi);
+                panel.SendMessage("OnOperationSelect", Tab("btn_1")); // the ranking tab
+                game.Run(() => panel.m_rankGrid.transform.childCount == 2);
+                Transform top = panel.m_rankGrid.transform.GetChild(0);
+                Assert.Equal("top", top.Find("Lab/lab_name").GetComponent<UILabel>().text);
+                Assert.Equal("pm1", top.Find("Spr/spr_paiming").GetComponent<UISprite>().spriteName);
+                Assert.Equal("pm_bg2", panel.m_rankGrid.transform.GetChild(1).Find("Spr/spr_bg").GetComponent<UISprite>().spriteName); // my row
+                Assert.Equal("40", panel.transform.Find("obj/anim/Me/me/Lab/lab_paiming").GetComponent<UILabel>().text);
+                Assert.Equal("jb1", panel.transform.Find("obj/anim/Me/me/Spr/spr_jibie").GetComponent<UISprite>().spriteName);
+                Assert.Equal("bt1", panel.awards_btns[4].spriteName); // rank 40: the award of the best 50 is to take
+
+                panel.OnAwardsBtnClick(panel.awards_btns[4].transform.parent.gameObject);
+                game.Run(() => PlayerData.RoleData.gold_bond == 350);
+                Assert.Equal("bt2", panel.awards_btns[4].spriteName);
+            }
+        }
+
+        [Fact]
+        public void RankingsGiveNoAwardToThoseNotRanked()
+        {
+            using (Online game = new Online(5, PrepareRanks, "rank.rank", "{'myRank':-1,'rank':['900,30001,top,30,1,Wolves,0']}"))
+            {
+                RankingListPanel panel = game.Tap<RankingListPanel>(EmMainUIBtnFuncType.RankingListUi);
+                panel.SendMessage("OnOperationSelect", Tab("btn_1"));
+                game.Run(() => panel.m_rankGrid.transform.childCount == 1);
+                Assert.Equal("没上榜", panel.transform.Find("obj/anim/Me/me/Lab/lab_paiming").GetComponent<UILabel>().text);
+                Assert.False(panel.transform.Find("obj/anim/Me/me/Spr/spr_jibie").GetComponent<UISprite>().enabled);
+                Assert.All(panel.awards_btns, award => Assert.Equal("bt2", award.spriteName));
+
+                panel.OnAwardsBtnClick(panel.awards_btns[0].transform.parent.gameObject);
+                game.Run(() => false, 10);
+                Assert.False(game.Sent("awards"));
+            }
+        }
+
+        // AllRankingListui: my own line, 5 award buttons (the sprite "bg" of each), the tabs' loaded flags; a rank's row.
+        private static void PrepareRanks()
+        {
+            GameObject prefab = Prefab("AllRankingListui", "Me/me/Lab/lab_paiming:UILabel", "Me/me/Lab/lab_name:UILabel", "Me/me/Lab/lab_level:UILabel",
+                "Me/me/Lab/lab_rongyu:UILabel", "Me/me/Spr/spr_jibie:UISprite");
+            RankingListPanel template = prefab.GetComponent<RankingListPanel>();
+            template.isClicked = new bool[2];
+            template.awards_btns = new UISprite[5];
+            for (int i = 0; i < 5; i++)
+            {
+                template.awards_btns[i] = Part(prefab, "obj/anim/awards/btn" + i + "/bg", "UISprite").GetComponent<UISprite>();
+            }
+            template.rankControl = NewPart("rankControl");
+            foreach (string part in new[] { ":RankControlUi", "Lab/lab_rongyu:UILabel", "Lab/lab_name:UILabel", "Lab/lab_level:UILabel", "Lab/lab_paiming:UILabel",
+                "Spr/spr_jibie:UISprite", "Spr/spr_paiming:UISprite", "Spr/spr_bg:UISprite", "paiming/grid:UIGrid", "paiming/grid/0:UISprite", "paiming/grid/1:UILabel" })
+            {
+                Part(template.rankControl, part.Split(':')[0], part.Split(':')[1]);
+            }
+        }
+
+        [Fact]
+        public void NoticesShownOnEnteringTheTownAreReadThenClosed()
+        {
+            using (Online game = new Online(7, PrepareNotices,
+                "notice.getNotice", "{'notices':[{'notice_id':5,'title':'Update','content':'line1\\\\nline2','time_start':1400000000,'time_end':1400086400}]}"))
+            {
+                NoticePanel panel = null; // RedPointManager.InitNotice on the first entry to the town, from level 7
+                game.Run(() => (panel = Object.FindObjectOfType<NoticePanel>()) != null && panel.Grid_1.transform.childCount == 1);
+                NoticeControll notice = panel.Grid_1.GetComponentInChildren<NoticeControll>();
+                Assert.Equal("5", notice.name);
+                Assert.Equal("Update", notice.Lab_title.text);
+                Assert.False(PlayerData.PopCompleted); // the notices hold the new-player guide back
+
+                notice.M_ufe.SendMessage("OnClick"); // open it (its button message: OnClickZk)
+                Assert.Equal("line1\nline2", panel.M_noticeChild.Lab_content.text);
+                Assert.True(panel.M_gb[2].transform.parent.GetComponent<BoxCollider>().enabled);
+
+                panel.OnClickBtnZhidao(panel.M_sender); // "got it": no sign-in today
+                game.Run(() => PlayerData.PopCompleted);
+                Assert.True(game.Sent("checkinList"));
+                game.Run(() => panel == null, 5);
+                Assert.True(panel == null);
+            }
+        }
+
+        [Fact]
+        public void NoticesAreNotAskedForBelowLevel7()
+        {
+            using (Online game = new Online(6, PrepareNotices, "notice.getNotice", "{'notices':[{'notice_id':5,'title':'Update','content':''}]}"))
+            {
+                game.Run(() => PlayerData.PopCompleted); // the seven-day sign-in check comes instead
+                Assert.True(game.Sent("checkinList"));
+                Assert.False(game.Sent("getNotice"));
+                Assert.Null(Object.FindObjectOfType<NoticePanel>());
+            }
+        }
+
+        // Noticeui: the list and the opened notice on their own draggable parents, its "got it" button; a notice's row.
+        private static void PrepareNotices()
+        {
+            GameObject prefab = Prefab("Noticeui");
+            Part(prefab, "obj/list", "UIDragObject");
+            Part(prefab, "obj/detail", "UIDragObject").AddComponent<BoxCollider>();
+            NoticePanel template = prefab.GetComponent<NoticePanel>();
+            template.M_gb = new[] { Part(prefab, "obj/list/all"), Part(prefab, "obj/detail/title"), Part(prefab, "obj/detail/content") };
+            template.M_sender.AddComponent<BoxCollider>();
+            NoticeControll row = Row<NoticeControll>();
+            row.M_ufe.gameObject.AddComponent<UIButtonMessage>();
+            template.Perfab1 = row.gameObject;
+        }
+
+        #endregion
+
+        #region Guide, story, music, GM
+
+        [Fact]
+        public void NewPlayerGuidePointsAtAButtonTapsItAndGoesOn()
+        {
+            using (Online game = new Online(5, PrepareGuide))
+            {
+                GuidePanel guide = Object.FindObjectOfType<GuidePanel>(); // TownControl.Start: GameUIManager.AddGuidePanel
+                UILabel left = guide.Left.transform.Find("anim/pos/lbcontent").GetComponent<UILabel>();
+                game.Run(() => left.text == "主公，先来看看你的武将吧"); // once the pop-ups are done: Guide/1001, step 1002
+                Assert.True(guide.Guiding);
+                Assert.True(guide.transform.Find("obj").gameObject.activeSelf);
+                Assert.False(guide.Right.activeSelf);
+
+                guide.SendMessage("OnGuideBtnClick", guide.gameObject); // the tap under the pointer reaches the hero button
+                game.Run(() => Object.FindObjectOfType<HeroListPanel>() != null, 60);
+                Assert.NotNull(Object.FindObjectOfType<HeroListPanel>());
+                Assert.Equal("1003", LocalStoreData.SAccount.GuideCurIndexStep);
+                UILabel right = guide.Right.transform.Find("anim/pos/lbcontent").GetComponent<UILabel>();
+                game.Run(() => right.text == "点击武将查看详细信息");
+                Assert.True(guide.Right.activeSelf);
+
+                PlayerData.RoleData.level = 6; // a level-up (BattleManager sends OnLevelUp to AppRoot): Guide/cfg maps 6 to step 1004
+                AppRoot.GetInstance<GameManager>().SendMessage("OnLevelUp");
+                game.Run(() => right.text == "主公升到6级了，去出征吧");
+                Assert.Equal("1004", AppRoot.GetInstance<GuideManager>().CurGuideStep);
+            }
+        }
+
+        // guideui: its root "obj" (hidden until a step shows), the pointer under its anchor, the dialogs' labels; the main
+        // UI's hero button that step 1002 points at.
+        private static void PrepareGuide()
+        {
+            GameObject prefab = Prefab("guideui");
+            Part(prefab, "Left/anim/pos/lbcontent", "UILabel");
+            Part(prefab, "Right/anim/pos/lbcontent", "UILabel");
+            GuidePanel template = prefab.GetComponent<GuidePanel>();
+            template.Root = Part(prefab, "obj");
+            template.Root.SetActive(false);
+            template.Point = Part(Part(prefab, "anchor", "UIAnchor"), "Point").transform;
+            GameObject hero = Part(Prefab("HomeUI"), "btn_hero", "BoxCollider");
+            hero.layer = LayerMask.NameToLayer("UI");
+            hero.AddComponent<MainUIBtnFunc>().FuncType = EmMainUIBtnFuncType.HeroUI;
+        }
+
+        [Fact]
+        public void SoftGuidePointsAtTheFightButtonAndHidesBehindPopups()
+        {
+            using (Online game = new Online(5, PrepareSoftGuide, "cps.getMaxCpid", "{'maxCpid_Normal':10110003}"))
+            {
+                SoftBootPanel soft = null; // TownMainUIPanel2.CheckRuanyindao: stage 3 reached, no guide showing
+                game.Run(() => (soft = Array.Find(Object.FindObjectsOfType<SoftBootPanel>(), p => p.name == "SoftBoot_10110003")) != null);
+                TownMainUIPanel2 main = Object.FindObjectOfType<TownMainUIPanel2>();
+                Assert.Same(main.transform.parent, soft.transform.parent);
+                Assert.False(soft.M_gb[0].activeSelf);
+                Assert.Equal(main.FightGo.transform.position.x, soft.M_gb[1].transform.localPosition.x);
+                Assert.Equal(new Vector3(0, 0, 180), soft.Shouzhi.transform.localEulerAngles); // pointing down
+                Assert.Equal(LayerMask.NameToLayer("Guide"), soft.gameObject.layer);
+
+                RankingListPanel popup = game.Tap<RankingListPanel>(EmMainUIBtnFuncType.RankingListUi); // a pop-up covers it
+                Assert.Equal(LayerMask.NameToLayer("Water"), soft.gameObject.layer);
+                popup.Close();
+                Assert.Equal(LayerMask.NameToLayer("Guide"), soft.gameObject.layer);
+            }
+        }
+
+        // The main UI's fight button away from the centre; the new-player guide off (GameManager.GuideDisable), its root hidden.
+        private static void PrepareSoftGuide()
+        {
+            Prefab("HomeUI").GetComponent<TownMainUIPanel2>().FightGo.transform.localPosition = new Vector3(300, -200, 0);
+            Part(Prefab("guideui"), "obj").SetActive(false);
+            AppRoot.GetInstance<GameManager>().GuideDisable = true;
+        }
+
+        [Fact]
+        public void StoryDialogsGoOnAtEachTapThenTheButtonsPanelShows()
+        {
+            using (Online game = new Online(5))
+            {
+                DialogStory story = new DialogStory();
+                story.Dialogs.Add(new Dialog { Pos = EmDialogPos.Left, SpeakerName = "@", TextureName = "11000", Content = "[PlayerName]，敌军来了" });
+                story.Dialogs.Add(new Dialog { Pos = EmDialogPos.Right, SpeakerName = "敌将", TextureName = "12033", Content = "投降吧" });
+                AppRoot.GetInstance<GameUIManager>().StoryShow(story, EmMainUIBtnFuncType.HeroUI); // as BattleField.ShowStory, then a button's panel
+                StoryDialogPanel panel = null;
+                game.Run(() => (panel = Object.FindObjectOfType<StoryDialogPanel>()) != null);
+                game.Run(() => panel.LeftControl.Name.text == "me", 5);
+                Assert.Equal("me，敌军来了", panel.Content.text);
+                Assert.False(panel.RightControl.gameObject.activeSelf);
+
+                EngineLoop.Tap();
+                game.Run(() => panel.Content.text == "投降吧", 5);
+                Assert.Equal("敌将", panel.RightControl.Name.text);
+                Assert.False(panel.LeftControl.gameObject.activeSelf);
+
+                EngineLoop.Tap(); // the last one: the story closes and the hero list shows
+                game.Run(() => Object.FindObjectOfType<HeroListPanel>() != null, 30);
+                Assert.False(panel.Playing);
+                Assert.NotNull(Object.FindObjectOfType<HeroListPanel>());
+            }
+        }
+
+        [Fact]
+        public void EachSceneAndBattlePlaysItsMusic()
+        {
+            using (Online game = new Online(5))
+            {
+                AudioSource bgm = AppRoot.GetInstance<BgmHelp>().GetComponent<AudioSource>();
+                game.Run(() => bgm.clip != null); // BgmHelp.Check after each level load: Config/BgmData by scene
+                Assert.Equal("bgm_town", bgm.clip.name);
+                Assert.True(bgm.isPlaying && bgm.loop);
+                Assert.Equal(1f, AudioListener.volume);
+
+                game.Host.TapMainUIButton(EmMainUIBtnFuncType.ToMapScene);
+                game.Run(() => bgm.clip.name == "bgm_map", 600);
+                Assert.Equal("Game_MapS1", Application.loadedLevelName);
+
+                AppRoot.GetInstance<BgmHelp>().Play(EmBattleArgType.PVP); // BattleManager.EnterBattle: the battle row's part for its type
+                game.Run(() => bgm.clip.name == "bgm_pvp", 5);
+                Assert.Equal("bgm_pvp", bgm.clip.name);
+
+                MusicPlayer sounds = new GameObject("music").AddComponent<MusicPlayer>(); // a battle scene's player: start and win sounds
+                sounds.AudioClips.AddRange(new[] { new AudioClip { name = "start" }, new AudioClip { name = "win" } });
+                MusicPlayer.PlayStart(); // BattleField as the battle starts, then won
+                Assert.Equal("start", sounds.CurClip.name);
+                MusicPlayer.PlayWin();
+                Assert.Equal("win", sounds.CurClip.name);
+                Assert.True(sounds.IsPlaying && !sounds.audio.loop);
+            }
+        }
+
+        [Fact]
+        public void GmHeroTipRatesAHeroAndTheGamesLogFollowsIsDebug()
+        {
+            TestScene.Reset();
+            GameObject root = TestScene.NewAppRoot(false, typeof(ConfigManager)); // GameManager.IsDebug off, as in a release build
+            TestScene.LoadConfigs(root);
+            Assert.False(global::Debug.Enable); // the game's own Debug lines are dropped (the host turns IsDebug on)
+            LocalStoreData.Init("social", "local");
+            PlayerData.SetData(new RoleData { level = 5 });
+            PlayerData.ClearHeros();
+            PlayerData.AddHero(new RedHeroBattleData(new SerRedHeroData { general_id = 4200034, level = 3, quality = 1, star_level = 2 }));
+
+            GameObject prefab = NewPart("herotip"); // the GM hero panel (PanelGmHero.cs: HeroTipPanel), its labels found by path
+            Script(prefab, "HeroTipPanel");
+            foreach (string label in new[] { "wujiangName", "atk", "def", "crit", "dge", "hit", "hp", "skillName1", "skillName2", "skillDescribe1", "skillDescribe2" })
+            {
+                Part(prefab, "obj/anim/Lab/lab_" + label, "UILabel");
+            }
+            Part(prefab, "obj/anim/Spr/spr_skill1", "UISprite");
+            Part(prefab, "obj/anim/Spr/spr_skill2", "UISprite");
+            HeroTipPanel tip = ((GameObject)Object.Instantiate(prefab)).GetComponent<HeroTipPanel>();
+
+            tip.Show(new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200033, level = 1, quality = 1 }))); // not owned
+            Assert.Equal("赵云", Label(tip, "wujiangName"));
+            Assert.Equal("[9F009F]逆天[-]", Label(tip, "atk")); // ModelData AtkMax 120: above 1.6
+            Assert.Equal("七进七出", Label(tip, "skillName1")); // SkillData 130001
+            Assert.False(tip.BtnConfirm.activeSelf);
+            Assert.True(tip.BtnClose.activeSelf); // no callbacks: only the close button
+
+            RedHeroData guan = new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200034, level = 1, quality = 1 }));
+            tip.Show(guan, () => { }); // owned: its star level is taken from the player's hero
+            Assert.Equal(2, (int)guan.BattleData.StarLevel);
+            Assert.Equal("关羽", Label(tip, "wujiangName"));
+            Assert.True(tip.BtnConfirm.activeSelf);
+        }
+
+        private static string Label(Component panel, string name)
+        {
+            return panel.transform.Find("obj/anim/Lab/lab_" + name).GetComponent<UILabel>().text;
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private static UICheckbox Tab(string name)
+        {
+            UICheckbox tab = new GameObject(name).AddComponent<UICheckbox>();
+            tab.isChecked = true;
+            return tab;
+        }
+
+        // The texts of the words rising on the screen now (GameUIManager.ShowWord).
+        private static List<string> Words()
+        {
+            return new List<RiseWord>(Object.FindObjectsOfType<RiseWord>()).ConvertAll(w => w.Label.text);
+        }
+
+        // An input field's label, as the prefab's UIInput has it.
+        private static void InputLabel(UIInput input)
+        {
+            input.label = Part(input.gameObject, "label", "UILabel").GetComponent<UILabel>();
+        }
+
+        /// <summary>The placeholder prefab of a panel with the parts its code finds under "obj/anim/" ("path:Script").</summary>
+        private static GameObject Prefab(string ui, params string[] parts)
+        {
+            GameObject prefab = (GameObject)Resources.Load("UI/" + ui);
+            foreach (string part in parts)
+            {
+                Part(prefab, "obj/anim/" + part.Split(':')[0], part.Split(':')[1]);
+            }
+            return prefab;
+        }
+
+        /// <summary>The child at that path of a prefab (made where missing), with that script.</summary>
+        private static GameObject Part(GameObject prefab, string path, string script = null)
+        {
+            Transform t = prefab.transform;
+            foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Transform child = t.Find(name);
+                if (child == null)
+                {
+                    child = NewPart(name).transform;
+                    child.parent = t;
+                }
+                t = child;
+            }
+            if (script != null && t.gameObject.GetComponent(script) == null)
+            {
+                Script(t.gameObject, script);
+            }
+            return t.gameObject;
+        }
+
+        /// <summary>An inspector array of a prefab with that many elements (those bound kept, more added).</summary>
+        private static T[] Elements<T>(GameObject prefab, string field, int count) where T : Component
+        {
+            T[] elements = new T[count];
+            for (int i = 0; i < count; i++)
+            {
+                GameObject part = Part(prefab, field + "/" + field + i);
+                elements[i] = part.GetComponent<T>() ?? (T)Script(part, typeof(T).Name);
+            }
+            return elements;
+        }
+
+        /// <summary>A prefab of its own (a row that a panel instantiates) carrying that script.</summary>
+        private static T Row<T>() where T : Component
+        {
+            return (T)Script(NewPart(typeof(T).Name), typeof(T).Name);
+        }
+
+        // A GameObject in no scene, as the parts of a loaded prefab are.
+        private static GameObject NewPart(string name)
+        {
+            return (GameObject)Activator.CreateInstance(typeof(GameObject), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { name, false }, null);
+        }
+
+        /// <summary>A script added to a prefab part, its null widget fields (GameObject, engine or NGUI) bound to blank parts.</summary>
+        private static Component Script(GameObject go, string script)
+        {
+            Component c = go.AddComponent(script);
+            for (Type t = c.GetType(); t.Assembly == typeof(GameManager).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.GetValue(c) == null && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)) && f.FieldType.Assembly != t.Assembly)
+                    {
+                        GameObject part = Part(go, f.Name);
+                        f.SetValue(c, f.FieldType == typeof(GameObject) ? part : f.FieldType == typeof(Transform) ? part.transform : (object)(part.GetComponent(f.FieldType) ?? part.AddComponent(f.FieldType)));
+                    }
+                }
+            }
+            return c;
+        }
+
+        /// <summary>
+        /// An online start as the host makes it: stubs/GameServer answers the login (a role of that level, its heroes)
+        /// and the requests given as (api.c, answer) pairs; runs until the town's main UI is shown and loaded.
+        /// </summary>
+        private sealed class Online : IDisposable
+        {
+            private readonly List<string> m_log = new List<string>();
+            public readonly GameServer.Server Server;
+            public readonly GameHost Host;
+
+            public Online(int level, params string[] answers) : this(level, null, answers)
+            {
+            }
+
+            /// <summary>prepare: run once the host has started, before the first frame (prefabs that the start loads).</summary>
+            public Online(int level, Action prepare, params string[] answers)
+            {
+                Dictionary<string, string> files = new Dictionary<string, string>
+                {
+                    { "serverconf.json", "{'recommend':['1'],'server_list':[{'id':'1','name':'test','api':'http://127.0.0.1:{{port}}/game','socket_host':'127.0.0.1','socket_port':{{socket_port}}}]}" },
+                    { "user.json", "{'uid':'20002','sessionToken':'s-1','token':'t-1','role':{'uid':'20002','r_name':'me','sex':1,'level':" + level
+                        + ",'gold':5000,'food':600,'gold_bond':300,'energy':40,'energy_max':60,'league_name':''},'general':{'general_id':4999000,'level':1,'quality':1}}" },
+                    { "build.getBuild.json", "{'build':{'build_id':{{build_id}},'build_level':1}}" },
+                    { "general.getGeneral.json", "{'generals':{'1':{'general_id':4999000,'level':1,'quality':1},'2':{'general_id':4200033,'level':1,'quality':1}}}" },
+                };
+                for (int i = 0; i < answers.Length; i += 2)
+                {
+                    files[answers[i] + ".json"] = answers[i + 1];
+                }
+                foreach (string name in new List<string>(files.Keys))
+                {
+                    files[name] = files[name].Replace('\'', '"');
+                }
+                Server = GameServer.Server.Start(0, 0, files, line => { lock (m_log) { m_log.Add(line); } });
+                EngineLoop.PrefsPath = Path.Combine(Path.GetTempPath(), "social-prefs-" + Environment.ProcessId + ".json");
+                File.Delete(EngineLoop.PrefsPath);
+                Host = new GameHost();
+                PlayerData.Emails = null; // the mails and chats of the last run's player
+                PlayerData.ChatList = null;
+                Host.ServerListUrl = "http://127.0.0.1:" + Server.Port + "/serverconf/?pf={0}&area={1}";
+                Host.Start();
+                typeof(GameManager).GetProperty("GameOver").SetValue(null, false); // a new player: not the last run's quit (its GameManager.OnDestroy)
+                if (prepare != null)
+                {
+                    prepare();
+                }
+                Host.Run(1800, () => Host.TownShown && !AppRoot.GetInstance<GameManager>().Loading); // the loading screen gone
+                Assert.True(Host.TownShown);
+            }
+
+            /// <summary>A request was sent whose fields from c on begin so ("addFriend&target_uid=30001").</summary>
+            public bool Sent(string request)
+            {
+                return Logged("&c=" + request + "&") || Logged("&c=" + request + " ");
+            }
+
+            /// <summary>The server logged a line holding that text.</summary>
+            public bool Logged(string text)
+            {
+                lock (m_log)
+                {
+                    return m_log.Exists(l => l.Contains(text));
+                }
+            }
+
+            public void Run(Func<bool> until, int frames = 300)
+            {
+                Host.Run(frames, until);
+            }
+
+            /// <summary>Taps a main-UI button and returns the panel it shows.</summary>
+            public T Tap<T>(EmMainUIBtnFuncType button) where T : SUIPanel
+            {
+                Host.TapMainUIButton(button);
+                T panel = null;
+                Run(() => (panel = Object.FindObjectOfType<T>()) != null, 60);
+                Assert.NotNull(panel);
+                return panel;
+            }
+
+            public void Dispose()
+            {
+                Server.Dispose();
+            }
+        }
+
+        #endregion
+    }
+}

@@ -29,6 +29,7 @@ public class GameHost
 
     private readonly Queue<EmMainUIBtnFuncType> m_clicks = new Queue<EmMainUIBtnFuncType>();
     private bool m_townLogged;
+    private bool m_configsLogged;
     private bool m_loginTapped;
     private bool m_enterTapped;
     private int m_nextClickFrame;
@@ -434,9 +435,35 @@ public class GameHost
         return frames;
     }
 
+    // What Unity's console can't show: how many of CfgMapper's tables ConfigManager.LoadCfgs has loaded.
+    private static void LogConfigs()
+    {
+        MethodInfo getConfigs = typeof(ConfigManager).GetMethod("GetConfigs");
+        int loaded = 0;
+        foreach (KeyValuePair<EmCfgType, Type> item in CfgMapper.Maps)
+        {
+            try
+            {
+                if (getConfigs.MakeGenericMethod(item.Value).Invoke(null, null) != null)
+                {
+                    loaded++;
+                }
+            }
+            catch (TargetInvocationException)
+            {
+            }
+        }
+        UnityEngine.Debug.Log(string.Format("[host] Config tables loaded: {0} of the {1} in CfgMapper", loaded, CfgMapper.Maps.Count));
+    }
+
     // The player's input between two frames.
     private void Taps()
     {
+        if (!m_configsLogged && GameManager.GameCfgLoaded)
+        {
+            m_configsLogged = true;
+            LogConfigs();
+        }
         LoginTaps();
         if (!m_townLogged)
         {

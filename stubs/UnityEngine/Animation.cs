@@ -55,11 +55,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying
-        {
-            get { return m_playing != null; }
-        }
-
         public bool IsPlaying(string name)
         {
             return m_playing == name;

@@ -211,7 +211,5 @@ namespace UnityEngine
 
 public enum NavMeshPathStatus
 {
-    PathComplete = 0,
-    PathPartial = 1,
-    PathInvalid = 2
+    PathComplete = 0
 }

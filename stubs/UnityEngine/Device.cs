@@ -98,8 +98,5 @@ namespace UnityEngine
 
 public enum FullScreenMovieControlMode
 {
-    Full = 0,
-    Minimal = 1,
-    CancelOnInput = 2,
-    Hidden = 3
+    CancelOnInput = 2
 }

@@ -148,11 +148,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(EngineLoop.FindObjects(type)).ToArray();
-        }
-
         #endregion
     }
 }

@@ -176,11 +176,6 @@ namespace UnityEngine
 
         #region Operations
 
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 forward = worldPosition - position;

@@ -101,11 +101,6 @@ namespace UnityEngine
             get { return m_isDone ? m_error : null; }
         }
 
-        public byte[] bytes
-        {
-            get { return m_isDone ? m_bytes : new byte[0]; }
-        }
-
         public string text
         {
             get

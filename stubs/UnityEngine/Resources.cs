@@ -20,9 +20,10 @@
 //       "children": {"M_star": 5} gives each bound object of that name that many blank children ("0", "1", ...)
 //       or, for a list of names, children of those names, as a prefab's rows hold their items; "components":
 //       {"Btn1": ["UILabel"]} adds those components to each object of that name (widgets that the prefab's object
-//       carries beside the bound one); "depth": 3 binds one level deeper. A field typed as a game script that the
-//       object or one of its parents carries is pointed at that script (a child's field pointing at its panel, as
-//       in the prefab) instead of a new child.
+//       carries beside the bound one); "depth": 3 binds one level deeper; "names": {"Root": "obj"} names the child
+//       bound to a field as the prefab names it; "inactive": ["obj"] leaves those children inactive. A field typed as
+//       a game script that the object or one of its parents carries is pointed at that script (a child's field
+//       pointing at its panel, as in the prefab) instead of a new child.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +37,7 @@ namespace UnityEngine
     {
         private const int BindDepth = 2;
         private static int s_bindDepth = BindDepth;
+        private static JObject s_names;
         private const int ListBindCount = 3;
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -295,9 +297,16 @@ namespace UnityEngine
             JToken depth = json["depth"];
             int count = elements == null ? ListBindCount : (int)elements;
             s_bindDepth = depth == null ? BindDepth : (int)depth;
+            s_names = json["names"] as JObject;
             BindFields(go, 1, count);
             AddToBound(go.transform, json["children"] as JObject, json["components"] as JObject, count);
             s_bindDepth = BindDepth;
+            s_names = null;
+            JArray inactive = json["inactive"] as JArray;
+            for (int i = 0; inactive != null && i < inactive.Count; i++)
+            {
+                go.transform.Find((string)inactive[i]).gameObject.SetActive(false);
+            }
             return go;
         }
 
@@ -433,7 +442,8 @@ namespace UnityEngine
 
         private static object MakeChild(GameObject parent, string name, Type type, int depth, int count)
         {
-            GameObject child = new GameObject(name, false);
+            JToken prefabName = s_names == null ? null : s_names[name];
+            GameObject child = new GameObject(prefabName == null ? name : (string)prefabName, false);
             child.transform.parent = parent.transform;
             child.layer = parent.layer;
             object result;

@@ -518,25 +518,21 @@ public class GameHost
         }
     }
 
-    /// <summary>A player's tap on a main-UI button of that type: the one shown, or a new one.</summary>
-    public void TapMainUIButton(EmMainUIBtnFuncType type)
+    /// <summary>A player's tap on the shown button of that type (a MainUIBtnFunc of the main UI or the town);
+    /// false when none is shown.</summary>
+    public bool TapMainUIButton(EmMainUIBtnFuncType type)
     {
-        MainUIBtnFunc button = null;
-        foreach (MainUIBtnFunc b in Object.FindObjectsOfType<MainUIBtnFunc>())
+        foreach (MainUIBtnFunc button in Object.FindObjectsOfType<MainUIBtnFunc>())
         {
-            if (b.FuncType == type)
+            if (button.FuncType == type)
             {
-                button = b;
-                break;
+                UnityEngine.Debug.Log("[host] Tap: " + button.name + " (" + type + ")");
+                button.SendMessage("OnClick");
+                return true;
             }
         }
-        if (button == null)
-        {
-            button = new GameObject("MainUIBtnFunc " + type).AddComponent<MainUIBtnFunc>();
-            button.FuncType = type;
-        }
-        UnityEngine.Debug.Log("[host] Tap: " + type);
-        button.SendMessage("OnClick");
+        UnityEngine.Debug.Log("[host] No button shown for " + type);
+        return false;
     }
 
     #endregion

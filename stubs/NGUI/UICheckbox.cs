@@ -1,11 +1,15 @@
 // Stand-in for UICheckbox (NGUI 2.x): a check box or, under a radioButtonRoot, one of a group of radio buttons.
 // Checking one of a group unchecks the others under the same root; a click toggles it (a radio button only checks).
+// Each change after Start sends functionName to eventReceiver with the checkbox, as the game's tab handlers
+// (OnOperationSelect(UICheckbox sender)) take it.
 using UnityEngine;
 
 public class UICheckbox : MonoBehaviour
 {
     public bool startsChecked = true;
     public Transform radioButtonRoot;
+    public GameObject eventReceiver;
+    public string functionName = "OnActivate";
 
     bool mChecked = true;
     bool mStarted = false;
@@ -58,6 +62,10 @@ public class UICheckbox : MonoBehaviour
                 }
             }
             mChecked = state;
+            if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+            {
+                eventReceiver.SendMessage(functionName, this, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 }

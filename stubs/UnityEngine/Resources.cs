@@ -24,6 +24,11 @@
 //       bound to a field as the prefab names it; "inactive": ["obj"] leaves those children inactive. A field typed as
 //       a game script that the object or one of its parents carries is pointed at that script (a child's field
 //       pointing at its panel, as in the prefab) instead of a new child.
+//       "parts": {"obj/anim/grid": {"UIGrid": {}}, "btn_hero": {"MainUIBtnFunc": {"FuncType": "HeroUI"}}} gives
+//       the prefab's objects at those child paths (made as needed) the components named, with those inspector
+//       values; a field bound by name finds the child of that name that is already there, as in the prefab. In
+//       "values" and "parts", a string "#path" given for a GameObject, Transform or component field points at the
+//       prefab's own object at that child path ("#" the prefab itself).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,6 +43,7 @@ namespace UnityEngine
         private const int BindDepth = 2;
         private static int s_bindDepth = BindDepth;
         private static JObject s_names;
+        private static GameObject s_prefab;
         private const int ListBindCount = 3;
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -190,7 +196,17 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(type))
             {
-                return token.Type == JTokenType.String ? Load((string)token) : null;
+                string reference = token.Type == JTokenType.String ? (string)token : null;
+                if (reference != null && reference.StartsWith("#") && (object)s_prefab != null)
+                {
+                    GameObject target = MakePath(s_prefab, reference.Substring(1));
+                    if (type == typeof(GameObject))
+                    {
+                        return target;
+                    }
+                    return type == typeof(Transform) ? target.transform : target.GetComponent(type) ?? target.AddComponent(type);
+                }
+                return reference != null ? Load(reference) : null;
             }
             if (type.IsEnum)
             {
@@ -272,6 +288,22 @@ namespace UnityEngine
                     }
                 }
             }
+            s_prefab = go;
+            JObject parts = json["parts"] as JObject;
+            List<KeyValuePair<Component, JObject>> partValues = new List<KeyValuePair<Component, JObject>>();
+            if (parts != null)
+            {
+                foreach (JProperty part in parts.Properties())
+                {
+                    GameObject partObject = MakePath(go, part.Name);
+                    foreach (JProperty component in ((JObject)part.Value).Properties())
+                    {
+                        Type type = TypeFinder.Find(component.Name);
+                        Component c = partObject.GetComponent(type) ?? partObject.AddComponent(type);
+                        partValues.Add(new KeyValuePair<Component, JObject>(c, (JObject)component.Value));
+                    }
+                }
+            }
             JObject values = json["values"] as JObject;
             if (values != null)
             {
@@ -280,6 +312,10 @@ namespace UnityEngine
                     Component c = go.GetComponent(TypeFinder.Find(component.Name));
                     FillFields(c, c.GetType(), (JObject)component.Value);
                 }
+            }
+            foreach (KeyValuePair<Component, JObject> part in partValues)
+            {
+                FillFields(part.Key, part.Key.GetType(), part.Value);
             }
             JObject clips = json["clips"] as JObject;
             if (clips != null)
@@ -299,15 +335,39 @@ namespace UnityEngine
             s_bindDepth = depth == null ? BindDepth : (int)depth;
             s_names = json["names"] as JObject;
             BindFields(go, 1, count);
+            foreach (KeyValuePair<Component, JObject> part in partValues)
+            {
+                BindFields(part.Key.gameObject, 1, count);
+            }
             AddToBound(go.transform, json["children"] as JObject, json["components"] as JObject, count);
             s_bindDepth = BindDepth;
             s_names = null;
+            s_prefab = null;
             JArray inactive = json["inactive"] as JArray;
             for (int i = 0; inactive != null && i < inactive.Count; i++)
             {
                 go.transform.Find((string)inactive[i]).gameObject.SetActive(false);
             }
             return go;
+        }
+
+        // The prefab's object at a child path ("a/b/c"), made where it is missing.
+        private static GameObject MakePath(GameObject root, string path)
+        {
+            Transform t = root.transform;
+            foreach (string name in path.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Transform child = t.Find(name);
+                if ((object)child == null)
+                {
+                    GameObject go = new GameObject(name, false);
+                    go.layer = t.gameObject.layer;
+                    go.transform.parent = t;
+                    child = go.transform;
+                }
+                t = child;
+            }
+            return t.gameObject;
         }
 
         // "children": {"M_star": 5} or {"Lab": ["lab_num1", "lab_num2"]}: each bound object of that name gets that many
@@ -443,7 +503,9 @@ namespace UnityEngine
         private static object MakeChild(GameObject parent, string name, Type type, int depth, int count)
         {
             JToken prefabName = s_names == null ? null : s_names[name];
-            GameObject child = new GameObject(prefabName == null ? name : (string)prefabName, false);
+            string childName = prefabName == null ? name : (string)prefabName;
+            Transform existing = parent.transform.Find(childName);
+            GameObject child = (object)existing != null ? existing.gameObject : new GameObject(childName, false);
             child.transform.parent = parent.transform;
             child.layer = parent.layer;
             object result;
@@ -457,7 +519,7 @@ namespace UnityEngine
             }
             else
             {
-                result = child.AddComponent(type);
+                result = child.GetComponent(type) ?? child.AddComponent(type);
             }
             BindFields(child, depth + 1, count);
             return result;

@@ -154,6 +154,8 @@ public class GameHost
                 map.mapUI = CreateSceneScript<MapUI>("mapUI");
                 Object.DestroyImmediate(map.mapUI.mapField.gameObject); // MapController sets it to the map it loads
                 map.MapLst = MapPrefabs(map.gameObject);
+                SceneButton(map.NextBtn, map.gameObject, "NextMapClick"); // MapController.CheckHideBtn enables their colliders
+                SceneButton(map.BackBtn, map.gameObject, "BackMapClick");
                 map.mapUI.gameObject.SetActive(true);
                 map.gameObject.SetActive(true);
                 break;
@@ -285,6 +287,11 @@ public class GameHost
                 if ((Convert.ToInt32(stage.ID) / 100000) % 100 == area && stage.ID[3] == '1')
                 {
                     MapNodeUI node = AddSceneScript<MapNodeUI>(go, stage.ID);
+                    node.StarBG.SetActive(false); // the stars shown: MapNodeUI.SetStarCount
+                    foreach (GameObject star in node.StarObjs)
+                    {
+                        star.SetActive(false);
+                    }
                     foreach (string clip in new[] { "TTZZ_anim_0053", "TTZZ_anim_1165", "TTZZ_anim_1166", "TTZZ_anim_1167" })
                     {
                         node.FrameAnim.AddClip(new AnimationClip { name = clip, length = 1f }, clip); // MapNodeUI.PlayDown, PlayStarEff
@@ -296,6 +303,15 @@ public class GameHost
             maps.Add(go);
         }
         return maps;
+    }
+
+    // A scene's NGUI button: its collider, and its UIButtonMessage sending functionName to the target.
+    private static void SceneButton(GameObject button, GameObject target, string functionName)
+    {
+        button.AddComponent<BoxCollider>();
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = functionName;
     }
 
     // The scene's object carrying T, still inactive: its null inspector fields that hold a GameObject, Transform or

@@ -18,7 +18,8 @@ namespace Tests
         private static readonly string s_beforeBattle = "{\"state\":0,\"message\":\"" + NetComponent.Encrypt("{\"tag\":\"t1\",\"gold\":300,\"exp\":30,\"itemsCount\":1}", NetComponent.Key + "10110003") + "\"}";
 
         // Online start to the town: the login answers of StartTests, the map's (stages 10110001 with 3 stars and
-        // 10110002 with 1 cleared, one attack on each) and the job's own.
+        // 10110002 with 1 cleared, one attack on each) and the job's own; the player's lord has hp and a fifteenth of
+        // it as attack, beside the hero 4200033.
         private static GameServer.Server StartInTown(GameHost host, Dictionary<string, string> answers, int level = 10, int energy = 40, int hp = 3000)
         {
             GameServer.Server server = Start(host, answers, level, energy, hp);
@@ -29,12 +30,12 @@ namespace Tests
 
         private static GameServer.Server Start(GameHost host, Dictionary<string, string> answers, int level = 10, int energy = 40, int hp = 3000)
         {
-            string lord = "{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":3,\"quality\":1,\"star_level\":1,\"big_skill_lvl\":1,\"hp_max\":" + hp + ",\"attack_max\":200,\"defense\":30,\"agile\":90,\"dodge\":5,\"crit\":5}";
+            string lord = "{\"uid\":\"20002\",\"general_id\":4999000,\"level\":3,\"quality\":1,\"star_level\":1,\"big_skill_lvl\":1,\"hp_max\":" + hp + ",\"attack_max\":" + hp / 15 + ",\"defense\":30,\"agile\":90,\"dodge\":5,\"crit\":5}";
             Dictionary<string, string> all = new Dictionary<string, string>
             {
                 { "serverconf.json", "{\"recommend\":[\"1\"],\"server_list\":[{\"id\":\"1\",\"name\":\"test\",\"api\":\"http://127.0.0.1:{{port}}/game\",\"socket_host\":\"127.0.0.1\",\"socket_port\":{{socket_port}},\"ver\":\"\",\"needUpdate\":false,\"updateUrl\":\"\"}]}" },
                 { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\",\"role\":{\"uid\":\"20002\",\"r_name\":\"me\",\"sex\":1,\"level\":" + level + ",\"gold\":1000,\"food\":600,\"gold_bond\":9,\"energy\":" + energy + ",\"energy_max\":60},\"general\":" + lord + "}" },
-                { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"4999000\":" + lord + ",\"4200033\":{\"uid\":\"20002\",\"general_id\":4200033,\"type\":4200033,\"level\":5,\"quality\":1,\"star_level\":1}}}" },
+                { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"4999000\":" + lord + ",\"4200033\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":5,\"quality\":1,\"star_level\":1}}}" },
                 { "role.heartbeat.json", "{\"state\":0,\"energy\":" + energy + "}" },
                 { "build.getBuild.json", "{\"state\":0,\"build\":{\"build_id\":{{build_id}},\"build_level\":1}}" },
                 { "cps.getMaxCpid.json", "{\"state\":0,\"maxCpid_Normal\":10110002}" },
@@ -86,12 +87,18 @@ namespace Tests
             return Find<MapPassUI>();
         }
 
-        // The stage's attack button, then the team panel's: the battle scene with its field and UI.
+        // The stage's attack button, each hero of the team panel's list, then its attack button: the battle scene
+        // with its field and UI.
         private static BattleField AttackStage(GameHost host, string stage)
         {
             OpenStage(host, stage).SendMessage("OnAttClick");
             host.Run(120, () => Find<HeroIntoBattlePanel>() != null && Find<HeroIntoBattlePanel>().grid_wujiang.transform.childCount > 0);
-            Find<HeroIntoBattlePanel>().SendMessage("OnAtkBtnClick", Find<HeroIntoBattlePanel>().gameObject);
+            HeroIntoBattlePanel team = Find<HeroIntoBattlePanel>();
+            foreach (HeroControl hero in team.panel1.GetComponentsInChildren<HeroControl>())
+            {
+                hero.SendMessage("OnClick");
+            }
+            team.SendMessage("OnAtkBtnClick", team.gameObject);
             host.Run(600, () => Find<BattleInUIPanel>() != null && Find<BattleInUIPanel>().Battle != null);
             return Find<BattleField>();
         }
@@ -154,7 +161,7 @@ namespace Tests
                 BattleField battle = AttackStage(host, "10110003");
                 Find<BattleInUIPanel>().SendMessage("OnSkillAutoBtnClick"); // all heroes to the field, then all attack
                 host.Run(300, () => battle.GameStart);
-                Assert.Equal(new[] { "rightboss", "leftboss", "4100001_1", "4200034_2", "4100002_3", "4999000_4" }, battle.Nodes.ConvertAll(n => n.name));
+                Assert.Equal(new[] { "rightboss", "leftboss", "4100001_1", "4200034_2", "4100002_3", "4200033_4", "4999000_5" }, battle.Nodes.ConvertAll(n => n.name));
 
                 host.Run(3000, () => battle.GameOver);
 
@@ -272,7 +279,7 @@ namespace Tests
             Dictionary<string, string> answers = new Dictionary<string, string>
             {
                 { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\"}" },
-                { "role.createRole.json", "{\"state\":0,\"role\":{\"uid\":\"20002\",\"r_name\":\"{{name}}\",\"sex\":{{sex}},\"level\":1,\"gold\":100,\"energy\":40,\"energy_max\":60},\"general\":{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":1,\"quality\":1,\"star_level\":1}}" },
+                { "role.createRole.json", "{\"state\":0,\"role\":{\"uid\":\"20002\",\"r_name\":\"{{name}}\",\"sex\":{{sex}},\"level\":1,\"gold\":100,\"energy\":40,\"energy_max\":60},\"general\":{\"uid\":\"20002\",\"general_id\":4999000,\"level\":1,\"quality\":1,\"star_level\":1}}" },
                 { "cps.getMaxCpid.json", "{\"state\":0}" },
             };
             using (GameServer.Server server = Start(host, answers))

@@ -307,6 +307,8 @@ namespace Tests
 
                 Assert.Equal("终于抓到你了,小样还跑!", lines[0]);
                 Assert.Contains("我就是未来的你,专程来救你.接下来的旅程,需要你自己走...就此别过", lines); // after the battle
+                Assert.Equal("张角", panel.FullDialog.RightControl.Name.text); // the speakers' names
+                Assert.Equal("可爱少女", panel.FullDialog.LeftControl.Name.text);
                 Assert.True(battle.IsWin);
                 Assert.Equal("200", Find<BattleRewardPanel>().Gold.text);
                 Assert.Equal(10000000, LocalStoreData.SLevel.CurLevel);

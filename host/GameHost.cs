@@ -185,6 +185,8 @@ public class GameHost
                 {
                     button.gameObject.AddComponent<BoxCollider>(); // NGUI buttons: TownControl enables their collider
                 }
+                TownBuildings(town);
+                TownResources(town);
                 town.gameObject.SetActive(true);
                 break;
             case "Game_Burning": // GameUIManager.Show(SpecialBattle2), PVEBurningArg.BackLevel
@@ -265,6 +267,94 @@ public class GameHost
             }
             go.transform.position = positions[i]; // its children with it
         }
+    }
+
+    // A building of the town: its BuildingNode under home/Building, the menu of TownControl that tapping it opens
+    // (TownControl.OpenBuildingMenu) and the MainUIBtnFunc buttons of that menu.
+    private sealed class TownBuilding
+    {
+        public string Name;
+        public EmBuildType ID;
+        public Func<TownControl, GameObject> Menu;
+        public EmMainUIBtnFuncType[] Buttons;
+
+        public TownBuilding(string name, EmBuildType id, Func<TownControl, GameObject> menu, params EmMainUIBtnFuncType[] buttons)
+        {
+            Name = name;
+            ID = id;
+            Menu = menu;
+            Buttons = buttons;
+        }
+    }
+
+    // BuildInfoPanel finds bd_wall, bd_castal, bd_camp, bd_gold and bd_food by name. A menu holds its building's
+    // screens (GameManager's Build*InfoUI/LevelUpUI, the info screens of EmBuildType); the bar also the recruit hall
+    // (the guide's BarUi "04"), the lottery and hero pieces (its red points) and the wheel tables (BarShopUIPanel);
+    // the smithy strengthening and smelting; the wall the defence; the 活动 building the hero pieces' battles.
+    private static readonly TownBuilding[] Buildings =
+    {
+        new TownBuilding("bd_castal", EmBuildType.Castle, t => t.ZhuchengUi, EmMainUIBtnFuncType.BuildCastalInfoUI, EmMainUIBtnFuncType.BuildCastalLevelUpUI),
+        new TownBuilding("bd_camp", EmBuildType.Camp, t => t.BuildCampUi, EmMainUIBtnFuncType.BuildCampUI, EmMainUIBtnFuncType.BuildCampInfoUI, EmMainUIBtnFuncType.BuildCampLevelUpUI),
+        new TownBuilding("bd_strength", EmBuildType.Strenth, t => t.StrengthUi, EmMainUIBtnFuncType.StrenthUI, EmMainUIBtnFuncType.SmeltUi),
+        new TownBuilding("bd_gold", EmBuildType.GoldMaker, t => t.GoldUi, EmMainUIBtnFuncType.BuildGoldMakerInfoUI, EmMainUIBtnFuncType.BuildGoldMakerLevelUpUI),
+        new TownBuilding("bd_food", EmBuildType.FoodMaker, t => t.DrinkUi, EmMainUIBtnFuncType.BuildFoodMakerInfoUI, EmMainUIBtnFuncType.BuildFoodMakerLevelUpUI),
+        new TownBuilding("bd_wall", EmBuildType.Wall, t => t.WallUi, EmMainUIBtnFuncType.BuildWallInfoUI, EmMainUIBtnFuncType.BuildWallLevelUpUI, EmMainUIBtnFuncType.ToDefSecen),
+        new TownBuilding("bd_bar", EmBuildType.Bar, t => t.BarUi, EmMainUIBtnFuncType.BuildBarUI, EmMainUIBtnFuncType.BarInfoUi, EmMainUIBtnFuncType.ShueishaUI, EmMainUIBtnFuncType.HeroPieceUi, EmMainUIBtnFuncType.Lottery, EmMainUIBtnFuncType.ToTableGoldScene, EmMainUIBtnFuncType.ToTableIngotScene),
+        new TownBuilding("bd_shop", EmBuildType.Shop, t => t.ShopUi, EmMainUIBtnFuncType.ShopUi),
+        new TownBuilding("bd_pvp", EmBuildType.PvP, t => t.PvpUi, EmMainUIBtnFuncType.ToPvPScene, EmMainUIBtnFuncType.RevengeUI),
+        new TownBuilding("bd_mail", EmBuildType.Mail, t => t.MailUi, EmMainUIBtnFuncType.EmailUI, EmMainUIBtnFuncType.EmailInfoUi),
+        new TownBuilding("bd_league", EmBuildType.League, t => t.LeagueUi, EmMainUIBtnFuncType.LeagueUi, EmMainUIBtnFuncType.LeagueInfoUi),
+        new TownBuilding("bd_fuben", EmBuildType.Huodong, t => t.FubenUi, EmMainUIBtnFuncType.HuodongInfoUi, EmMainUIBtnFuncType.Piece),
+    };
+
+    // The town's buildings (each with its hidden selection mark and a box to tap) and their menus, hidden until a
+    // building is tapped, each with its buttons and a back button (TownUiBtn); the ground (BuildingEmptyNode).
+    private static void TownBuildings(TownControl town)
+    {
+        GameObject parent = new GameObject("Building");
+        parent.transform.parent = town.transform;
+        foreach (TownBuilding building in Buildings)
+        {
+            BuildingNode node = AddSceneScript<BuildingNode>(parent, building.Name);
+            node.BuildingID = building.ID;
+            node.SelectTexture.SetActive(false);
+            node.gameObject.AddComponent<BoxCollider>();
+            GameObject menu = building.Menu(town);
+            menu.SetActive(false);
+            foreach (EmMainUIBtnFuncType type in building.Buttons)
+            {
+                AddSceneScript<MainUIBtnFunc>(menu, type.ToString()).FuncType = type;
+            }
+            AddSceneScript<TownUiBtn>(menu, "back");
+            foreach (Transform button in menu.transform)
+            {
+                button.gameObject.AddComponent<BoxCollider>();
+            }
+        }
+        AddSceneScript<BuildingEmptyNode>(town.gameObject, "ground").gameObject.AddComponent<BoxCollider>();
+    }
+
+    // The drink and gold that the town's mines make (TownControl.Resouses 0 and 1, Res_drink and Res_gold): each a
+    // BuildNodeRes with a box to tap, its shown part (Display), the effect of a collect and the double-yield marks.
+    private static void TownResources(TownControl town)
+    {
+        Object.DestroyImmediate(town.transform.Find("Resouses").gameObject);
+        town.Resouses = new GameObject[] { ResourceNode(town, "res_food", EmBuildType.FoodMaker, 1), ResourceNode(town, "res_gold", EmBuildType.GoldMaker, 0) };
+        town.Res_drink = town.Resouses[0];
+        town.Res_gold = town.Resouses[1];
+    }
+
+    private static GameObject ResourceNode(TownControl town, string name, EmBuildType type, int goldOrFood)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = town.transform;
+        go.AddComponent<BoxCollider>();
+        BuildNodeRes node = go.AddComponent<BuildNodeRes>();
+        node.M_townControl = town; // before the binding, which would make a second TownControl
+        node.BuildType = type;
+        node.Int_gold_food = goldOrFood;
+        BindFields(go, 1);
+        return go;
     }
 
     // The five maps that MapController instantiates (prefabs, kept under an inactive object): "Map<n>" with its
@@ -522,17 +612,47 @@ public class GameHost
     /// false when none is shown.</summary>
     public bool TapMainUIButton(EmMainUIBtnFuncType type)
     {
+        MainUIBtnFunc button = ShownButton(type);
+        if (button == null)
+        {
+            TapBuildingOf(type);
+            button = ShownButton(type);
+        }
+        if (button == null)
+        {
+            UnityEngine.Debug.Log("[host] No button shown for " + type);
+            return false;
+        }
+        UnityEngine.Debug.Log("[host] Tap: " + button.name + " (" + type + ")");
+        button.SendMessage("OnClick");
+        return true;
+    }
+
+    private static MainUIBtnFunc ShownButton(EmMainUIBtnFuncType type)
+    {
         foreach (MainUIBtnFunc button in Object.FindObjectsOfType<MainUIBtnFunc>())
         {
             if (button.FuncType == type)
             {
-                UnityEngine.Debug.Log("[host] Tap: " + button.name + " (" + type + ")");
-                button.SendMessage("OnClick");
-                return true;
+                return button;
             }
         }
-        UnityEngine.Debug.Log("[host] No button shown for " + type);
-        return false;
+        return null;
+    }
+
+    // In the town, the building whose menu holds a button of that type, tapped as the player does to show it.
+    private static void TapBuildingOf(EmMainUIBtnFuncType type)
+    {
+        foreach (TownBuilding building in Buildings)
+        {
+            GameObject node = GameObject.Find("/home/Building/" + building.Name);
+            if (Array.IndexOf(building.Buttons, type) >= 0 && node != null && Application.loadedLevelName == GameManager.TownTag)
+            {
+                UnityEngine.Debug.Log("[host] Tap: " + building.Name);
+                node.SendMessage("OnClick");
+                return;
+            }
+        }
     }
 
     #endregion

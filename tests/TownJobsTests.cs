@@ -205,10 +205,6 @@ namespace Tests
             using (Town t = StartTown(answers))
             {
                 TownControl town = Find<TownControl>();
-                GameObject building = new GameObject("Building");
-                building.transform.parent = town.transform;
-                new GameObject("bd_gold").transform.parent = building.transform; // /home/Building/bd_gold, the mine's sprite
-
                 t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildGoldMakerLevelUpUI);
                 t.Run(30);
                 BuildInfoPanel info = Find<BuildInfoPanel>();
@@ -223,16 +219,7 @@ namespace Tests
                 Assert.NotNull(Find<TownMainUIPanel2>());
                 Assert.Contains("金矿提升至2级", Words());
 
-                // the town's gold mine node (Resouses[1]), as the scene has it
-                GameObject mine = town.Resouses[1];
-                mine.AddComponent<BoxCollider>();
-                BuildNodeRes node = mine.AddComponent<BuildNodeRes>();
-                node.M_townControl = town;
-                node.BuildType = EmBuildType.GoldMaker;
-                node.EftPrefab = new GameObject("eft");
-                node.Display = new GameObject("display");
-                node.Spr_duobei = new UISprite[0];
-                t.Run(1);
+                BuildNodeRes node = town.Resouses[1].GetComponent<BuildNodeRes>(); // the gold mine's gold
                 node.SendMessage("OnClick");
                 t.Run(30, () => PlayerData.RoleData.gold != 520);
                 Assert.True(t.Sent("api=build&c=collet&build_id=105001"));

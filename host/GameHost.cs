@@ -218,6 +218,9 @@ public class GameHost
             case "Game_Def": // GameUIManager.Show(ToDefSecen)
                 BattleDefField defence = CreateSceneScript<BattleDefField>("DefenceManager"); // found as "/DefenceManager"
                 defence.NodeLoader = Resources.Load("Prefabs/NodeLoader") as GameObject; // the saved formation's nodes
+                GameObject defenceCamera = new GameObject("Main Camera"); // Camera.main, through which a hero is dragged
+                defenceCamera.tag = "MainCamera";
+                defenceCamera.AddComponent<Camera>();
                 defence.gameObject.SetActive(true);
                 break;
             case "Game_Bar": // BarManager.CreateBar, after the bar's drink request

@@ -288,17 +288,6 @@ namespace Tests
 
         #region Job 9: camp, soldiers, one-click soldiers
 
-        // The one-click panel's six sliders and their soldiers (the prefab's inspector values).
-        private static void OneClickSliders()
-        {
-            OneClickPanel panel = ((GameObject)Resources.Load("UI/OneClickSoldierui")).GetComponent<OneClickPanel>();
-            for (int i = 0; i < panel.ocs.Length; i++)
-            {
-                panel.ocs[i].M_id = (4100001 + i).ToString();
-                panel.ocs[i].M_renkou = ConfigManager.GetConfig<ModelConfigItem>(4100001 + i).CostPopulation;
-            }
-        }
-
         [Fact]
         public void CampRecruitsASoldierAndOneClickFillsTheRest()
         {
@@ -316,7 +305,6 @@ namespace Tests
                 Assert.Equal(962, PlayerData.RoleData.gold);
                 Assert.Equal("4/22", camp.lab_miaoshu.text);
 
-                OneClickSliders();
                 AppRoot.GetInstance<GameUIManager>().ShowOneClickSoldierui(); // the one-click button; no code calls it
                 t.Run(2);
                 OneClickPanel oneClick = Find<OneClickPanel>();
@@ -387,36 +375,6 @@ namespace Tests
 
         #region Job 10: defence formation
 
-        // The formation panel's hero buttons, with their "icon" and "name" children, as the prefab has them; they
-        // outlive the town, as prefabs do.
-        private static void DefencePrefabs()
-        {
-            BattleDefUIPanel panel = ((GameObject)Resources.Load("UI/battledefui")).GetComponent<BattleDefUIPanel>();
-            panel.RedHeroBtnPrefab = HeroButton("RedHeroBtn");
-            panel.BlackHeroBtnPrefab = HeroButton("BlackHeroBtn");
-        }
-
-        private static GameObject HeroButton(string name)
-        {
-            GameObject button = new GameObject(name);
-            button.AddComponent<BoxCollider>();
-            button.AddComponent<UIButtonMessage>();
-            button.AddComponent<UIForwardEvents>();
-            SceneObject<UISprite>("icon", button);
-            SceneObject<UILabel>("name", button);
-            button.AddComponent<UIHeroData>();
-            Object.DontDestroyOnLoad(button);
-            return button;
-        }
-
-        // The formation scene's main camera, which the drag reads (the host makes only the scene's looked-up scripts).
-        private static void MainCamera()
-        {
-            GameObject camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-        }
-
         private static GameObject Button(UIGrid grid, int heroId)
         {
             return grid.GetComponentsInChildren<UIHeroData>().First(b => b.Data.Data.GeneralID == heroId).gameObject;
@@ -429,12 +387,11 @@ namespace Tests
             Dictionary<string, string> answers = Answers(
                 "pvp.getFormation.json", "{\"state\":0,\"formation\":\"" + saved + "\"}",
                 "pvp.saveFormation.json", "{\"state\":0}");
-            using (Town t = StartTown(answers, DefencePrefabs))
+            using (Town t = StartTown(answers))
             {
                 t.Host.TapMainUIButton(EmMainUIBtnFuncType.ToDefSecen);
                 t.Run(300, () => Find<BattleDefUIPanel>() != null);
                 t.Run(5);
-                MainCamera();
                 Assert.Equal("Game_Def", Application.loadedLevelName);
                 Assert.True(t.Sent("api=pvp&c=getFormation"));
                 BattleDefUIPanel panel = Find<BattleDefUIPanel>();
@@ -470,12 +427,11 @@ namespace Tests
         [Fact]
         public void HeroDroppedAwayFromEveryPlaceIsNotPlaced()
         {
-            using (Town t = StartTown(Answers("pvp.getFormation.json", "{\"state\":0,\"formation\":\"\"}"), DefencePrefabs))
+            using (Town t = StartTown(Answers("pvp.getFormation.json", "{\"state\":0,\"formation\":\"\"}")))
             {
                 t.Host.TapMainUIButton(EmMainUIBtnFuncType.ToDefSecen);
                 t.Run(300, () => Find<BattleDefUIPanel>() != null);
                 t.Run(5);
-                MainCamera();
                 BattleDefUIPanel panel = Find<BattleDefUIPanel>();
                 BattleDefField field = Find<BattleDefField>();
                 GameObject zhaoyun = Button(panel.RedGrid, 4200033);
@@ -509,7 +465,7 @@ namespace Tests
                 BuyEngryUI buy = Find<BuyEngryUI>();
                 Assert.Equal("2", buy.buyCount.text); // the second purchase today
                 Assert.Equal("30", buy.forGold.text);
-                buy.buyHungerOnClick(buy.buyButton.gameObject);
+                buy.buyButton.SendMessage("OnClick");
                 t.Run(30);
                 Assert.True(t.Sent("api=role&c=buyEnergy"));
                 Assert.Equal(70, PlayerData.RoleData.gold_bond);
@@ -532,7 +488,7 @@ namespace Tests
                 t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuyEngryUI);
                 t.Run(30);
                 BuyEngryUI buy = Find<BuyEngryUI>();
-                buy.buyHungerOnClick(buy.buyButton.gameObject);
+                buy.buyButton.SendMessage("OnClick");
                 t.Run(30);
                 Assert.True(t.Sent("api=role&c=buyEnergy"));
                 Assert.Equal(100, PlayerData.RoleData.gold_bond);
@@ -557,12 +513,6 @@ namespace Tests
 
         #region Job 12: main UI, red points, marquee, level-up
 
-        // The marquee's label prefab (Paomadeng.Perfab), which the blank placeholder has without its UILabel.
-        private static void MarqueeLabel()
-        {
-            ((GameObject)Resources.Load("UI/HomeUI")).GetComponent<TownMainUIPanel2>().Pmd.Perfab.AddComponent<UILabel>();
-        }
-
         private static bool Marquee(string text)
         {
             return Object.FindObjectsOfType<UILabel>().Any(l => l.text == text);
@@ -573,7 +523,7 @@ namespace Tests
         {
             Dictionary<string, string> answers = Answers("role.heartbeat.json",
                 "{\"state\":0,\"energy\":55,\"marquee\":{\"system\":[{\"id\":1,\"sys_id\":11,\"content\":\"服务器维护公告\",\"interval\":10,\"repeat_count\":1}],\"normal\":[{\"id\":7,\"r_name\":\"buddy\",\"type\":4,\"target_value\":[12]}]},\"heart_info\":{\"2\":{\"20002\":1}}}");
-            using (Town t = StartTown(answers, MarqueeLabel))
+            using (Town t = StartTown(answers))
             {
                 TownMainUIPanel2 main = Find<TownMainUIPanel2>();
                 Assert.Equal("1020", main.LbGold.text);

@@ -26,7 +26,8 @@
 //       pointing at its panel, as in the prefab) instead of a new child.
 //       "parts": {"obj/anim/grid": {"UIGrid": {}}, "btn_hero": {"MainUIBtnFunc": {"FuncType": "HeroUI"}}} gives
 //       the prefab's objects at those child paths (made as needed) the components named, with those inspector
-//       values; a field bound by name finds the child of that name that is already there, as in the prefab. In
+//       values; a field bound by name finds the child of that name that is already there, as in the prefab; the path
+//       "#" is the prefab itself, and a list of values for one component adds that many of it. In
 //       "values" and "parts", a string "#path" given for a GameObject, Transform or component field points at the
 //       prefab's own object at that child path ("#" the prefab itself).
 using System;
@@ -295,10 +296,19 @@ namespace UnityEngine
             {
                 foreach (JProperty part in parts.Properties())
                 {
-                    GameObject partObject = MakePath(go, part.Name);
+                    GameObject partObject = part.Name == "#" ? go : MakePath(go, part.Name);
                     foreach (JProperty component in ((JObject)part.Value).Properties())
                     {
                         Type type = TypeFinder.Find(component.Name);
+                        JArray several = component.Value as JArray;
+                        if (several != null)
+                        {
+                            foreach (JToken one in several)
+                            {
+                                partValues.Add(new KeyValuePair<Component, JObject>(partObject.AddComponent(type), (JObject)one));
+                            }
+                            continue;
+                        }
                         Component c = partObject.GetComponent(type) ?? partObject.AddComponent(type);
                         partValues.Add(new KeyValuePair<Component, JObject>(c, (JObject)component.Value));
                     }

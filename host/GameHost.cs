@@ -18,6 +18,9 @@ public class GameHost
     /// <summary>Server-list address format for NetworkManager.ServerListUrl ({0} = pf, {1} = area).</summary>
     public string ServerListUrl;
 
+    /// <summary>Address of the resource patches (AutoUpdateManager.ResHost, "{ResHost}pc/{md5}.unity3d"); null: the inspector's.</summary>
+    public string ResHost;
+
     /// <summary>Account typed on the login screen; null or empty: the player taps the QQ button instead.</summary>
     public string Account;
 
@@ -66,10 +69,11 @@ public class GameHost
         Root.AddComponent<GuideManager>();
         Root.AddComponent<BgmHelp>().MusicOnAwake = true; // music on at the start, as the settings' music button expects
         Root.AddComponent<PlusinUnitySend>();
-        Root.AddComponent<AutoUpdateManager>(); // GameManager.VersionCheck: GetComponent<AutoUpdateManager>()
+        AutoUpdateManager update = Root.AddComponent<AutoUpdateManager>(); // GameManager.VersionCheck: GetComponent<AutoUpdateManager>()
         GameManager gm = Root.AddComponent<GameManager>();
 
         net.ServerListUrl = ServerListUrl;
+        update.ResHost = ResHost ?? update.ResHost;
         gui.WordPrefab = Resources.Load("UI/riseword") as GameObject;
 
         gm.IsDebug = true; // the game's own Debug lines go to the console

@@ -1,8 +1,9 @@
 // The start: does Unity's part for the game's scripts, from the command line (GameHost does the work).
 //   dotnet run --project host -- [--offline] [--server http://127.0.0.1:8090] [--account NAME] [--frames N]
 //                                [--click <EmMainUIBtnFuncType name>]...
-// Online (the default) the server list is fetched from --server (stubs/GameServer); --offline runs the game's own
-// GameManager.LocalTest start. The player's data (PlayerPrefs, saved files) lives in player/ beside the program.
+// Online (the default) the server list and the resource patches (under "/res/") are fetched from --server
+// (stubs/GameServer); --offline runs the game's own GameManager.LocalTest start. The player's data (PlayerPrefs,
+// saved files) lives in player/ beside the program.
 // Exit code 0 when the town's main UI was shown.
 using System;
 using System.Collections.Generic;
@@ -42,6 +43,7 @@ public static class Program
             }
         }
         host.ServerListUrl = server + "/serverconf/?pf={0}&area={1}";
+        host.ResHost = server + "/res/";
 
         string data = Path.Combine(AppContext.BaseDirectory, "player");
         Directory.CreateDirectory(data);

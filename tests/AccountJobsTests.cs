@@ -43,6 +43,7 @@ namespace Tests
             if (server != null)
             {
                 host.ServerListUrl = "http://127.0.0.1:" + server.Port + "/serverconf/?pf={0}&area={1}";
+                host.ResHost = "http://127.0.0.1:" + server.Port + "/res/";
             }
             return host;
         }
@@ -261,20 +262,23 @@ namespace Tests
         public void NewerResourceVersionOfTheServerFetchesItsPatchBeforeTheLogin()
         {
             List<string> log = new List<string>();
-            using (GameServer.Server server = Serve(Answers(LoginAnswer("," + Role), "1.0.0.1"), log))
+            Dictionary<string, string> answers = Answers(LoginAnswer("," + Role), "1.0.0.1");
+            answers["res.json"] = "{\"mainAsset\":{\"script\":\"ResCfg\",\"data\":{\"Packs\":[{\"Name\":\"Config\",\"Files\":[\"notice\"]}]}},\"notice\":\"patched\"}";
+            string saved = IOHelp.GetDownloadResPath("notice", "Config");
+            using (GameServer.Server server = Serve(answers, log))
             {
                 GameHost host = NewHost(server);
                 host.Account = "frank";
                 host.Start();
-                host.Root.GetComponent<AutoUpdateManager>().ResHost = "http://127.0.0.1:" + server.Port + "/res/";
 
-                host.Run(900, () => Logged(log, "/res/"));
-                host.Run(60);
+                host.Run(900, () => Logged(log, "api=user"));
 
                 Assert.True(Logged(log, "GET /res/pc/" + MD5Help.CalMd5("1.0.0.1") + ".unity3d"));
-                Assert.True(host.Root.GetComponent<AutoUpdateManager>().Loading);
-                Assert.False(Logged(log, "api=user")); // the login waits for the patch
+                Assert.Equal("patched", File.ReadAllText(saved)); // the patch's file, saved where Loader looks first
+                Assert.False(host.Root.GetComponent<AutoUpdateManager>().Loading);
+                Assert.True(Logged(log, "api=user")); // the login goes on after the patch
             }
+            File.Delete(saved);
         }
 
         [Fact]

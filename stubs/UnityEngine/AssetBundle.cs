@@ -1,12 +1,23 @@
-// Stand-in for UnityEngine.AssetBundle and AssetBundleCreateRequest (Unity engine): no bundle format is read, so a
-// bundle made from memory comes back at once as null, and a bundle holds no assets.
+// Stand-in for UnityEngine.AssetBundle and AssetBundleCreateRequest (Unity engine): a bundle downloaded through WWW
+// is a JSON object of its assets by name, each in the form of a Resources file ({"script": "ResCfg", "data": {...}}
+// a ScriptableObject, a string a TextAsset's text), "mainAsset" its main asset; Unity's bundle format is not read, so
+// a bundle made from memory comes back at once as null.
+using Newtonsoft.Json.Linq;
+
 namespace UnityEngine
 {
     public sealed class AssetBundle : Object
     {
+        private readonly JObject m_assets;
+
+        internal AssetBundle(JObject assets)
+        {
+            m_assets = assets;
+        }
+
         public Object mainAsset
         {
-            get { return null; }
+            get { return Load("mainAsset"); }
         }
 
         public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
@@ -19,7 +30,7 @@ namespace UnityEngine
 
         public Object Load(string name)
         {
-            return null;
+            return Resources.FromBundle(name, m_assets[name]);
         }
 
         public void Unload(bool unloadAllLoadedObjects)

@@ -147,6 +147,24 @@ namespace UnityEngine
             return current;
         }
 
+        // An asset of a downloaded bundle (AssetBundle), in the form of a file here: an object a ScriptableObject
+        // ({"script": ..., "data": ...}), a string a TextAsset's text.
+        internal static Object FromBundle(string assetName, JToken token)
+        {
+            if (token == null)
+            {
+                return null;
+            }
+            if (token.Type == JTokenType.String)
+            {
+                TextAsset text = new TextAsset();
+                text.name = assetName;
+                text.m_text = (string)token;
+                return text;
+            }
+            return MakeAsset(assetName, (string)token["script"], token["data"] as JObject);
+        }
+
         #region ScriptableObject assets
 
         private static Object MakeAsset(string assetName, string scriptName, JObject data)

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.WWW (Unity engine): a real HTTP GET through System.Net.Http, run asynchronously.
 // `yield return www` waits until isDone; while a request is in flight EngineLoop lets each frame last up to
 // FrameTime of real time, so virtual time does not race ahead of the network. error is null on success, else
-// the message ("404 Not Found", or the exception's message). assetBundle is always null.
+// the message ("404 Not Found", or the exception's message). assetBundle reads the answer as a bundle (AssetBundle.cs).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -9,6 +9,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -115,7 +116,7 @@ namespace UnityEngine
 
         public AssetBundle assetBundle
         {
-            get { return null; }
+            get { return m_isDone && m_error == null ? new AssetBundle(JObject.Parse(text)) : null; }
         }
 
         public static string UnEscapeURL(string s)

@@ -207,7 +207,8 @@ public class GameHost
                 burningMap.OffsetArr = new Vector3[burningMap.bcNodes.Length]; // a camera stop per stage
                 for (int i = 0; i < burningMap.bcNodes.Length; i++)
                 {
-                    burningMap.bcNodes[i].gameObject.AddComponent<BoxCollider>(); // the stage and box buttons
+                    burningMap.bcNodes[i].name = (i + 1).ToString(); // the stage's number, shown by its panel
+                    SceneButton(burningMap.bcNodes[i].gameObject, burningMap.gameObject, "OnClickShowNodeUI"); // the stage and box buttons
                     burningMap.bcBoxs[i].gameObject.AddComponent<BoxCollider>();
                 }
                 burningMap.gameObject.SetActive(true);

@@ -29,7 +29,7 @@
 //       values; a field bound by name finds the child of that name that is already there, as in the prefab; the path
 //       "#" is the prefab itself, and a list of values for one component adds that many of it. In
 //       "values" and "parts", a string "#path" given for a GameObject, Transform or component field points at the
-//       prefab's own object at that child path ("#" the prefab itself).
+//       prefab's own object at that child path ("#" the prefab itself), and null leaves the field None (not bound).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,6 +44,7 @@ namespace UnityEngine
         private const int BindDepth = 2;
         private static int s_bindDepth = BindDepth;
         private static JObject s_names;
+        private static readonly HashSet<KeyValuePair<object, FieldInfo>> s_none = new HashSet<KeyValuePair<object, FieldInfo>>();
         private static GameObject s_prefab;
         private const int ListBindCount = 3;
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -202,6 +203,10 @@ namespace UnityEngine
                     if (token != null)
                     {
                         f.SetValue(target, Convert(token, f.FieldType));
+                        if (token.Type == JTokenType.Null)
+                        {
+                            s_none.Add(new KeyValuePair<object, FieldInfo>(target, f));
+                        }
                     }
                 }
             }
@@ -456,7 +461,7 @@ namespace UnityEngine
                         {
                             continue;
                         }
-                        if (f.GetValue(c) != null)
+                        if (f.GetValue(c) != null || s_none.Contains(new KeyValuePair<object, FieldInfo>(c, f)))
                         {
                             continue;
                         }

@@ -15,7 +15,8 @@
 //       library stand-ins (NGUI widgets' own fields) are left as they are. An optional "layer" (a layer name or
 //       number, e.g. "UI") is the prefab's layer, which its bound children share. Optional, as the inspector has them:
 //       "values": {"BoxCollider": {"size": {"x": 1, "y": 2, "z": 1}}, "BattleUIPanel": {"NodePrefab": "Battle/X"}}
-//       sets fields of the prefab's own components (filled as asset fields, before binding); "elements": 5 gives bound
+//       sets fields of the prefab's own components (filled as asset fields, before binding; of an engine or NGUI
+//       component also a property the stand-in has, e.g. Animation's "clip"); "elements": 5 gives bound
 //       arrays and Lists that many elements; "clips": {"idle11": 1.0} adds clips (name: length) to its Animation;
 //       "children": {"M_star": 5} gives each bound object of that name that many blank children ("0", "1", ...)
 //       or, for a list of names, children of those names, as a prefab's rows hold their items; "components":
@@ -208,6 +209,14 @@ namespace UnityEngine
                             s_none.Add(new KeyValuePair<object, FieldInfo>(target, f));
                         }
                     }
+                }
+            }
+            foreach (JProperty value in IsStandIn(type) ? data.Properties() : new JProperty[0])
+            {
+                PropertyInfo property = type.GetProperty(value.Name);
+                if (property != null && property.CanWrite)
+                {
+                    property.SetValue(target, Convert(value.Value, property.PropertyType));
                 }
             }
         }

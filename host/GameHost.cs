@@ -176,6 +176,9 @@ public class GameHost
                     AddSceneScript<UITexture>(roleImg, "Img"); // CameraSkillUI.SetData
                 }
                 closeUp.SkillLst1 = new Texture[] { new Texture2D() }; // its background frames 0..count
+                MusicPlayer sounds = AddSceneScript<MusicPlayer>(battle.gameObject, "MusicPlayer"); // MusicPlayer.PlayStart and PlayWin: its first and second sound
+                sounds.AudioClips.Add(new AudioClip { name = "start" });
+                sounds.AudioClips.Add(new AudioClip { name = "win" });
                 BattleBuildings();
                 GameObject camera = new GameObject("Main Camera");
                 camera.tag = "MainCamera";

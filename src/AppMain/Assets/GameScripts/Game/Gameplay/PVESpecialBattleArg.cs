@@ -95,9 +95,12 @@ public class PVESpecialBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
     }
 
 
+    /// <summary>
+    /// 敌方主城（同己方主城）：战场开始时重启，界面显示其血量
+    /// </summary>
     public BattleNodeData Castal
     {
-        get { return null; }
+        get { return Home; }
     }
 
 

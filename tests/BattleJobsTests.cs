@@ -121,6 +121,7 @@ namespace Tests
                 Assert.Equal("Map1(Clone)", Find<MapField>().name);
                 MapNodeUI first = GameObject.Find("10110001").GetComponent<MapNodeUI>();
                 Assert.True(first.StarObjs[2].activeSelf); // 3 stars
+                Assert.False(GameObject.Find("10110002").GetComponent<MapNodeUI>().StarObjs[2].activeSelf); // 1
                 Assert.Equal("黄巾之乱1", first.Name.text);
                 Assert.True(GameObject.Find("10110003").GetComponent<MapNodeUI>().Arrow.activeSelf); // the next stage
                 MapUI ui = Find<MapUI>();
@@ -169,6 +170,7 @@ namespace Tests
                 Assert.True(Sent("c=inBattle"));
                 host.Run(600, () => Find<BattleRewardPanel>() != null && Find<BattleRewardPanel>().Exp.text == "30");
                 Assert.Equal("300", Find<BattleRewardPanel>().Gold.text);
+                Assert.Equal("win", Find<MusicPlayer>().CurClip.name); // the scene's win sound
                 Assert.True(Sent("c=attack&cp_id=10110003"));
                 Assert.Equal(1300, PlayerData.RoleData.gold);
                 Assert.Equal(10110003, LocalStoreData.SLevel.CurLevel);
@@ -176,6 +178,7 @@ namespace Tests
                 Find<BattleRewardPanel>().SendMessage("OnCloseBtnClick", Find<BattleRewardPanel>().gameObject);
                 host.Run(600, () => Application.loadedLevelName == "Game_MapS1" && AppRoot.GetInstance<CacheData>().isLoadOK);
                 Assert.Equal(1, AppRoot.GetInstance<CacheData>().MapData["Map1(Clone)"].infos["10110003"].star);
+                Assert.True(Find<MapController>().NextBtn.activeSelf); // the map's last stage cleared: on to the next map
             }
         }
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -15,7 +14,8 @@ namespace Tests
     {
         private static readonly List<string> s_requests = new List<string>();
 
-        // Online start to the town with the answers given (the login answers of StartTests plus the job's own).
+        // Online start to the town with the answers given (the login answers of StartTests, the stages cleared, the
+        // player's heroes, plus the job's own).
         private static GameServer.Server StartInTown(GameHost host, Dictionary<string, string> answers, int level = 25, int gold = 5000, int energy = 40)
         {
             Dictionary<string, string> all = new Dictionary<string, string>
@@ -23,7 +23,8 @@ namespace Tests
                 { "serverconf.json", "{\"recommend\":[\"1\"],\"server_list\":[{\"id\":\"1\",\"name\":\"test\",\"api\":\"http://127.0.0.1:{{port}}/game\",\"socket_host\":\"127.0.0.1\",\"socket_port\":{{socket_port}},\"ver\":\"\",\"needUpdate\":false,\"updateUrl\":\"\"}]}" },
                 { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\",\"role\":{\"uid\":\"20002\",\"r_name\":\"me\",\"sex\":2,\"level\":" + level + ",\"gold\":" + gold + ",\"food\":600,\"gold_bond\":9,\"energy\":" + energy + ",\"energy_max\":60,\"tokens\":100},\"general\":{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":5,\"quality\":1,\"star_level\":1,\"big_skill_lvl\":1,\"hp_max\":3000,\"attack_max\":200,\"defense\":30,\"agile\":90,\"dodge\":5,\"crit\":5}}" },
                 { "build.getBuild.json", "{\"state\":0,\"build\":{\"build_id\":{{build_id}},\"build_level\":1}}" },
-                { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"0\":{\"general_id\":4999000,\"level\":5,\"quality\":1,\"star_level\":1,\"big_skill_lvl\":1,\"hp_max\":3000,\"attack_max\":200,\"defense\":30,\"agile\":90,\"dodge\":5,\"crit\":5},\"1\":{\"general_id\":4200033,\"level\":8,\"quality\":1,\"star_level\":1,\"hp_max\":900,\"attack_max\":120,\"defense\":20},\"2\":{\"general_id\":4200034,\"level\":6,\"quality\":1,\"star_level\":1,\"hp_max\":800,\"attack_max\":100,\"defense\":20}}}" },
+                { "cps.getMaxCpid.json", "{\"state\":0,\"maxCpid_Normal\":10110003}" }, // the arena opens after stage 10110003
+                { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"0\":{\"general_id\":4999000,\"level\":5,\"quality\":1,\"star_level\":1,\"big_skill_lvl\":1,\"hp_max\":3000,\"attack_max\":200,\"defense\":30,\"agile\":90,\"dodge\":5,\"crit\":5},\"1\":{\"general_id\":4200033,\"level\":8,\"quality\":1,\"star_level\":1,\"big_skill_lvl\":1,\"hp_max\":900,\"attack_max\":120,\"defense\":20},\"2\":{\"general_id\":4200034,\"level\":6,\"quality\":1,\"star_level\":1,\"big_skill_lvl\":1,\"hp_max\":800,\"attack_max\":100,\"defense\":20}}}" },
             };
             foreach (KeyValuePair<string, string> a in answers)
             {
@@ -65,88 +66,15 @@ namespace Tests
             }
         }
 
-        #region Blank placeholders completed as the prefab is made
-
-        // A child of a placeholder prefab at the path that the panel's code looks up, carrying the script.
-        private static GameObject Child(GameObject parent, string path, Type script = null)
-        {
-            Transform t = parent.transform;
-            foreach (string part in path.Split('/'))
-            {
-                Transform c = t.Find(part);
-                if (c == null)
-                {
-                    c = new GameObject(part).transform;
-                    c.parent = t;
-                }
-                t = c;
-            }
-            if (script != null)
-            {
-                Carry(t.gameObject, script);
-            }
-            return t.gameObject;
-        }
-
-        // The script that a prefab's object carries; a game script's widget fields bound to blank children (arrays: 5).
-        private static Component Carry(GameObject go, Type script)
-        {
-            Component c = go.GetComponent(script) ?? go.AddComponent(script);
-            foreach (FieldInfo f in script.Assembly == typeof(GameManager).Assembly ? script.GetFields(BindingFlags.Instance | BindingFlags.Public) : new FieldInfo[0])
-            {
-                Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                if (f.GetValue(c) != null || (t != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)))
-                {
-                    continue;
-                }
-                Array a = Array.CreateInstance(t, f.FieldType.IsArray ? 5 : 1);
-                for (int i = 0; i < a.Length; i++)
-                {
-                    GameObject w = Child(go, f.FieldType.IsArray ? f.Name + i : f.Name);
-                    a.SetValue(t == typeof(GameObject) ? w : (object)w.AddComponent(t), i);
-                }
-                f.SetValue(c, f.FieldType.IsArray ? a : a.GetValue(0));
-            }
-            return c;
-        }
-
-        // A team panel's prefab: its hero list and team grids at their paths, its hero items carrying their scripts
-        // (an item's tick "Spr/spr_gou" and select frame hidden, as the items are made).
-        private static void TeamPrefab(string ui, Type panel, Type listItem)
-        {
-            GameObject prefab = (GameObject)Resources.Load("UI/" + ui);
-            Child(prefab, "obj/anim/Top/Panel1/grid", typeof(UIGrid));
-            Child(prefab, "obj/anim/Panel2/grid", typeof(UIGrid));
-            Component p = prefab.GetComponent(panel);
-            foreach (GameObject item in new[] { (GameObject)panel.GetField("Prefab_wujiang").GetValue(p), (GameObject)panel.GetField("Prefab_downwujiang").GetValue(p) })
-            {
-                item.AddComponent<BoxCollider>();
-                Carry(item, typeof(UIButtonMessage));
-                Carry(item, typeof(UIForwardEvents));
-                Child(item, "Frame/spicon", typeof(UISprite));
-                Child(item, "Spr/spr_gou").SetActive(false);
-                Component hero = Carry(item, listItem);
-                listItem = typeof(HeroControl);
-                HeroControl hc = hero as HeroControl;
-                if (hc != null)
-                {
-                    hc.Frame.gameObject.SetActive(false);
-                }
-            }
-        }
-
-        // Taps each hero of the panel's hero list (its UIButtonMessage's handler), then its attack button.
+        // Taps each hero of the panel's hero list, then its attack button.
         private static void PickTeamAndAttack(GamePanel panel, UIGrid heroList)
         {
-            for (int i = 0; i < heroList.transform.childCount; i++)
+            foreach (Transform item in heroList.transform)
             {
-                GameObject item = heroList.transform.GetChild(i).gameObject;
-                panel.SendMessage(item.GetComponent<UIButtonMessage>().functionName, item);
+                item.SendMessage("OnClick");
             }
             panel.SendMessage("OnAtkBtnClick", panel.gameObject);
         }
-
-        #endregion
 
         // The target of a PvP search, revenge or look-up: its buildings, gold and food, and one defending hero.
         private static string Target(string uid)
@@ -184,7 +112,6 @@ namespace Tests
             PvPBattleAnswers(answers, "30003");
             using (GameServer.Server server = StartInTown(host, answers))
             {
-                TeamPrefab("plunder", typeof(PlunderControl), typeof(HeroControl));
                 host.Click(EmMainUIBtnFuncType.ToPvPScene);
                 host.Run(300, () => Find<CfmCostPanel>() != null && PlayerData.PVPCount != null);
                 CfmCostPanel war = Find<CfmCostPanel>();
@@ -221,13 +148,6 @@ namespace Tests
             PvPBattleAnswers(answers, "30003");
             using (GameServer.Server server = StartInTown(host, answers))
             {
-                GameObject revengeui = (GameObject)Resources.Load("UI/revengeui");
-                Child(revengeui, "ani/panel/grid", typeof(UIGrid));
-                RevengePanel template = revengeui.GetComponent<RevengePanel>();
-                Carry(template.ControlPrefabLost, typeof(RevengeControlLost));
-                Carry(template.ControlPrefabWin, typeof(RevengeControlWin));
-                TeamPrefab("plunder", typeof(PlunderControl), typeof(HeroControl));
-
                 host.Click(EmMainUIBtnFuncType.RevengeUI);
                 host.Run(300, () => Find<RevengePanel>() != null && Find<RevengePanel>().transform.Find("ani/panel/grid").childCount == 2);
                 Transform rows = Find<RevengePanel>().transform.Find("ani/panel/grid");
@@ -236,7 +156,7 @@ namespace Tests
                 Assert.Equal("-300", lost.Gold.text);
                 Assert.Equal("loser", rows.GetComponentInChildren<RevengeControlWin>().Name.text);
 
-                lost.SendMessage("OnBtnDown", new GameObject("Brt_revege"));
+                lost.transform.Find("Brt_revege").SendMessage("OnClick");
                 host.Run(300, () => Find<PlunderControl>() != null && Find<PlunderControl>().m_heroGrid.transform.childCount > 0);
                 Assert.Equal(2, PlayerData.PVPCount);
                 Assert.False(AppRoot.GetInstance<RedPointManager>().BoolZhangongRed);
@@ -264,7 +184,6 @@ namespace Tests
             };
             using (GameServer.Server server = StartInTown(host, answers))
             {
-                TeamPrefab("teamMapui", typeof(TeamMapPanel), typeof(TeamMapControl));
                 host.Click(EmMainUIBtnFuncType.SpecialBattle);
                 host.Run(300, () => Find<TeamMapPanel>() != null && Find<TeamMapPanel>().Lab_pay.text == "80");
                 TeamMapPanel panel = Find<TeamMapPanel>();
@@ -278,14 +197,6 @@ namespace Tests
                 Assert.True(Sent("c=afterBattle"));
                 Assert.Equal(5000 + 50, PlayerData.RoleData.gold); // BattleManager.DealResultValue
             }
-        }
-
-        // The burning panel's prefab has no map of its own: BruningUIPanel.Show finds the scene's "bg/Map".
-        private static void BurningPrefab()
-        {
-            BruningUIPanel burning = ((GameObject)Resources.Load("UI/burning")).GetComponent<BruningUIPanel>();
-            Object.DestroyImmediate(burning.MapField.gameObject);
-            burning.MapField = null;
         }
 
         [Fact]
@@ -303,18 +214,13 @@ namespace Tests
             };
             using (GameServer.Server server = StartInTown(host, answers))
             {
-                BurningPrefab();
-                GameObject heroItem = ((GameObject)Resources.Load("UI/bcinfoui")).GetComponent<BcNodeUI>().HeroControlPre;
-                heroItem.AddComponent<BoxCollider>();
-                Carry(heroItem, typeof(HeroControl));
-                TeamPrefab("bcteammapui", typeof(BcTeamMapPanel), typeof(TeamMapControl));
                 host.Click(EmMainUIBtnFuncType.SpecialBattle2);
                 host.Run(600, () => Find<BruningUIPanel>() != null && Find<BcMapField>().GetBurningBattle() != null);
                 BcMapField map = Find<BcMapField>();
                 Assert.Equal("1", Find<BruningUIPanel>().ResetCount.text); // resetCount 0: one reset left
                 Assert.Equal(1, AppRoot.GetInstance<BattleManager>().BurningInfo.index);
 
-                map.SendMessage("OnClickShowNodeUI", map.bcNodes[0].gameObject);
+                map.bcNodes[0].SendMessage("OnClick"); // the first stage
                 host.Run(60, () => Find<BcNodeUI>() != null && Find<BcNodeUI>().LabName.text != "");
                 BcNodeUI node = Find<BcNodeUI>();
                 Assert.Equal("guard", node.LabName.text);
@@ -334,25 +240,6 @@ namespace Tests
             }
         }
 
-        // The daily battle panel's prefab: each kind's control has its button collider and select animation.
-        private static void DailyPrefab()
-        {
-            foreach (DayBattleControl control in ((GameObject)Resources.Load("UI/daybattleui")).GetComponent<DayBattlePanel>().Controls)
-            {
-                control.Front.AddComponent<BoxCollider>();
-                control.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "select", length = 0.3f };
-            }
-        }
-
-        // A stage button of a daily battle kind, named after its MapHardConfig row.
-        private static GameObject DailyStage(DayBattleControl control, string id)
-        {
-            GameObject stage = Child(control.gameObject, "levels/" + id);
-            stage.AddComponent<BoxCollider>();
-            Carry(stage, typeof(DayBattleLevelControl));
-            return stage;
-        }
-
         [Fact]
         public void DailyBattleOfTheGirlsKindIsFoughtAsADailyStage()
         {
@@ -366,21 +253,16 @@ namespace Tests
             };
             using (GameServer.Server server = StartInTown(host, answers))
             {
-                DailyPrefab();
-                HeroIntoBattlePanel teamui = ((GameObject)Resources.Load("UI/teamui")).GetComponent<HeroIntoBattlePanel>();
-                Child(teamui.panel1, "grid", typeof(UIGrid));
-                Child(teamui.panel2, "grid", typeof(UIGrid));
                 host.Click(EmMainUIBtnFuncType.DialyBattle);
                 host.Run(300, () => Find<DayBattlePanel>() != null && Find<DayBattlePanel>().Controls[2].Int_cishu == 1);
                 DayBattlePanel panel = Find<DayBattlePanel>();
                 Assert.Equal("挑战次数[00FF00](1/2)[-]", panel.Controls[2].Lab_cishu.text);
                 Assert.False(panel.Controls[1].Front.collider.enabled); // kind 2 is closed today
 
-                GameObject stage = DailyStage(panel.Controls[2], "20010001");
-                host.Run(2);
+                GameObject stage = panel.Controls[2].transform.Find("levels/20010001").gameObject;
                 Assert.True(stage.collider.enabled); // level 25 >= LimitLv 10, energy 40 >= 6
-                panel.SendMessage("OnBattleSelectBtnClick", panel.Controls[2].Front);
-                panel.SendMessage("OnBattleHardBtnClick", stage);
+                panel.Controls[2].Front.SendMessage("OnClick");
+                stage.SendMessage("OnClick");
                 host.Run(300, () => Find<HeroIntoBattlePanel>() != null && Find<HeroIntoBattlePanel>().grid_wujiang.transform.childCount > 0);
                 Find<HeroIntoBattlePanel>().SendMessage("OnAtkBtnClick", Find<HeroIntoBattlePanel>().gameObject);
                 BattleField battle = Fight<BattleRewardPanel>(host);
@@ -398,8 +280,8 @@ namespace Tests
             GameHost host = new GameHost();
             using (GameServer.Server server = StartInTown(host, new Dictionary<string, string>(), 10))
             {
-                host.TapMainUIButton(EmMainUIBtnFuncType.ToPvPScene);
                 host.TapMainUIButton(EmMainUIBtnFuncType.SpecialBattle);
+                host.TapMainUIButton(EmMainUIBtnFuncType.ToPvPScene); // the arena's, after the main UI's
                 host.Run(2);
 
                 Assert.Contains("主公等级达到11级开放", Words());
@@ -412,26 +294,30 @@ namespace Tests
         [Fact]
         public void PvPSearchNeedsTheGoldAndATarget()
         {
-            GameHost host = new GameHost();
             Dictionary<string, string> answers = new Dictionary<string, string>
             {
                 { "pvp.getPvpCount.json", "{\"state\":0,\"pvpInfo\":{\"leftCount\":3}}" },
                 { "pvp.serach.json", "{\"state\":0}" },
             };
-            using (GameServer.Server server = StartInTown(host, answers, 25, 300))
+            foreach (int gold in new[] { 300, 500 })
             {
-                host.TapMainUIButton(EmMainUIBtnFuncType.ToPvPScene);
-                host.Run(300, () => PlayerData.PVPCount != null);
-                Find<CfmCostPanel>().SendMessage("OnBtn", Find<CfmCostPanel>().gameObject);
-                host.Run(2);
-                Assert.Contains("金币不足！ ", Words()); // 300 < 25 * 15
-                Assert.False(Sent("c=serach"));
-
-                AppRoot.GetInstance<BattleManager>().SearchPvP(); // the search that the button makes
-                host.Run(300, () => ConfirmMessage() != null);
-                Assert.Equal("暂时搜索不到征战对象，请稍后重试", ConfirmMessage());
-                Assert.Equal(300, PlayerData.RoleData.gold); // nothing paid without a target
-                Assert.Null(Find<PlunderControl>());
+                GameHost host = new GameHost();
+                using (GameServer.Server server = StartInTown(host, answers, 25, gold))
+                {
+                    host.TapMainUIButton(EmMainUIBtnFuncType.ToPvPScene);
+                    host.Run(300, () => PlayerData.PVPCount != null);
+                    Find<CfmCostPanel>().SendMessage("OnBtn", Find<CfmCostPanel>().gameObject);
+                    host.Run(300, () => Words().Count > 0 || ConfirmMessage() != null);
+                    if (gold == 300)
+                    {
+                        Assert.Contains("金币不足！ ", Words()); // 300 < 25 * 15
+                        Assert.False(Sent("c=serach"));
+                        continue;
+                    }
+                    Assert.Equal("暂时搜索不到征战对象，请稍后重试", ConfirmMessage());
+                    Assert.Equal(500, PlayerData.RoleData.gold); // nothing paid without a target
+                    Assert.Null(Find<PlunderControl>());
+                }
             }
         }
 
@@ -449,13 +335,9 @@ namespace Tests
                 answers["pvp.getPvpCount.json"] = "{\"state\":0,\"pvpInfo\":{\"leftCount\":" + left + "}}";
                 using (GameServer.Server server = StartInTown(host, answers))
                 {
-                    GameObject revengeui = (GameObject)Resources.Load("UI/revengeui");
-                    Child(revengeui, "ani/panel/grid", typeof(UIGrid));
-                    Carry(revengeui.GetComponent<RevengePanel>().ControlPrefabLost, typeof(RevengeControlLost));
-                    TeamPrefab("plunder", typeof(PlunderControl), typeof(HeroControl));
                     host.Click(EmMainUIBtnFuncType.RevengeUI);
                     host.Run(300, () => Find<RevengePanel>() != null && Find<RevengePanel>().transform.Find("ani/panel/grid").childCount > 0);
-                    Find<RevengePanel>().transform.Find("ani/panel/grid").GetChild(0).SendMessage("OnBtnDown", new GameObject("Brt_revege"));
+                    Find<RevengePanel>().transform.Find("ani/panel/grid").GetChild(0).Find("Brt_revege").SendMessage("OnClick");
                     host.Run(300, () => left == 0 ? Words().Count > 0 : Find<PlunderControl>() != null && Find<PlunderControl>().m_heroGrid.transform.childCount > 0);
                     if (left == 0)
                     {
@@ -483,8 +365,7 @@ namespace Tests
                 };
                 using (GameServer.Server server = StartInTown(host, answers))
                 {
-                    TeamPrefab("teamMapui", typeof(TeamMapPanel), typeof(TeamMapControl));
-                    host.Click(EmMainUIBtnFuncType.SpecialBattle);
+                        host.Click(EmMainUIBtnFuncType.SpecialBattle);
                     host.Run(300, () => Find<TeamMapPanel>() != null && Find<TeamMapPanel>().Lab_gk.text != "");
                     TeamMapPanel panel = Find<TeamMapPanel>();
                     Assert.Equal("100", panel.Lab_pay.text); // no redCliff yet: BattleSpecial/30110001 Usag
@@ -510,24 +391,22 @@ namespace Tests
             GameHost host = new GameHost();
             Dictionary<string, string> answers = new Dictionary<string, string>
             {
-                { "dailyActivity.getDailyActivityInfo.json", "{\"state\":0,\"info\":{\"1\":[1,0],\"3\":[1,2]}}" },
+                { "dailyActivity.getDailyActivityInfo.json", "{\"state\":0,\"info\":{\"1\":[1,2],\"3\":[1,0]}}" },
             };
             using (GameServer.Server server = StartInTown(host, answers, 25, 5000, 3))
             {
-                DailyPrefab();
                 host.Click(EmMainUIBtnFuncType.DialyBattle);
-                host.Run(300, () => Find<DayBattlePanel>() != null && Find<DayBattlePanel>().Controls[2].Int_cishu == 2);
+                host.Run(300, () => Find<DayBattlePanel>() != null && Find<DayBattlePanel>().Controls[0].Int_cishu == 2);
                 DayBattlePanel panel = Find<DayBattlePanel>();
-                Assert.Equal("挑战次数[FF0000](2/2)[-]", panel.Controls[2].Lab_cishu.text);
-                panel.SendMessage("OnBattleSelectBtnClick", panel.Controls[2].Front);
+                Assert.Equal("挑战次数[FF0000](2/2)[-]", panel.Controls[0].Lab_cishu.text);
+                panel.Controls[0].Front.SendMessage("OnClick");
                 host.Run(2);
                 Assert.Contains("今日次数已满", Words());
 
-                GameObject stage = DailyStage(panel.Controls[0], "20010001");
-                host.Run(2);
+                GameObject stage = panel.Controls[2].transform.Find("levels/20010001").gameObject;
                 Assert.False(stage.collider.enabled); // energy 3 < 6
-                panel.SendMessage("OnBattleSelectBtnClick", panel.Controls[0].Front);
-                panel.SendMessage("OnBattleHardBtnClick", stage);
+                panel.Controls[2].Front.SendMessage("OnClick");
+                stage.SendMessage("OnClick");
                 host.Run(2);
                 Assert.Contains("体力不足，请购买体力或使用体力药水", Words());
                 Assert.Null(Find<HeroIntoBattlePanel>());
@@ -545,13 +424,12 @@ namespace Tests
             };
             using (GameServer.Server server = StartInTown(host, answers))
             {
-                BurningPrefab();
                 host.Click(EmMainUIBtnFuncType.SpecialBattle2);
                 host.Run(600, () => Find<BruningUIPanel>() != null && Find<BruningUIPanel>().ResetCount.text != "");
                 BruningUIPanel burning = Find<BruningUIPanel>();
                 Assert.Equal("1", burning.ResetCount.text);
 
-                burning.ResetMap();
+                burning.SendMessage("ResetMap");
                 host.Run(60, () => ConfirmMessage() != null);
                 Assert.Equal("是否确认要重置？", ConfirmMessage());
                 Find<ConfirmPanel>().SendMessage("OnConfirmBtnClick", Find<ConfirmPanel>().gameObject);
@@ -562,7 +440,7 @@ namespace Tests
                 Assert.Equal(0, info.selfInfo.Count); // every hero alive again
                 Assert.Null(info.fetch_info);
 
-                burning.ResetMap();
+                burning.SendMessage("ResetMap");
                 host.Run(2);
                 Assert.Contains("重置次数不足，无法重置", Words());
             }

@@ -143,7 +143,9 @@ public class GameHost
                 role.FirstName = Resources.Load("Config/FirstName") as ENameConfig;
                 role.SecondName = Resources.Load("Config/SecondName") as ENameConfig;
                 RoleSexChoose sex = AddSceneScript<RoleSexChoose>(role.gameObject, "Sex");
-                sex.gameObject.AddComponent<UICheckbox>();
+                UICheckbox sexBox = sex.gameObject.AddComponent<UICheckbox>();
+                sexBox.eventReceiver = sex.gameObject; // a tap on the sex box: RoleSexChoose.Check
+                sexBox.functionName = "Check";
                 AddSceneScript<UISprite>(sex.gameObject, "F"); // RoleSexChoose: FindChild("F"), FindChild("M")
                 AddSceneScript<UISprite>(sex.gameObject, "M");
                 role.gameObject.SetActive(true);

@@ -216,8 +216,7 @@ namespace Tests
                 Assert.Equal("11005(Clone)", panel.Avatar.Model.name); // the female model
 
                 RoleSexChoose sex = panel.GetComponentInChildren<RoleSexChoose>();
-                sex.GetComponent<UICheckbox>().isChecked = false;
-                sex.SendMessage("Check");
+                sex.SendMessage("OnClick"); // the sex box tapped: unchecked
                 Assert.Equal(4, sex.transform.FindChild("F").GetComponent<UISprite>().depth);
 
                 panel.SendMessage("OnCreateBtnClick", panel.gameObject);
@@ -281,26 +280,28 @@ namespace Tests
             File.Delete(saved);
         }
 
-        [Fact]
-        public void NewClientVersionGetsNoPatchAndSameResourcesTakeTheServerVersion()
+        // A new client (another client version, a download address): no patch, the local version stays; the same
+        // resources and no download address: the server's version is taken. The login goes on in both.
+        [Theory]
+        [InlineData("http://127.0.0.1:1/client", "1.0.0.0")]
+        [InlineData("", "1.1.0.0")]
+        public void NewClientVersionGetsNoPatchAndSameResourcesTakeTheServerVersion(string updateUrl, string version)
         {
-            TestScene.Reset();
-            GameObject root = TestScene.NewAppRoot(false, typeof(AutoUpdateManager));
-            AutoUpdateManager auto = root.GetComponent<AutoUpdateManager>();
-            auto.ResHost = "http://127.0.0.1:1/"; // any request would fail
-            LocalStoreData.SGame.Version = "1.0.0.0";
+            List<string> log = new List<string>();
+            Dictionary<string, string> answers = Answers(LoginAnswer("," + Role), "1.1.0.0");
+            answers["serverconf.json"] = answers["serverconf.json"].Replace("\"updateUrl\":\"\"", "\"updateUrl\":\"" + updateUrl + "\"");
+            using (GameServer.Server server = Serve(answers, log))
+            {
+                GameHost host = NewHost(server);
+                host.Account = "grace";
+                host.Start();
 
-            // a new client (another client version, a download address): no patch, the local version stays
-            auto.StartCoroutine(auto.LoadReses(new Version("1.1.0.0") { URL = "http://127.0.0.1:1/client" }));
-            EngineLoop.Run(5);
-            Assert.False(auto.Loading);
-            Assert.Equal("1.0.0.0", LocalStoreData.SGame.Version);
+                host.Run(900, () => Logged(log, "api=user"));
 
-            // the same resources and no download address: the server's version is taken
-            auto.StartCoroutine(auto.LoadReses(new Version("1.1.0.0")));
-            EngineLoop.Run(5);
-            Assert.False(auto.Loading);
-            Assert.Equal("1.1.0.0", LocalStoreData.SGame.Version);
+                Assert.True(Logged(log, "api=user"));
+                Assert.False(Logged(log, "/res/"));
+                Assert.Equal(version, LocalStoreData.SGame.Version);
+            }
         }
 
         #endregion

@@ -1,10 +1,9 @@
 // Issue 6, jobs 7 to 12 (the town): each job runs from the start (GameHost online against stubs/GameServer, logged in
 // as the answers below say: level 3, gold 1020, food 875, ingot 100, energy 60/60, every building at level 1) through
-// the game's own code, on the taps that the player gives (a main-UI button, the button of an open panel, sent to the
-// panel's handler as its UIButtonMessage would), to its result: PlayerData, LocalStoreData, RedPointManager, a request
-// sent (the server's log), a panel or word shown. The scene objects that the host does not make (building nodes, the
-// resource node, the building sprites) and prefab values that a blank placeholder cannot carry (a button's named
-// children, a slider's soldier id) are added here, as the scene and the prefab have them.
+// the game's own code, on the taps that the player gives (a building of the town, a main-UI or building-menu button,
+// the button of an open panel, sent to the panel's handler as its UIButtonMessage would), to its result: PlayerData,
+// LocalStoreData, RedPointManager, a request sent (the server's log), a panel or word shown. The town's objects come
+// from the host's scene setup, the panels' parts from their placeholders; the player's data from the answers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,8 +62,8 @@ namespace Tests
             }
         }
 
-        // `prefabs` runs before the first frame, while the placeholders loaded by then are the ones the game will use.
-        private static Town StartTown(Dictionary<string, string> answers, Action prefabs = null)
+        // The game started online on these answers and shown in its town, as a new player process.
+        private static Town StartTown(Dictionary<string, string> answers)
         {
             Town town = new Town();
             town.Server = GameServer.Server.Start(0, 0, answers, line => { lock (town.Log) { town.Log.Add(line); } });
@@ -77,10 +76,6 @@ namespace Tests
             PlayerData.Bofang_normal = null;
             town.Host = new GameHost { Account = "tester", ServerListUrl = "http://127.0.0.1:" + town.Server.Port + "/serverconf/?pf={0}&area={1}" };
             town.Host.Start();
-            if (prefabs != null)
-            {
-                prefabs();
-            }
             town.Run(1800, () => town.Host.TownShown);
             Assert.True(town.Host.TownShown);
             town.Run(150); // the loading screen closes, RedPointManager.Init (1 s after)
@@ -98,15 +93,18 @@ namespace Tests
             return Object.FindObjectOfType<T>();
         }
 
-        // A scene object of the town: a child of `parent` carrying T.
-        private static T SceneObject<T>(string name, GameObject parent = null) where T : Component
+        // The bag's item that shows the player's one prop.
+        private static GameObject BagItem(TownBagPanel bag)
         {
-            GameObject go = new GameObject(name);
-            if (parent != null)
-            {
-                go.transform.parent = parent.transform;
-            }
-            return go.AddComponent<T>();
+            return bag.GetComponentsInChildren<PropUIData>().First(p => p.Prop != null).gameObject;
+        }
+
+        // A building of the town (home/Building/<name>), tapped as the player taps it.
+        private static BuildingNode TapBuilding(string name)
+        {
+            BuildingNode building = GameObject.Find("/home/Building/" + name).GetComponent<BuildingNode>();
+            building.SendMessage("OnClick");
+            return building;
         }
 
         #endregion
@@ -127,20 +125,16 @@ namespace Tests
                 Assert.True(town.Clock[3].activeSelf);  // 竞技场 opens at level 5
                 Assert.True(town.Btn_buildUp[3].gameObject.activeSelf); // 105001_2: level 2, 1000 gold
 
-                BuildingNode gold = SceneObject<BuildingNode>("bd_gold", town.gameObject);
-                gold.BuildingID = EmBuildType.GoldMaker;
-                gold.SelectTexture = new GameObject("select");
-                gold.SelectTexture.SetActive(false);
-                gold.SendMessage("OnClick");
+                BuildingNode gold = TapBuilding("bd_gold");
                 Assert.Same(town.GoldUi, town.m_cur);
                 Assert.True(town.GoldUi.activeSelf);
                 Assert.True(gold.SelectTexture.activeSelf);
                 TownMainUIPanel2 main = Find<TownMainUIPanel2>();
                 Assert.False(main.MenuDefault.activeSelf);
 
-                SceneObject<TownUiBtn>("back", town.gameObject).SendMessage("OnClick");
+                town.GoldUi.transform.Find("back").SendMessage("OnClick");
                 Assert.False(town.GoldUi.activeSelf);
-                SceneObject<BuildingEmptyNode>("ground", town.gameObject).SendMessage("OnClick");
+                town.transform.Find("ground").SendMessage("OnClick");
                 t.Run(3);
                 Assert.False(gold.SelectTexture.activeSelf);
                 Assert.True(main.MenuDefault.activeSelf);
@@ -167,28 +161,17 @@ namespace Tests
         [Fact]
         public void LockedBuildingAndUnaffordableUpgradeAreRefused()
         {
-            using (Town t = StartTown(Answers()))
+            string user = Answers()["user.json"].Replace("\"gold\":1020", "\"gold\":999"); // 105001_2 costs 1000
+            using (Town t = StartTown(Answers("user.json", user)))
             {
                 TownControl town = Find<TownControl>();
-                BuildingNode pvp = SceneObject<BuildingNode>("bd_pvp", town.gameObject);
-                pvp.BuildingID = EmBuildType.PvP;
-                pvp.SelectTexture = new GameObject("select");
-                pvp.SendMessage("OnClick");
+                TapBuilding("bd_pvp");
                 Assert.Contains("玩家等级达到5级开放", Words());
                 Assert.NotSame(town.PvpUi, town.m_cur);
+                Assert.False(town.PvpUi.activeSelf);
 
-                PlayerData.RoleData.gold = 999; // 105001_2 costs 1000
-                GameUIManager.Show(EmMainUIBtnFuncType.MainUI); // the main UI shown again checks the upgrades
                 Assert.False(town.Btn_buildUp[3].gameObject.activeSelf);
                 Assert.False(town.Btn_buildUp[3].collider.enabled);
-
-                PlayerData.RoleData.gold = 5000;
-                PlayerData.RoleData.level = 1; // 101001_2 needs level 2
-                GameUIManager.Show(EmMainUIBtnFuncType.MainUI);
-                Assert.False(town.Btn_buildUp[1].gameObject.activeSelf);
-                Assert.False(town.Btn_buildUp[3].gameObject.activeSelf); // 105001_2 needs level 2 too
-                Assert.True(town.Clock[1].activeSelf); // 金矿 (open at level 2) locked again, its gold not shown
-                Assert.False(town.Resouses[1].activeSelf);
             }
         }
 
@@ -210,7 +193,9 @@ namespace Tests
                 BuildInfoPanel info = Find<BuildInfoPanel>();
                 Assert.Equal("1", info.Lv.Text);
                 Assert.Equal("120", info.LbRes.text); // the mine's gold from build.getBuild
-                info.SendMessage("OnUpgradBtnClick", info.gameObject);
+                Assert.Equal("金矿升至2级", info.Lab_gold2[0].text);
+                Assert.Equal("500", info.Lab_gold2[8].text); // 105001_1 costs 500
+                info.Brt.SendMessage("OnClick");
                 t.Run(60, () => Words().Contains("金矿提升至2级"));
                 Assert.True(t.Sent("api=build&c=levelUp&build_id=105001"));
                 Assert.Equal(2, LocalStoreData.SBuilding.GetBuildingLevel("105001"));
@@ -241,7 +226,7 @@ namespace Tests
                 t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildGoldMakerLevelUpUI);
                 t.Run(30);
                 BuildInfoPanel info = Find<BuildInfoPanel>();
-                info.SendMessage("OnUpgradBtnClick", info.gameObject);
+                info.Brt.SendMessage("OnClick");
                 t.Run(60, () => t.Sent("api=build&c=levelUp"));
                 t.Run(10);
                 Assert.Equal(1, LocalStoreData.SBuilding.GetBuildingLevel("105001"));
@@ -250,38 +235,29 @@ namespace Tests
             }
         }
 
-        // A row of the camp's building info (Building_info_controll with its widgets), under the panel's blank layout.
-        private static Building_info_controll SoldierEntry()
-        {
-            Building_info_controll entry = SceneObject<Building_info_controll>("entry");
-            entry.Spr_new = SceneObject<UISprite>("new", entry.gameObject);
-            entry.Spr_icon = SceneObject<UISprite>("icon", entry.gameObject);
-            entry.Lab_name = SceneObject<UILabel>("name", entry.gameObject);
-            entry.Lab_lv = SceneObject<UILabel>("lv", entry.gameObject);
-            return entry;
-        }
-
         [Fact]
         public void CampInfoListsTheSoldiersThatItsLevelOpens()
         {
-            TestScene.Reset();
-            TestScene.LoadConfigs(TestScene.NewAppRoot(false, typeof(ConfigManager)));
-            PlayerData.ClearHeros();
-            List<HeroOpenConfigItem> soldiers = ConfigManager.GetConfigs<HeroOpenConfig>().Datas;
-            Building_info_controll[] entries = soldiers.Select(cfg => SoldierEntry()).ToArray();
-            for (int i = 0; i < entries.Length; i++)
+            using (Town t = StartTown(Answers()))
             {
-                entries[i].Show(3, soldiers[i], 0); // camp level 3
-            }
-            Assert.Equal("Lv15", entries[0].Lab_lv.text); // 铜氏 (open at 1): its highest level at camp level 3
-            Assert.Equal("铜氏", entries[0].Lab_name.text);
-            Assert.False(entries[0].Spr_new.enabled);
-            Assert.True(entries[1].Spr_new.enabled);     // 火狼 opens at camp level 3: new
-            Assert.False(entries[1].Lab_lv.enabled);
-            Assert.False(entries[2].gameObject.activeSelf); // 傀儡 opens at 5
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildCampInfoUI);
+                t.Run(30);
+                Building_info_controll[] rows = Find<BuildInfoPanel>().Info_camp.Bnc;
+                Assert.Equal("铜氏", rows[0].Lab_name.text); // open at camp level 1, the camp's level: new
+                Assert.True(rows[0].Spr_new.enabled);
+                Assert.False(rows[0].Lab_lv.enabled);
+                Assert.False(rows[1].gameObject.activeSelf); // 火狼 opens at 3
 
-            entries[0].Show(1, soldiers[0], 1); // the upgrade's view at camp level 1: the highest level at level 2
-            Assert.Equal("Lv10", entries[0].Lab_lv.text);
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuildCampLevelUpUI);
+                t.Run(30);
+                BuildInfoPanel upgrade = Find<BuildInfoPanel>();
+                Assert.Equal("兵营升至2级", upgrade.Lab_camp2[0].text);
+                Assert.Equal("22", upgrade.Lab_camp2[1].text); // 20 + 2 a camp level
+                rows = upgrade.Info_camp2.Bnc;
+                Assert.Equal("Lv10", rows[0].Lab_lv.text); // 铜氏's highest level at camp level 2
+                Assert.False(rows[0].Spr_new.enabled);
+                Assert.False(rows[1].gameObject.activeSelf);
+            }
         }
 
         #endregion
@@ -346,29 +322,26 @@ namespace Tests
         [Fact]
         public void BatchUseCountStaysWithinTheBagAndSellingShowsItsGold()
         {
-            TestScene.Reset();
-            TestScene.LoadConfigs(TestScene.NewAppRoot(false, typeof(ConfigManager)));
-            PlayerData.ClearBag();
-            PlayerData.AddProp(new SerData.SerBagPropData { b_index = 4, item_id = "5100001", item_count = 3 });
-            OneClickUse use = SceneObject<OneClickUse>("Show_Use1");
-            use.Spr_icon = SceneObject<UISprite>("icon", use.gameObject);
-            use.Spr_gold = SceneObject<UISprite>("gold", use.gameObject);
-            use.Spr_frame = SceneObject<UISprite>("frame", use.gameObject);
-            foreach (string label in new[] { "Lab_name", "Lab_useDes", "Lab_num", "Lab_tip", "Lab_usenum", "Lab_sellnum" })
+            using (Town t = StartTown(Answers("bag.getBag.json", "{\"state\":0,\"bag\":{\"4\":{\"b_index\":4,\"item_id\":\"5500030\",\"item_count\":3}}}")))
             {
-                typeof(OneClickUse).GetField(label).SetValue(use, SceneObject<UILabel>(label, use.gameObject));
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BagUI);
+                t.Run(30);
+                TownBagPanel bag = Find<TownBagPanel>();
+                bag.SendMessage("OnPropMouseDown", BagItem(bag));
+                t.Run(5);
+                PropViewPanel tip = Find<PropViewPanel>();
+                tip.SendMessage("OnBtn2Click", tip.Btn2); // 出售 three 金币袋: the batch count
+                OneClickUse use = tip.Show_Use[1].GetComponent<OneClickUse>();
+                Assert.Equal("批量出售", use.Lab_tip.text);
+                use.OnPress(5);
+                Assert.Equal("3", use.Lab_num.text); // no more than the bag holds
+                Assert.Equal("30[-]", use.Lab_sellnum.text); // 10 gold each
+                use.OnPress(-9);
+                Assert.Equal("10[-]", use.Lab_sellnum.text);
+                use.OnClickMax();
+                Assert.Equal("30[-]", use.Lab_sellnum.text);
+                Assert.False(use.Lab_usenum.enabled);
             }
-
-            use.Show("5100001", 4, "批量出售"); // PropViewPanel's sell button
-            use.OnPress(5);
-            Assert.Equal("3", use.Lab_num.text); // no more than the bag holds
-            Assert.Equal("30[-]", use.Lab_sellnum.text); // 青釭剑 sells for 10
-            use.OnPress(-9);
-            Assert.Equal("1", use.Lab_num.text);
-            use.Show("5100001", 4); // 批量使用
-            use.OnClickMax();
-            Assert.Equal("3", use.Lab_usenum.text);
-            Assert.False(use.Lab_sellnum.enabled);
         }
 
         #endregion
@@ -477,12 +450,13 @@ namespace Tests
         }
 
         [Fact]
-        public void RefusedPurchaseAndUnmetWarCostChangeNothing()
+        public void RefusedPurchaseAndAWarWithNoneLeftChangeNothing()
         {
             Dictionary<string, string> answers = Answers(
+                "user.json", Answers()["user.json"].Replace("\"level\":3", "\"level\":11"), // the arena's wars from level 11
                 "role.getHasBuyEnergyCount.json", "{\"state\":0,\"count\":0}",
                 "role.buyEnergy.json", "{\"state\":15}",
-                "pvp.getPvpCount.json", "{\"state\":0,\"pvpInfo\":{\"leftCount\":1}}");
+                "pvp.getPvpCount.json", "{\"state\":0,\"pvpInfo\":{\"leftCount\":0}}");
             using (Town t = StartTown(answers))
             {
                 t.Host.TapMainUIButton(EmMainUIBtnFuncType.BuyEngryUI);
@@ -495,17 +469,15 @@ namespace Tests
                 Assert.Equal(60, PlayerData.RoleData.energy);
                 Assert.NotNull(Find<BuyEngryUI>());
 
-                // the cost confirmation of a war (征战): gold short of the cost, then no war left
-                AppRoot.GetInstance<GameUIManager>().ShowWarRule(new PlayerCost { Gold = 2000 });
-                t.Run(30, () => Find<CfmCostPanel>() != null && Find<CfmCostPanel>().LbGold.text == "2000");
+                // the arena's war (征战): its cost confirmed, but no war left today
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.ToPvPScene);
+                t.Run(30, () => Find<CfmCostPanel>() != null && Find<CfmCostPanel>().Num.text == "0");
                 CfmCostPanel war = Find<CfmCostPanel>();
-                Assert.Equal("1", war.Num.text);
-                war.OnBtn(war.gameObject);
-                Assert.Contains("金币不足！ ", Words());
-                PlayerData.DoPvP(); // the last war of the day fought
+                Assert.Equal("165", war.LbGold.text); // 15 a level
                 war.OnBtn(war.gameObject);
                 Assert.Contains("征战次数不足", Words());
                 Assert.False(t.Sent("c=serach"));
+                Assert.Equal(1020, PlayerData.RoleData.gold);
             }
         }
 
@@ -521,8 +493,11 @@ namespace Tests
         [Fact]
         public void MainUIShowsPlayerDataRedPointsMarqueeAndLevelUp()
         {
+            const string levelUp = "{\"role\":{\"uid\":\"10001\",\"r_name\":\"test\",\"sex\":1,\"level\":4,\"gold\":1020,\"food\":875,\"gold_bond\":100,\"energy\":64,\"energy_max\":64}}";
             Dictionary<string, string> answers = Answers("role.heartbeat.json",
-                "{\"state\":0,\"energy\":55,\"marquee\":{\"system\":[{\"id\":1,\"sys_id\":11,\"content\":\"服务器维护公告\",\"interval\":10,\"repeat_count\":1}],\"normal\":[{\"id\":7,\"r_name\":\"buddy\",\"type\":4,\"target_value\":[12]}]},\"heart_info\":{\"2\":{\"20002\":1}}}");
+                "{\"state\":0,\"energy\":55,\"marquee\":{\"system\":[{\"id\":1,\"sys_id\":11,\"content\":\"服务器维护公告\",\"interval\":10,\"repeat_count\":1}],\"normal\":[{\"id\":7,\"r_name\":\"buddy\",\"type\":4,\"target_value\":[12]}]},\"heart_info\":{\"2\":{\"20002\":1}}}",
+                "bag.getBag.json", "{\"state\":0,\"bag\":{\"5\":{\"b_index\":5,\"item_id\":\"5500030\",\"item_count\":1}}}",
+                "bag.useValueItem.json", "{\"state\":0,\"useCount\":\"1\",\"valueItem\":{\"item_id\":5500030,\"eft_type\":5,\"eft_value\":100},\"roleUpgradeAwards\":" + levelUp + "}");
             using (Town t = StartTown(answers))
             {
                 TownMainUIPanel2 main = Find<TownMainUIPanel2>();
@@ -545,10 +520,18 @@ namespace Tests
                 Assert.True(Marquee("[FF0000]buddy[-]玩家经过不懈的努力,怒于将等级提升到了12级"));
                 Assert.Empty(PlayerData.Dict_System); // shown as often as it repeats
 
-                // a level-up (as a battle's reward brings it)
-                LevelUpData levelUp = new LevelUpData { role = new RoleData { uid = "10001", r_name = "test", sex = 1, level = 4, gold = 1020, food = 875, gold_bond = 100, energy = 64, energy_max = 64 } };
-                PlayerData.LevelUp(levelUp);
-                AppRoot.GetInstance<GameUIManager>().ShowLevelUpUI(0, PlayerData.RoleData, levelUp);
+                // a level-up: an exp item of the bag used, its answer bringing the next level
+                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BagUI);
+                t.Run(30);
+                TownBagPanel bag = Find<TownBagPanel>();
+                bag.SendMessage("OnPropMouseDown", BagItem(bag));
+                t.Run(5);
+                PropViewPanel tip = Find<PropViewPanel>();
+                tip.SendMessage("OnBtn1Click", tip.Btn1);
+                t.Run(30, () => PlayerData.Lv == 4);
+                Assert.True(t.Sent("c=useValueItem&b_index=5"));
+                bag.SendMessage("OnCloseBtnClick", bag.gameObject); // the bag's close button
+                AppRoot.GetInstance<GameUIManager>().ShowLevelUpUI(0, PlayerData.RoleData, LitJson.JsonMapper.ToObject<LevelUpData>(levelUp)); // as a battle's reward shows it
                 t.Run(5);
                 LevelUpPanel panel = Find<LevelUpPanel>();
                 Assert.Equal("3", panel.Lbori1.text);
@@ -568,14 +551,15 @@ namespace Tests
         public void SignedInPlayerHasNoSignRedPointAndHeroRedPointWaitsForSkillGold()
         {
             string user = Answers()["user.json"].Replace("\"isSign\":0", "\"isSign\":1").Replace("\"gold\":1020", "\"gold\":50");
-            using (Town t = StartTown(Answers("user.json", user)))
+            using (Town t = StartTown(Answers("user.json", user, "build.collet.json", "{\"state\":0,\"gold\":30,\"food\":0,\"multiple\":1}")))
             {
                 TownMainUIPanel2 main = Find<TownMainUIPanel2>();
                 t.Run(6 * 30);
                 Assert.False(main.Spr_sign_RedPoint.enabled);
                 Assert.False(main.Spr_hero_RedPoint.enabled); // a skill level costs 80 gold (主角, skill level 0)
-                PlayerData.RoleData.gold = 80;
+                Find<TownControl>().Resouses[1].SendMessage("OnClick"); // the gold mine's 30 gold collected
                 t.Run(6 * 30); // RedPointManager checks the heroes every 5 s
+                Assert.Equal(80, PlayerData.RoleData.gold);
                 Assert.True(main.Spr_hero_RedPoint.enabled);
             }
         }

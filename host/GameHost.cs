@@ -298,8 +298,8 @@ public class GameHost
 
     // BuildInfoPanel finds bd_wall, bd_castal, bd_camp, bd_gold and bd_food by name. A menu holds its building's
     // screens (GameManager's Build*InfoUI/LevelUpUI, the info screens of EmBuildType); the bar also the recruit hall
-    // (the guide's BarUi "04"), the lottery and hero pieces (its red points) and the wheel tables (BarShopUIPanel);
-    // the smithy strengthening and smelting; the wall the defence; the 活动 building the hero pieces' battles.
+    // (TownControl's bar guide), the lottery and hero pieces (its red points) and the wheel tables (BarShopUIPanel);
+    // the smithy strengthening and smelting; the wall the defence; the 活动 building the hero pieces' trials.
     private static readonly TownBuilding[] Buildings =
     {
         new TownBuilding("bd_castal", EmBuildType.Castle, t => t.ZhuchengUi, EmMainUIBtnFuncType.BuildCastalInfoUI, EmMainUIBtnFuncType.BuildCastalLevelUpUI),
@@ -654,8 +654,8 @@ public class GameHost
     {
         foreach (TownBuilding building in Buildings)
         {
-            GameObject node = GameObject.Find("/home/Building/" + building.Name);
-            if (Array.IndexOf(building.Buttons, type) >= 0 && node != null && Application.loadedLevelName == GameManager.TownTag)
+            GameObject node = Array.IndexOf(building.Buttons, type) < 0 ? null : GameObject.Find("/home/Building/" + building.Name);
+            if (node != null)
             {
                 UnityEngine.Debug.Log("[host] Tap: " + building.Name);
                 node.SendMessage("OnClick");

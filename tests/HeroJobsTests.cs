@@ -84,7 +84,8 @@ namespace Tests
                 Assert.Equal(4, PlayerData.GetPropByIndex(7).Count);
 
                 // 关羽 wears all six: the hero info's evolve button evolves him and shows the upgrade
-                list.Close();
+                list.Close(); // back to the bag
+                g.Wait<TownBagPanel>().Close();
                 list = g.Tap<HeroListPanel>(EmMainUIBtnFuncType.HeroUI);
                 g.Send(list, "OnHeroSelectBtnClick", list.Grid_list[0].transform.Find("98").gameObject);
                 HeroPanel info = g.Wait<HeroPanel>();
@@ -198,9 +199,7 @@ namespace Tests
                 "hero.getHeroTrialInfo.json", "{\"state\":0,\"bCount\":\"2\",\"rCount\":\"3\"}"))
             {
                 HeroPiecePanel pieces = g.Tap<HeroPiecePanel>(EmMainUIBtnFuncType.HeroPieceUi);
-                UICheckbox shu = new GameObject("1").AddComponent<UICheckbox>(); // the 蜀 tab
-                shu.isChecked = true;
-                g.Send(pieces, "OnOperationSelect", shu);
+                g.Send(pieces.M_uicheckBox[1], "OnClick", null); // the 蜀 tab
                 Assert.Equal(3, pieces.M_grid[1].transform.childCount);
                 Assert.Equal("关羽", pieces.Lab_heroName.text); // the middle one is chosen
 
@@ -284,11 +283,10 @@ namespace Tests
                 Assert.Equal(1, (int)info.Data.BattleData.StarLevel);
 
                 // 张飞 without pieces: the pieces panel shows 0/30 and its claim button takes no tap
-                info.Close();
+                info.Close(); // back to the hero list
+                g.Wait<HeroListPanel>().Close();
                 HeroPiecePanel pieces = g.Tap<HeroPiecePanel>(EmMainUIBtnFuncType.HeroPieceUi);
-                UICheckbox shu = new GameObject("1").AddComponent<UICheckbox>();
-                shu.isChecked = true;
-                g.Send(pieces, "OnOperationSelect", shu);
+                g.Send(pieces.M_uicheckBox[1], "OnClick", null);
                 g.Send(pieces, "OnHeroSelectBtnClick", pieces.M_grid[1].transform.Find("2").gameObject);
                 Assert.Equal("张飞", pieces.Lab_heroName.text);
                 Assert.False(pieces.Btn_lingqu.GetComponent<BoxCollider>().enabled);
@@ -322,6 +320,7 @@ namespace Tests
                 Assert.Equal(40, PlayerData.GetOneHeroPiece(4200033));
 
                 info.Close();
+                g.Wait<HeroListPanel>().Close();
                 TownBagPanel bag = g.Tap<TownBagPanel>(EmMainUIBtnFuncType.BagUI);
                 g.Send(bag, "OnPropMouseDown", Item(bag, 12));
                 EquipViewPanel sell = g.Wait<EquipViewPanel>();

@@ -267,6 +267,7 @@ namespace UnityEngine
         private static Object MakePrefab(string assetName, JToken scripts, JObject json)
         {
             GameObject go = new GameObject(assetName, false);
+            GameObject outer = s_prefab; // a prefab loaded for one of the outer prefab's values
             JToken layer = json["layer"];
             if (layer != null)
             {
@@ -342,7 +343,7 @@ namespace UnityEngine
             AddToBound(go.transform, json["children"] as JObject, json["components"] as JObject, count);
             s_bindDepth = BindDepth;
             s_names = null;
-            s_prefab = null;
+            s_prefab = outer;
             JArray inactive = json["inactive"] as JArray;
             for (int i = 0; inactive != null && i < inactive.Count; i++)
             {

@@ -90,7 +90,7 @@ namespace Tests
             m_answers["wine.buyGeneral.json"] = "{\"state\":0,\"general\":{\"uid\":\"20002\",\"general_id\":{{general_id}},\"level\":1,\"quality\":1,\"star_level\":1}}";
             using (Town())
             {
-                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI, RecruitHallPrefab);
+                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI);
                 m_host.Run(100, () => hall.Roles.Count > 0);
                 Assert.Equal(new[] { "4200034", "4200035" }, hall.Roles.ConvertAll(r => r.name)); // ShueishaData rows not owned
                 Assert.Equal("关羽", hall.m_name.text);
@@ -112,19 +112,19 @@ namespace Tests
         [Fact]
         public void RecruitHallRefusesAHeroAboveTheRankOrWithoutTheWine()
         {
+            m_answers["user.json"] = m_answers["user.json"].Replace("\"food\":678", "\"food\":2"); // 关羽 takes 3
             using (Town())
             {
-                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI, RecruitHallPrefab);
+                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI);
                 m_host.Run(100, () => hall.Roles.Count > 0);
-
-                hall.SendMessage("OnSelectRoleClick", hall.Roles[1]); // 张飞: ShueishaData CheckPoint 2, RankData 伍长 needs 100 tokens
-                Assert.Equal("需要官职：伍长", hall.LockText.text);
+                Assert.Equal("关羽", hall.m_name.text);
                 hall.SendMessage("OnStartDrink");
                 m_host.Run(5);
                 Assert.Equal("条件不足无法购买", Object.FindObjectOfType<ConfirmPanel>().LbMsg.text);
 
-                PlayerData.RoleData.food = 2; // 关羽 takes 3
-                hall.SendMessage("OnSelectRoleClick", hall.Roles[0]);
+                hall.Roles[1].SendMessage("OnClick"); // 张飞: ShueishaData CheckPoint 2, RankData 伍长 needs 100 tokens
+                Assert.Equal("需要官职：伍长", hall.LockText.text);
+                Assert.Equal("rank2", hall.Bg5.GetComponent<UISprite>().spriteName);
                 hall.SendMessage("OnStartDrink");
                 m_host.Run(30);
 
@@ -423,15 +423,6 @@ namespace Tests
         private static void BarPrefab()
         {
             Part(Prefab<BarUIPanel>("barui").gameObject, "Left/Lab/lab_tip", typeof(UILabel));
-        }
-
-        // As the game's prefab: the hall's role grid (UIGrid) and its rank flags (UISprite).
-        private static void RecruitHallPrefab()
-        {
-            ShueishaPanel hall = Prefab<ShueishaPanel>("jiyingsheui");
-            Part(hall.m_roleGrid, null, typeof(UIGrid));
-            Part(hall.Bg5, null, typeof(UISprite));
-            Part(hall.Xiaoguanjie, null, typeof(UISprite));
         }
 
         // As the game's prefab: the ten marks of the special ratio, the ten cards of the ten draws (named 0 to 9, as

@@ -149,7 +149,7 @@ namespace Tests
                 FriendBattleControl friend = Object.FindObjectOfType<FriendBattleControl>();
                 Assert.Equal("friend", friend.LabRoleName.text);
 
-                team.OnFriendSelectBtnClick(friend.gameObject);
+                friend.SendMessage("OnClick");
                 team.SendMessage("OnAtkBtnClick", team.gameObject);
                 m_host.Run(600, () => Object.FindObjectOfType<BattleField>() != null && Object.FindObjectOfType<BattleField>().Arg != null);
 
@@ -171,10 +171,10 @@ namespace Tests
                 FriendBattleControl[] helpers = team.GetComponentsInChildren<FriendBattleControl>(true);
                 Assert.Equal(6000, helpers[0].Gold); // power / 10 > 4321 gold
 
-                team.OnFriendSelectBtnClick(helpers[0].gameObject);
+                helpers[0].SendMessage("OnClick");
                 Assert.Equal(0, team.grid_friend.transform.childCount);
-                team.OnFriendSelectBtnClick(helpers[1].gameObject); // a friend's hero is free
-                team.OnFriendSelectBtnClick(helpers[2].gameObject);
+                helpers[1].SendMessage("OnClick"); // a friend's hero is free
+                helpers[2].SendMessage("OnClick");
 
                 HeroControl joined = team.grid_friend.GetComponentInChildren<HeroControl>();
                 Assert.Equal(1, team.grid_friend.transform.childCount);
@@ -392,7 +392,7 @@ namespace Tests
         // The battle preparation of a daily battle (stage 10110003): the daily battles' panel, its stage button.
         private HeroIntoBattlePanel Preparation()
         {
-            DayBattlePanel daily = Tap<DayBattlePanel>(EmMainUIBtnFuncType.DialyBattle, TeamPrefab);
+            DayBattlePanel daily = Tap<DayBattlePanel>(EmMainUIBtnFuncType.DialyBattle);
             daily.SendMessage("OnBattleHardBtnClick", new GameObject("10110003"));
             m_host.Run(100, () => Sent("c=getEmploys"));
             m_host.Run(5);
@@ -458,16 +458,6 @@ namespace Tests
             {
                 Part(button.gameObject, null, typeof(BoxCollider));
             }
-        }
-
-        // As the game's prefab: the grids of the hero list and the friend list.
-        private static void TeamPrefab()
-        {
-            HeroIntoBattlePanel team = Prefab<HeroIntoBattlePanel>("teamui");
-            Part(team.panel1, "grid", typeof(UIGrid));
-            Part(team.panel2, "grid", typeof(UIGrid));
-            Prefab<FriendBattleControl>("FriendBattleControl").Frame.gameObject.SetActive(false);
-            Prefab<HeroControl>("HeroControl").Frame.gameObject.SetActive(false);
         }
 
         private static T Prefab<T>(string ui) where T : Component

@@ -224,7 +224,7 @@ namespace Tests
         {
             using (Town())
             {
-                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery, LotteryPrefab);
+                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery);
                 Assert.Equal("今日免费次数剩余5/5", lottery.Lab_des1.text);
 
                 m_answers["lottery.lottery.json"] = "{\"state\":0,\"items\":[{\"b_index\":20,\"item_id\":\"5500060\",\"item_count\":2}],\"itemCounts\":[2],\"rewards\":[" + Reward(5500060, 0) + "],\"gold\":0}";
@@ -253,18 +253,18 @@ namespace Tests
                 Assert.Equal(3000 - 280 - 2500, PlayerData.Ingot);
                 Assert.Equal(12, PlayerData.GetPropByIndex(20).Count);
                 Assert.True(lottery.Ltf.Two_btn.activeSelf);
+                Assert.Equal(new Vector3(196f, 0f, 0f), lottery.Ltf.Ltfc[9].transform.localPosition); // the last card in its place
             }
         }
 
         [Fact]
         public void FreeDrawWaitsForItsTimeAndPaidDrawsNeedTheirPrice()
         {
-            m_answers["user.json"] = m_answers["user.json"].Replace("\"freeLastTime\":0", "\"freeLastTime\":3");
+            m_answers["user.json"] = m_answers["user.json"].Replace("\"freeLastTime\":0", "\"freeLastTime\":3").Replace("\"gold_bond\":3000", "\"gold_bond\":100");
             m_answers["lottery.lottery.json"] = "{\"state\":0,\"rewards\":[" + Reward(5500060, 0) + "]}";
             using (Town())
             {
-                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery, LotteryPrefab);
-                PlayerData.RoleData.gold_bond = 100;
+                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery);
                 foreach (string button in new[] { "btn_bf1", "btn_bf2", "btn_bf3" })
                 {
                     lottery.OnClickBf(new GameObject(button)); // 10000 gold (4321), 280 ingots, 2500 ingots (100)
@@ -423,22 +423,6 @@ namespace Tests
         private static void BarPrefab()
         {
             Part(Prefab<BarUIPanel>("barui").gameObject, "Left/Lab/lab_tip", typeof(UILabel));
-        }
-
-        // As the game's prefab: the ten marks of the special ratio, the ten cards of the ten draws (named 0 to 9, as
-        // LotteryTenFaControll places itself by its name); the one-draw and ten-draw parts point at the panel.
-        private static void LotteryPrefab()
-        {
-            LotteryPanel lottery = Prefab<LotteryPanel>("Lotteryui");
-            LotteryTenFaControll[] cards = new LotteryTenFaControll[10];
-            for (int i = 0; i < 10; i++)
-            {
-                Part(lottery.Grid_SpecialRatio.gameObject, "mark" + i);
-                cards[i] = Part(lottery.Ltf.gameObject, i.ToString(), typeof(LotteryTenFaControll)).GetComponent<LotteryTenFaControll>();
-                cards[i].Lp = lottery;
-            }
-            lottery.Ltf.Ltfc = cards;
-            lottery.Lof.Lp = lottery;
         }
 
         // As the game's prefab: each list's grid, the item's buy button and icon (which send to the panel), the

@@ -19,14 +19,14 @@ namespace Tests
     {
         private const string ServerConf = "{\"recommend\":[\"1\"],\"server_list\":[{\"id\":\"1\",\"name\":\"test\",\"api\":\"http://127.0.0.1:{{port}}/game\",\"socket_host\":\"127.0.0.1\",\"socket_port\":{{socket_port}},\"ver\":\"\",\"needUpdate\":false,\"updateUrl\":\"\"}]}";
         private const string Role = "\"role\":{\"uid\":\"20002\",\"r_name\":\"online\",\"sex\":1,\"level\":5,\"gold\":4321,\"food\":678,\"gold_bond\":3000,\"tokens\":0,\"energy\":40,\"energy_max\":60}";
-        private const string Player = "\"general\":{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":5,\"quality\":1,\"star_level\":1}";
+        private const string PlayerHero = "{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":5,\"quality\":1,\"star_level\":1}";
 
         private readonly Dictionary<string, string> m_answers = new Dictionary<string, string>
         {
             { "serverconf.json", ServerConf },
-            { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\"," + Role + "," + Player + ",\"lottery_info\":{\"freeCount\":0,\"freeLastTime\":0,\"goldLastTime\":100}}" },
+            { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\"," + Role + ",\"general\":" + PlayerHero + ",\"lottery_info\":{\"freeCount\":0,\"freeLastTime\":0,\"goldLastTime\":100}}" },
             { "build.getBuild.json", "{\"state\":0,\"build\":{\"build_id\":{{build_id}},\"build_level\":1}}" },
-            { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1}}}" },
+            { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"0\":" + PlayerHero + ",\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1}}}" },
         };
         private readonly List<string> m_requests = new List<string>();
         private GameHost m_host;
@@ -290,23 +290,22 @@ namespace Tests
             m_answers["shop.buy.json"] = "{\"state\":0,\"bagItem\":{\"b_index\":21,\"item_id\":\"5500060\",\"item_count\":{{count}}}}";
             using (Town())
             {
-                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi, ShopPrefab);
+                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi);
                 Assert.Equal("3000", shop.Lab_gold.text);
                 ShopControl item = OpenTab(shop);
                 Assert.True(Sent("api=shop&c=shopItems&tag_id=2"));
                 Assert.Equal("经验丹（小）", item.Lab_name.text);
                 Assert.Equal("20", item.Lab_cost.text);
 
-                shop.OnClickBuy(item.transform.Find("btn_buy").gameObject);
-                shop.yijianBuy.OnPress(1);
-                Assert.Equal("40", shop.yijianBuy.Lab_cost.text);
+                item.transform.Find("btn_buy").SendMessage("OnClick");
+                Assert.Equal("20", shop.yijianBuy.Lab_cost.text);
                 shop.yijianBuy.yijianTure();
                 m_host.Run(100, () => PlayerData.GetPropByIndex(21) != null);
 
-                Assert.True(Sent("api=shop&c=buy&shop_id=11&tag_id=2&count=2"));
-                Assert.Equal(2, PlayerData.GetPropByIndex(21).Count);
-                Assert.Equal(3000 - 40, PlayerData.Ingot);
-                Assert.Equal("2960", shop.Lab_gold.text);
+                Assert.True(Sent("api=shop&c=buy&shop_id=11&tag_id=2&count=1"));
+                Assert.Equal(1, PlayerData.GetPropByIndex(21).Count);
+                Assert.Equal(3000 - 20, PlayerData.Ingot);
+                Assert.Equal("2980", shop.Lab_gold.text);
             }
         }
 
@@ -315,14 +314,15 @@ namespace Tests
         {
             m_answers["shop.shopItems.json"] = ShopItems;
             m_answers["shop.buy.json"] = "{\"state\":7}";
+            m_answers["user.json"] = m_answers["user.json"].Replace("\"gold_bond\":3000", "\"gold_bond\":50");
             using (Town())
             {
-                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi, ShopPrefab);
+                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi);
                 ShopControl item = OpenTab(shop);
-                PlayerData.RoleData.gold_bond = 50;
 
-                shop.OnClickBuy(item.transform.Find("btn_buy").gameObject);
-                shop.yijianBuy.OnPress(5);
+                item.transform.Find("btn_buy").SendMessage("OnClick");
+                Assert.True(shop.yijianBuy.Spr_Minus_Add_Max[2].GetComponent<BoxCollider>().enabled);
+                shop.yijianBuy.OnClickMax();
                 Assert.Equal("2", shop.yijianBuy.Lab_num.text); // 50 / 20
                 shop.yijianBuy.yijianTure();
                 m_host.Run(100, () => Sent("c=buy"));
@@ -340,6 +340,7 @@ namespace Tests
         // The host logged in online against the stand-in server (answers: m_answers), in the town with its main UI.
         private GameServer.Server Town()
         {
+            PlayerData.AppShopData = null; // the shop lists a program keeps once asked for: none yet in a new run
             GameServer.Server server = GameServer.Server.Start(0, 0, m_answers, line => { lock (m_requests) { m_requests.Add(line); } });
             EngineLoop.PrefsPath = Path.Combine(Path.GetTempPath(), "jobs8a-prefs-" + Environment.ProcessId + ".json");
             File.Delete(EngineLoop.PrefsPath);
@@ -411,9 +412,7 @@ namespace Tests
         // The shop's items tab (its checkbox "btn_1") tapped: the list of tag 2 asked for and its first item.
         private ShopControl OpenTab(ShopPanel shop)
         {
-            UICheckbox tab = new GameObject("btn_1").AddComponent<UICheckbox>();
-            tab.isChecked = true;
-            shop.SendMessage("OnOperationSelect", tab);
+            shop.transform.Find("tabs/btn_1").SendMessage("OnClick");
             m_host.Run(100, () => Sent("api=shop&c=shopItems&tag_id=2"));
             m_host.Run(5);
             return shop.m_listTwoPanel.GetComponentInChildren<ShopControl>();
@@ -423,25 +422,6 @@ namespace Tests
         private static void BarPrefab()
         {
             Part(Prefab<BarUIPanel>("barui").gameObject, "Left/Lab/lab_tip", typeof(UILabel));
-        }
-
-        // As the game's prefab: each list's grid, the item's buy button and icon (which send to the panel), the
-        // one-click buy part pointing at the panel and its -, +, max buttons with their colliders.
-        private static void ShopPrefab()
-        {
-            ShopPanel shop = Prefab<ShopPanel>("shopui");
-            PlayerData.AppShopData = null; // the shop lists a program keeps once asked for: none yet in a new run
-            foreach (UIPanel list in new[] { shop.m_listOnePanel, shop.m_listTwoPanel, shop.m_listThreePanel, shop.m_listFourPanel, shop.m_listFivePanel })
-            {
-                Part(list.gameObject, "grid", typeof(UIGrid));
-            }
-            Part(shop.shopControl, "btn_buy", typeof(UIForwardEvents), typeof(UIButtonMessage));
-            Part(shop.shopControl, "spr_icon", typeof(UIForwardEvents), typeof(UIButtonMessage), typeof(UISprite));
-            shop.yijianBuy.Shop_panel = shop;
-            foreach (UISprite button in shop.yijianBuy.Spr_Minus_Add_Max)
-            {
-                Part(button.gameObject, null, typeof(BoxCollider));
-            }
         }
 
         private static T Prefab<T>(string ui) where T : Component

@@ -119,14 +119,21 @@ namespace Tests
         #region 26 VIP
 
         [Fact]
-        public void VipButtonShowsTheVipPanelAndItsCloseButtonTheMainUI()
+        public void VipButtonShowsTheVipPagesAndItsCloseButtonTheMainUI()
         {
             using (StartTown(new Dictionary<string, string>()))
             {
                 Host.TapMainUIButton(EmMainUIBtnFuncType.VipUi);
                 Host.Run(5);
                 VipPanel vip = Shown<VipPanel>();
-                Assert.NotNull(vip);
+                Transform pages = vip.transform.Find("Ani/vip/description");
+                Assert.Equal("每日可购买体力2次", pages.Find("des_vip1/description1").GetComponent<UILabel>().text); // VipData row 1
+                Assert.Equal("部落争霸可重置10次", pages.Find("des_vip10/description9").GetComponent<UILabel>().text);
+                Assert.Equal(8, vip.transform.Find("Ani/pay/Panel/grid").childCount); // the recharge items
+
+                vip.btn_right.SendMessage("OnClick");
+                Assert.Equal("2", vip.vipMid.text);
+                Assert.True(vip.btn_left.activeSelf);
 
                 vip.OnClosebtn();
                 Host.Run(5);

@@ -40,7 +40,7 @@ namespace Tests
             m_answers["wine.startWine.json"] = "{\"state\":0,\"wineState\":{\"uid\":\"20002\",\"role_wine\":678,\"general_id\":{{general_id}},\"general_wine\":0,\"general_wine_max\":300}}";
             using (Town())
             {
-                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI, BarPrefab);
+                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI);
                 Assert.True(Sent("api=wine&c=wineQualificationsList"));
 
                 bar.SendMessage("OnDrinkClick");
@@ -65,7 +65,7 @@ namespace Tests
             m_answers["wine.startWine.json"] = "{\"state\":5}";
             using (Town())
             {
-                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI, BarPrefab);
+                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI);
                 bar.SendMessage("OnDrinkClick");
                 m_host.Run(100, () => Sent("api=wine&c=startWine"));
                 m_host.Run(60);
@@ -416,12 +416,6 @@ namespace Tests
             m_host.Run(100, () => Sent("api=shop&c=shopItems&tag_id=2"));
             m_host.Run(5);
             return shop.m_listTwoPanel.GetComponentInChildren<ShopControl>();
-        }
-
-        // As the game's prefab: the bar's tip label, which the bar finds by its path.
-        private static void BarPrefab()
-        {
-            Part(Prefab<BarUIPanel>("barui").gameObject, "Left/Lab/lab_tip", typeof(UILabel));
         }
 
         private static T Prefab<T>(string ui) where T : Component

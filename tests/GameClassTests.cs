@@ -1,8 +1,7 @@
 // Issue 4: the rules that the game's classes carry and a job rests on, each through the game's own code: a battle
 // node's damage, dodge and death (AttackNormalAction -> HurtAction -> BattleNodeAI/DeathAction on a BattleFieldCommon);
-// a hero's exp crossing a level as LevelData says (HeroExpControl on the exp list of HeroListPanel); achievements
-// counted by TaskManager when a PvE reward levels the player up (BattleManager -> RedPointManager) and the task red
-// point that reads the count.
+// achievements counted by TaskManager when a PvE reward levels the player up (BattleManager -> RedPointManager) and
+// the task red point that reads the count. (A hero's exp crossing a level: HeroJobsTests, from the bag's exp pill.)
 using System.Collections;
 using System.Collections.Generic;
 using GameData;
@@ -48,35 +47,6 @@ namespace Tests
             Assert.Contains(castle, field.Nodes);
             EngineLoop.Run(120, () => soldier == null); // destroyed after DeadDelay
             Assert.True(soldier == null);
-        }
-
-        [Fact]
-        public void HeroExpCrossesALevelAsLevelDataSays()
-        {
-            TestScene.Reset();
-            GameObject root = TestScene.NewAppRoot(true, typeof(ConfigManager), typeof(NetworkManager), typeof(GameUIManager));
-            TestScene.LoadConfigs(root);
-            LocalStoreData.Init("tests34", "local");
-            PlayerData.SetData(new RoleData { level = 3 });
-            PlayerData.ClearBag();
-            PlayerData.AddProp(new SerBagPropData { b_index = 7, item_id = "5500060", item_count = 5 });
-            RedHeroData hero = new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200034, level = 1, exp = 90, quality = 1 }));
-
-            // the bag's exp pill (50 exp each) opens the exp list (GameUIManager.ShowHeroList_Expui: the HeroListui2
-            // panel, then ShowInfo); each hero of it is a HeroExpControl
-            HeroListPanel list = ((GameObject)Object.Instantiate(Resources.Load("UI/HeroListui2"))).GetComponent<HeroListPanel>();
-            list.ShowInfo(7, 50);
-            HeroExpControl control = NewExpControl();
-            control.Data = hero;
-            control.HaePanel = list;
-            Assert.Equal("1", control.Lab_Lv.text);
-
-            control.OnClick();
-
-            // LevelData: level 1 holds 100 exp, so 90 + 50 is level 2 with 40
-            Assert.Equal("2", control.Lab_Lv.text);
-            Assert.Equal(40, hero.BattleData.Exp);
-            Assert.Equal(4, PlayerData.GetPropByIndex(7).Count);
         }
 
         [Fact]
@@ -136,47 +106,6 @@ namespace Tests
             attack.StartCoroutine(attack.DoAttack(target, new List<BattleNode> { target }));
             EngineLoop.Run(60, () => !attack.IsPlaying);
             Assert.False(attack.IsPlaying);
-        }
-
-        // A hero of the exp list as HeroListPanel's ControlPrefab2 holds it: HeroExpControl and its widgets.
-        private static HeroExpControl NewExpControl()
-        {
-            GameObject go = new GameObject("hero");
-            go.SetActive(false);
-            HeroExpControl control = go.AddComponent<HeroExpControl>();
-            control.Spr_frame = Widget<UISprite>(go, "Spr_frame");
-            control.M_texiao1 = Widget(go, "M_texiao1");
-            control.M_texiao2 = Widget(go, "M_texiao2");
-            control.M_texiao3 = Widget(go, "M_texiao3");
-            control.Lab_manji = Widget<UILabel>(go, "Lab_manji");
-            control.M_Mask = Widget(go, "M_Mask");
-            control.Lab_useCount = Widget<UILabel>(go, "Lab_useCount");
-            control.Lab_Name = Widget<UILabel>(go, "Lab_Name");
-            control.Lab_Lv = Widget<UILabel>(go, "Lab_Lv");
-            control.Lab_lv2 = Widget<UILabel>(go, "Lab_lv2");
-            control.Spr_exp = Widget<UISprite>(go, "Spr_exp");
-            control.Spr_icon = Widget<UISprite>(go, "Spr_icon");
-            control.AtrType = Widget<UISprite>(go, "AtrType");
-            control.M_star = Widget(go, "M_star");
-            control.M_star.AddComponent<UIGrid>();
-            for (int i = 0; i < 5; i++)
-            {
-                Widget(control.M_star, "star" + i);
-            }
-            go.SetActive(true);
-            return control;
-        }
-
-        private static GameObject Widget(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            return go;
-        }
-
-        private static T Widget<T>(GameObject parent, string name) where T : Component
-        {
-            return Widget(parent, name).AddComponent<T>();
         }
 
         #endregion

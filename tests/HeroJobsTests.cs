@@ -62,7 +62,7 @@ namespace Tests
         public void ExpPillLevelsAHeroOfTheExpListAndEvolvingShowsTheUpgrade()
         {
             using (Game g = new Game(Bag("7", "5500060", 5),
-                "bag.useValueItem.json", Hero(",\"exp\":40" + SixParts).Replace("\"level\":3", "\"level\":2"),
+                "bag.useValueItem.json", Hero(",\"exp\":90" + SixParts).Replace("\"level\":3", "\"level\":2"),
                 "general.evolve.json", "{\"state\":0,\"general\":{\"general_id\":4200034,\"level\":2,\"quality\":2,\"star_level\":1,\"hp_max\":1500}}"))
             {
                 // the bag's exp pill: its tip's use button opens the hero list in exp mode
@@ -75,12 +75,14 @@ namespace Tests
                 Assert.Equal(7, list.BIndex);
                 Assert.Equal(100, list.AddExp);
 
-                g.Send(list.Grid_list[0].transform.Find("99").GetComponent<HeroExpControl>(), "OnClick", null);
+                HeroExpControl row = list.Grid_list[0].transform.Find("99").GetComponent<HeroExpControl>();
+                g.Send(row, "OnClick", null);
 
+                Assert.Equal("2", row.Lab_Lv.text); // LevelData: level 1 holds 100 exp, so 90 + 100 is level 2 with 90
                 Assert.True(g.Sent("c=useValueItem&b_index=7&use_count=1&general_id=4200034"));
                 RedHeroData guan = PlayerData.GetRedHero(4200034);
                 Assert.Equal(2, (int)guan.BattleData.Level);
-                Assert.Equal(40, (int)guan.BattleData.Exp);
+                Assert.Equal(90, (int)guan.BattleData.Exp);
                 Assert.Equal(4, PlayerData.GetPropByIndex(7).Count);
 
                 // 关羽 wears all six: the hero info's evolve button evolves him and shows the upgrade

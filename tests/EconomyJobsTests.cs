@@ -323,15 +323,15 @@ namespace Tests
             };
         }
 
-        // The player opens the events panel and its level-reward tab (the UICheckbox named "1" in the prefab), then
-        // taps the claim button of the reward row that the panel made (M_State[0], beside the claimed mark "1").
+        // The player opens the events panel, which selects its first shown tab, the level rewards (the UICheckbox
+        // named "1"), then taps the claim button of the reward row that the panel made (M_State[0], beside the
+        // claimed mark "1").
         private OperatorControll1 OpenLevelRewardsAndClaim()
         {
             Host.TapMainUIButton(EmMainUIBtnFuncType.EventsOperators);
+            Host.Run(2);
             EventsOperators events = Shown<EventsOperators>();
-            UICheckbox tab = new GameObject("1").AddComponent<UICheckbox>();
-            tab.isChecked = true;
-            events.SendMessage("OnOperationSelect", tab);
+            Assert.True(events.M_LeftBtn[1].GetComponent<UICheckbox>().isChecked);
             OperatorControll1 row = events.RowGrid1.GetComponentInChildren<OperatorControll1>();
             events.OnClickBtnLingqu(row.M_State[0]);
             Host.Run(10);
@@ -480,9 +480,7 @@ namespace Tests
             using (StartTown(answers))
             {
                 TaskPanel2 tasks = OpenTasks();
-                UICheckbox tab = new GameObject("btn_2").AddComponent<UICheckbox>();
-                tab.isChecked = true;
-                tasks.SendMessage("OnOperationSelect", tab);
+                tasks.transform.Find("tabs/btn_2").SendMessage("OnClick");
                 Host.Run(10);
                 TaskControll row = Row(tasks.Grid2, "2001");
                 Assert.True(row.Submitable);
@@ -510,9 +508,7 @@ namespace Tests
             using (StartTown(answers))
             {
                 TaskPanel2 tasks = OpenTasks();
-                UICheckbox tab = new GameObject("btn_3").AddComponent<UICheckbox>();
-                tab.isChecked = true;
-                tasks.SendMessage("OnOperationSelect", tab);
+                tasks.transform.Find("tabs/btn_3").SendMessage("OnClick");
                 Host.Run(10);
                 TaskManager manager = AppRoot.GetInstance<TaskManager>();
                 Assert.Equal(1, manager.AnyAchieveCompletedCount);
@@ -535,14 +531,17 @@ namespace Tests
         {
             Dictionary<string, string> answers = new Dictionary<string, string>
             {
+                { "task.receiveTask.json", "{'state':0,'task':{'task_id':'{{task_id}}'}}" },
                 { "task.finishTask.json", "{'state':0,'gold':100,'newTasks':[{'task_id':'1002'}]}" },
             };
             using (StartTown(answers))
             {
                 TaskManager manager = AppRoot.GetInstance<TaskManager>();
-                manager.ZhuxianTaskId.Add("1001");
+                manager.ReciveTask("1001", true); // StoryDialogPanel: EmStoryAction.ReciveTask, then SubmitTask
+                Host.Run(10);
+                Assert.Equal(new List<string> { "1001" }, manager.ZhuxianTaskId);
 
-                manager.SubmitTask("1001"); // StoryDialogPanel: EmStoryAction.SubmitTask
+                manager.SubmitTask("1001");
                 Host.Run(10);
 
                 Assert.True(Sent("api=task&c=finishTask&task_id=1001"));

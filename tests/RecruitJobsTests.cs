@@ -1,13 +1,12 @@
 // Issue 8, jobs 20 to 24: the bar (drink with a hero, the bar scene), the recruit hall, hiring a friend's hero in the
 // battle preparation, the lottery (free, one and ten draws) and the shop. Each starts from the host logged in online
-// against stubs/GameServer and reaching the town, taps the job's main-UI button, then the buttons of the panel (its own
-// handlers, as their UIButtonMessage sends them), and reads the result: the request the server logged, PlayerData,
-// LocalStoreData, the panel shown. Where a blank placeholder lacks what the game's prefab has at a path (a grid that the
-// panel finds by name, a list item's parts), the test completes the cached prefab before the panel is made.
+// against stubs/GameServer and reaching the town, taps the job's button (a main-UI or building button), then the
+// buttons, tabs and rows of the panel (or its own handlers, as their UIButtonMessage sends them), and reads the result:
+// the request the server logged, PlayerData, LocalStoreData, the panel shown. The player's data comes from the answers.
+// (Lending one's own heroes for hire, the other side of job 22, is the friends screen's employ tab: SocialJobsTests.)
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -179,39 +178,6 @@ namespace Tests
                 HeroControl joined = team.grid_friend.GetComponentInChildren<HeroControl>();
                 Assert.Equal(1, team.grid_friend.transform.childCount);
                 Assert.Equal("30003", joined.Data.BattleData.Uid);
-            }
-        }
-
-        [Fact]
-        public void LentHeroIsSwappedInTheHireListAndTakenBackWithItsCommission()
-        {
-            m_answers["general.getGeneral.json"] = "{\"state\":0,\"generals\":{\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1,\"state\":2},\"2\":{\"uid\":\"20002\",\"general_id\":4200034,\"level\":2,\"quality\":1,\"star_level\":1}}}";
-            using (Town())
-            {
-                m_host.Run(100, () => PlayerData.GetRedHero(4200034) != null);
-                // a hire slot of the friends panel (FriendFindPanel.CreateEmployUI): 4200033 lent, 2 hires, 150 gold earned
-                EmployUI slot = Part(new GameObject("EmployControl"), null, typeof(EmployUI)).GetComponent<EmployUI>();
-                slot.SetEmployUI(new GameObject("friendui"));
-                slot.SetData("4200033", 150, 2, PlayerData.GetRedHero(4200033));
-
-                slot.OnImgBtnClick();
-                m_host.Run(100, () => Object.FindObjectOfType<EmployListUI>() != null);
-                EmployListUI row = Object.FindObjectOfType<EmployListUI>(); // the heroes not lent: 4200034
-                row.OnClickEmploy(row.imgSp1.gameObject);
-                m_host.Run(100, () => Sent("c=registerEmploy"));
-
-                Assert.True(Sent("api=employ&c=unRegisterEmploy&general_id=4200033"));
-                Assert.True(Sent("api=employ&c=registerEmploy&general_id=4200034"));
-                Assert.Equal(2, PlayerData.GetRedHero(4200034).BattleData.State);
-                Assert.Equal(0, PlayerData.GetRedHero(4200033).BattleData.State);
-
-                slot.SetData("4200034", 150, 2, PlayerData.GetRedHero(4200034));
-                slot.OnRemoveHeroClick();
-                m_host.Run(100, () => Sent("general_id=4200034") && Sent("c=acquireCommission"));
-
-                Assert.True(Sent("api=employ&c=acquireCommission&general_id=4200034"));
-                Assert.Equal(4321 + 150, PlayerData.Gold);
-                Assert.Equal(0, PlayerData.GetRedHero(4200034).BattleData.State);
             }
         }
 
@@ -416,48 +382,6 @@ namespace Tests
             m_host.Run(100, () => Sent("api=shop&c=shopItems&tag_id=2"));
             m_host.Run(5);
             return shop.m_listTwoPanel.GetComponentInChildren<ShopControl>();
-        }
-
-        private static T Prefab<T>(string ui) where T : Component
-        {
-            return ((GameObject)Resources.Load("UI/" + ui)).GetComponent<T>();
-        }
-
-        // The object at `path` under `parent` (made if missing) carrying the scripts; a game script's NGUI widget and
-        // GameObject fields that are null are bound to blank children, as the prefab has them.
-        private static GameObject Part(GameObject parent, string path, params Type[] scripts)
-        {
-            GameObject go = parent;
-            foreach (string name in string.IsNullOrEmpty(path) ? new string[0] : path.Split('/'))
-            {
-                Transform t = go.transform.Find(name);
-                if (t == null)
-                {
-                    t = new GameObject(name).transform;
-                    t.parent = go.transform;
-                }
-                go = t.gameObject;
-            }
-            foreach (Type script in scripts)
-            {
-                Component c = go.GetComponent(script) ?? go.AddComponent(script);
-                foreach (FieldInfo f in script.Assembly == typeof(GameManager).Assembly ? script.GetFields(BindingFlags.Instance | BindingFlags.Public) : new FieldInfo[0])
-                {
-                    Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (f.GetValue(c) != null || (t != typeof(GameObject) && t.Assembly != typeof(UIWidget).Assembly))
-                    {
-                        continue;
-                    }
-                    Array widgets = Array.CreateInstance(t, f.FieldType.IsArray ? 5 : 1);
-                    for (int i = 0; i < widgets.Length; i++)
-                    {
-                        GameObject w = Part(go, f.FieldType.IsArray ? f.Name + "/" + i : f.Name);
-                        widgets.SetValue(t == typeof(GameObject) ? w : (object)w.AddComponent(t), i);
-                    }
-                    f.SetValue(c, f.FieldType.IsArray ? widgets : widgets.GetValue(0));
-                }
-            }
-            return go;
         }
 
         #endregion

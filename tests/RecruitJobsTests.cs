@@ -1,13 +1,12 @@
 // Issue 8, jobs 20 to 24: the bar (drink with a hero, the bar scene), the recruit hall, hiring a friend's hero in the
 // battle preparation, the lottery (free, one and ten draws) and the shop. Each starts from the host logged in online
-// against stubs/GameServer and reaching the town, taps the job's main-UI button, then the buttons of the panel (its own
-// handlers, as their UIButtonMessage sends them), and reads the result: the request the server logged, PlayerData,
-// LocalStoreData, the panel shown. Where a blank placeholder lacks what the game's prefab has at a path (a grid that the
-// panel finds by name, a list item's parts), the test completes the cached prefab before the panel is made.
+// against stubs/GameServer and reaching the town, taps the job's button (a main-UI or building button), then the
+// buttons, tabs and rows of the panel (or its own handlers, as their UIButtonMessage sends them), and reads the result:
+// the request the server logged, PlayerData, LocalStoreData, the panel shown. The player's data comes from the answers.
+// (Lending one's own heroes for hire, the other side of job 22, is the friends screen's employ tab: SocialJobsTests.)
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -19,14 +18,14 @@ namespace Tests
     {
         private const string ServerConf = "{\"recommend\":[\"1\"],\"server_list\":[{\"id\":\"1\",\"name\":\"test\",\"api\":\"http://127.0.0.1:{{port}}/game\",\"socket_host\":\"127.0.0.1\",\"socket_port\":{{socket_port}},\"ver\":\"\",\"needUpdate\":false,\"updateUrl\":\"\"}]}";
         private const string Role = "\"role\":{\"uid\":\"20002\",\"r_name\":\"online\",\"sex\":1,\"level\":5,\"gold\":4321,\"food\":678,\"gold_bond\":3000,\"tokens\":0,\"energy\":40,\"energy_max\":60}";
-        private const string Player = "\"general\":{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":5,\"quality\":1,\"star_level\":1}";
+        private const string PlayerHero = "{\"uid\":\"20002\",\"general_id\":4999000,\"type\":4999000,\"level\":5,\"quality\":1,\"star_level\":1}";
 
         private readonly Dictionary<string, string> m_answers = new Dictionary<string, string>
         {
             { "serverconf.json", ServerConf },
-            { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\"," + Role + "," + Player + ",\"lottery_info\":{\"freeCount\":0,\"freeLastTime\":0,\"goldLastTime\":100}}" },
+            { "user.json", "{\"state\":0,\"uid\":\"20002\",\"sessionToken\":\"s-1\",\"token\":\"t-1\"," + Role + ",\"general\":" + PlayerHero + ",\"lottery_info\":{\"freeCount\":0,\"freeLastTime\":0,\"goldLastTime\":100}}" },
             { "build.getBuild.json", "{\"state\":0,\"build\":{\"build_id\":{{build_id}},\"build_level\":1}}" },
-            { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1}}}" },
+            { "general.getGeneral.json", "{\"state\":0,\"generals\":{\"0\":" + PlayerHero + ",\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1}}}" },
         };
         private readonly List<string> m_requests = new List<string>();
         private GameHost m_host;
@@ -40,7 +39,7 @@ namespace Tests
             m_answers["wine.startWine.json"] = "{\"state\":0,\"wineState\":{\"uid\":\"20002\",\"role_wine\":678,\"general_id\":{{general_id}},\"general_wine\":0,\"general_wine_max\":300}}";
             using (Town())
             {
-                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI, BarPrefab);
+                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI);
                 Assert.True(Sent("api=wine&c=wineQualificationsList"));
 
                 bar.SendMessage("OnDrinkClick");
@@ -65,7 +64,7 @@ namespace Tests
             m_answers["wine.startWine.json"] = "{\"state\":5}";
             using (Town())
             {
-                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI, BarPrefab);
+                BarUIPanel bar = Tap<BarUIPanel>(EmMainUIBtnFuncType.BuildBarUI);
                 bar.SendMessage("OnDrinkClick");
                 m_host.Run(100, () => Sent("api=wine&c=startWine"));
                 m_host.Run(60);
@@ -90,7 +89,7 @@ namespace Tests
             m_answers["wine.buyGeneral.json"] = "{\"state\":0,\"general\":{\"uid\":\"20002\",\"general_id\":{{general_id}},\"level\":1,\"quality\":1,\"star_level\":1}}";
             using (Town())
             {
-                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI, RecruitHallPrefab);
+                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI);
                 m_host.Run(100, () => hall.Roles.Count > 0);
                 Assert.Equal(new[] { "4200034", "4200035" }, hall.Roles.ConvertAll(r => r.name)); // ShueishaData rows not owned
                 Assert.Equal("关羽", hall.m_name.text);
@@ -112,19 +111,19 @@ namespace Tests
         [Fact]
         public void RecruitHallRefusesAHeroAboveTheRankOrWithoutTheWine()
         {
+            m_answers["user.json"] = m_answers["user.json"].Replace("\"food\":678", "\"food\":2"); // 关羽 takes 3
             using (Town())
             {
-                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI, RecruitHallPrefab);
+                ShueishaPanel hall = Tap<ShueishaPanel>(EmMainUIBtnFuncType.ShueishaUI);
                 m_host.Run(100, () => hall.Roles.Count > 0);
-
-                hall.SendMessage("OnSelectRoleClick", hall.Roles[1]); // 张飞: ShueishaData CheckPoint 2, RankData 伍长 needs 100 tokens
-                Assert.Equal("需要官职：伍长", hall.LockText.text);
+                Assert.Equal("关羽", hall.m_name.text);
                 hall.SendMessage("OnStartDrink");
                 m_host.Run(5);
                 Assert.Equal("条件不足无法购买", Object.FindObjectOfType<ConfirmPanel>().LbMsg.text);
 
-                PlayerData.RoleData.food = 2; // 关羽 takes 3
-                hall.SendMessage("OnSelectRoleClick", hall.Roles[0]);
+                hall.Roles[1].SendMessage("OnClick"); // 张飞: ShueishaData CheckPoint 2, RankData 伍长 needs 100 tokens
+                Assert.Equal("需要官职：伍长", hall.LockText.text);
+                Assert.Equal("rank2", hall.Bg5.GetComponent<UISprite>().spriteName);
                 hall.SendMessage("OnStartDrink");
                 m_host.Run(30);
 
@@ -149,7 +148,7 @@ namespace Tests
                 FriendBattleControl friend = Object.FindObjectOfType<FriendBattleControl>();
                 Assert.Equal("friend", friend.LabRoleName.text);
 
-                team.OnFriendSelectBtnClick(friend.gameObject);
+                friend.SendMessage("OnClick");
                 team.SendMessage("OnAtkBtnClick", team.gameObject);
                 m_host.Run(600, () => Object.FindObjectOfType<BattleField>() != null && Object.FindObjectOfType<BattleField>().Arg != null);
 
@@ -171,47 +170,14 @@ namespace Tests
                 FriendBattleControl[] helpers = team.GetComponentsInChildren<FriendBattleControl>(true);
                 Assert.Equal(6000, helpers[0].Gold); // power / 10 > 4321 gold
 
-                team.OnFriendSelectBtnClick(helpers[0].gameObject);
+                helpers[0].SendMessage("OnClick");
                 Assert.Equal(0, team.grid_friend.transform.childCount);
-                team.OnFriendSelectBtnClick(helpers[1].gameObject); // a friend's hero is free
-                team.OnFriendSelectBtnClick(helpers[2].gameObject);
+                helpers[1].SendMessage("OnClick"); // a friend's hero is free
+                helpers[2].SendMessage("OnClick");
 
                 HeroControl joined = team.grid_friend.GetComponentInChildren<HeroControl>();
                 Assert.Equal(1, team.grid_friend.transform.childCount);
                 Assert.Equal("30003", joined.Data.BattleData.Uid);
-            }
-        }
-
-        [Fact]
-        public void LentHeroIsSwappedInTheHireListAndTakenBackWithItsCommission()
-        {
-            m_answers["general.getGeneral.json"] = "{\"state\":0,\"generals\":{\"1\":{\"uid\":\"20002\",\"general_id\":4200033,\"level\":3,\"quality\":1,\"star_level\":1,\"state\":2},\"2\":{\"uid\":\"20002\",\"general_id\":4200034,\"level\":2,\"quality\":1,\"star_level\":1}}}";
-            using (Town())
-            {
-                m_host.Run(100, () => PlayerData.GetRedHero(4200034) != null);
-                // a hire slot of the friends panel (FriendFindPanel.CreateEmployUI): 4200033 lent, 2 hires, 150 gold earned
-                EmployUI slot = Part(new GameObject("EmployControl"), null, typeof(EmployUI)).GetComponent<EmployUI>();
-                slot.SetEmployUI(new GameObject("friendui"));
-                slot.SetData("4200033", 150, 2, PlayerData.GetRedHero(4200033));
-
-                slot.OnImgBtnClick();
-                m_host.Run(100, () => Object.FindObjectOfType<EmployListUI>() != null);
-                EmployListUI row = Object.FindObjectOfType<EmployListUI>(); // the heroes not lent: 4200034
-                row.OnClickEmploy(row.imgSp1.gameObject);
-                m_host.Run(100, () => Sent("c=registerEmploy"));
-
-                Assert.True(Sent("api=employ&c=unRegisterEmploy&general_id=4200033"));
-                Assert.True(Sent("api=employ&c=registerEmploy&general_id=4200034"));
-                Assert.Equal(2, PlayerData.GetRedHero(4200034).BattleData.State);
-                Assert.Equal(0, PlayerData.GetRedHero(4200033).BattleData.State);
-
-                slot.SetData("4200034", 150, 2, PlayerData.GetRedHero(4200034));
-                slot.OnRemoveHeroClick();
-                m_host.Run(100, () => Sent("general_id=4200034") && Sent("c=acquireCommission"));
-
-                Assert.True(Sent("api=employ&c=acquireCommission&general_id=4200034"));
-                Assert.Equal(4321 + 150, PlayerData.Gold);
-                Assert.Equal(0, PlayerData.GetRedHero(4200034).BattleData.State);
             }
         }
 
@@ -224,7 +190,7 @@ namespace Tests
         {
             using (Town())
             {
-                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery, LotteryPrefab);
+                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery);
                 Assert.Equal("今日免费次数剩余5/5", lottery.Lab_des1.text);
 
                 m_answers["lottery.lottery.json"] = "{\"state\":0,\"items\":[{\"b_index\":20,\"item_id\":\"5500060\",\"item_count\":2}],\"itemCounts\":[2],\"rewards\":[" + Reward(5500060, 0) + "],\"gold\":0}";
@@ -253,18 +219,18 @@ namespace Tests
                 Assert.Equal(3000 - 280 - 2500, PlayerData.Ingot);
                 Assert.Equal(12, PlayerData.GetPropByIndex(20).Count);
                 Assert.True(lottery.Ltf.Two_btn.activeSelf);
+                Assert.Equal(new Vector3(196f, 0f, 0f), lottery.Ltf.Ltfc[9].transform.localPosition); // the last card in its place
             }
         }
 
         [Fact]
         public void FreeDrawWaitsForItsTimeAndPaidDrawsNeedTheirPrice()
         {
-            m_answers["user.json"] = m_answers["user.json"].Replace("\"freeLastTime\":0", "\"freeLastTime\":3");
+            m_answers["user.json"] = m_answers["user.json"].Replace("\"freeLastTime\":0", "\"freeLastTime\":3").Replace("\"gold_bond\":3000", "\"gold_bond\":100");
             m_answers["lottery.lottery.json"] = "{\"state\":0,\"rewards\":[" + Reward(5500060, 0) + "]}";
             using (Town())
             {
-                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery, LotteryPrefab);
-                PlayerData.RoleData.gold_bond = 100;
+                LotteryPanel lottery = Tap<LotteryPanel>(EmMainUIBtnFuncType.Lottery);
                 foreach (string button in new[] { "btn_bf1", "btn_bf2", "btn_bf3" })
                 {
                     lottery.OnClickBf(new GameObject(button)); // 10000 gold (4321), 280 ingots, 2500 ingots (100)
@@ -290,23 +256,22 @@ namespace Tests
             m_answers["shop.buy.json"] = "{\"state\":0,\"bagItem\":{\"b_index\":21,\"item_id\":\"5500060\",\"item_count\":{{count}}}}";
             using (Town())
             {
-                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi, ShopPrefab);
+                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi);
                 Assert.Equal("3000", shop.Lab_gold.text);
                 ShopControl item = OpenTab(shop);
                 Assert.True(Sent("api=shop&c=shopItems&tag_id=2"));
                 Assert.Equal("经验丹（小）", item.Lab_name.text);
                 Assert.Equal("20", item.Lab_cost.text);
 
-                shop.OnClickBuy(item.transform.Find("btn_buy").gameObject);
-                shop.yijianBuy.OnPress(1);
-                Assert.Equal("40", shop.yijianBuy.Lab_cost.text);
+                item.transform.Find("btn_buy").SendMessage("OnClick");
+                Assert.Equal("20", shop.yijianBuy.Lab_cost.text);
                 shop.yijianBuy.yijianTure();
                 m_host.Run(100, () => PlayerData.GetPropByIndex(21) != null);
 
-                Assert.True(Sent("api=shop&c=buy&shop_id=11&tag_id=2&count=2"));
-                Assert.Equal(2, PlayerData.GetPropByIndex(21).Count);
-                Assert.Equal(3000 - 40, PlayerData.Ingot);
-                Assert.Equal("2960", shop.Lab_gold.text);
+                Assert.True(Sent("api=shop&c=buy&shop_id=11&tag_id=2&count=1"));
+                Assert.Equal(1, PlayerData.GetPropByIndex(21).Count);
+                Assert.Equal(3000 - 20, PlayerData.Ingot);
+                Assert.Equal("2980", shop.Lab_gold.text);
             }
         }
 
@@ -315,14 +280,15 @@ namespace Tests
         {
             m_answers["shop.shopItems.json"] = ShopItems;
             m_answers["shop.buy.json"] = "{\"state\":7}";
+            m_answers["user.json"] = m_answers["user.json"].Replace("\"gold_bond\":3000", "\"gold_bond\":50");
             using (Town())
             {
-                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi, ShopPrefab);
+                ShopPanel shop = Tap<ShopPanel>(EmMainUIBtnFuncType.ShopUi);
                 ShopControl item = OpenTab(shop);
-                PlayerData.RoleData.gold_bond = 50;
 
-                shop.OnClickBuy(item.transform.Find("btn_buy").gameObject);
-                shop.yijianBuy.OnPress(5);
+                item.transform.Find("btn_buy").SendMessage("OnClick");
+                Assert.True(shop.yijianBuy.Spr_Minus_Add_Max[2].GetComponent<BoxCollider>().enabled);
+                shop.yijianBuy.OnClickMax();
                 Assert.Equal("2", shop.yijianBuy.Lab_num.text); // 50 / 20
                 shop.yijianBuy.yijianTure();
                 m_host.Run(100, () => Sent("c=buy"));
@@ -340,6 +306,7 @@ namespace Tests
         // The host logged in online against the stand-in server (answers: m_answers), in the town with its main UI.
         private GameServer.Server Town()
         {
+            PlayerData.AppShopData = null; // the shop lists a program keeps once asked for: none yet in a new run
             GameServer.Server server = GameServer.Server.Start(0, 0, m_answers, line => { lock (m_requests) { m_requests.Add(line); } });
             EngineLoop.PrefsPath = Path.Combine(Path.GetTempPath(), "jobs8a-prefs-" + Environment.ProcessId + ".json");
             File.Delete(EngineLoop.PrefsPath);
@@ -392,7 +359,7 @@ namespace Tests
         // The battle preparation of a daily battle (stage 10110003): the daily battles' panel, its stage button.
         private HeroIntoBattlePanel Preparation()
         {
-            DayBattlePanel daily = Tap<DayBattlePanel>(EmMainUIBtnFuncType.DialyBattle, TeamPrefab);
+            DayBattlePanel daily = Tap<DayBattlePanel>(EmMainUIBtnFuncType.DialyBattle);
             daily.SendMessage("OnBattleHardBtnClick", new GameObject("10110003"));
             m_host.Run(100, () => Sent("c=getEmploys"));
             m_host.Run(5);
@@ -411,114 +378,10 @@ namespace Tests
         // The shop's items tab (its checkbox "btn_1") tapped: the list of tag 2 asked for and its first item.
         private ShopControl OpenTab(ShopPanel shop)
         {
-            UICheckbox tab = new GameObject("btn_1").AddComponent<UICheckbox>();
-            tab.isChecked = true;
-            shop.SendMessage("OnOperationSelect", tab);
+            shop.transform.Find("tabs/btn_1").SendMessage("OnClick");
             m_host.Run(100, () => Sent("api=shop&c=shopItems&tag_id=2"));
             m_host.Run(5);
             return shop.m_listTwoPanel.GetComponentInChildren<ShopControl>();
-        }
-
-        // As the game's prefab: the bar's tip label, which the bar finds by its path.
-        private static void BarPrefab()
-        {
-            Part(Prefab<BarUIPanel>("barui").gameObject, "Left/Lab/lab_tip", typeof(UILabel));
-        }
-
-        // As the game's prefab: the hall's role grid (UIGrid) and its rank flags (UISprite).
-        private static void RecruitHallPrefab()
-        {
-            ShueishaPanel hall = Prefab<ShueishaPanel>("jiyingsheui");
-            Part(hall.m_roleGrid, null, typeof(UIGrid));
-            Part(hall.Bg5, null, typeof(UISprite));
-            Part(hall.Xiaoguanjie, null, typeof(UISprite));
-        }
-
-        // As the game's prefab: the ten marks of the special ratio, the ten cards of the ten draws (named 0 to 9, as
-        // LotteryTenFaControll places itself by its name); the one-draw and ten-draw parts point at the panel.
-        private static void LotteryPrefab()
-        {
-            LotteryPanel lottery = Prefab<LotteryPanel>("Lotteryui");
-            LotteryTenFaControll[] cards = new LotteryTenFaControll[10];
-            for (int i = 0; i < 10; i++)
-            {
-                Part(lottery.Grid_SpecialRatio.gameObject, "mark" + i);
-                cards[i] = Part(lottery.Ltf.gameObject, i.ToString(), typeof(LotteryTenFaControll)).GetComponent<LotteryTenFaControll>();
-                cards[i].Lp = lottery;
-            }
-            lottery.Ltf.Ltfc = cards;
-            lottery.Lof.Lp = lottery;
-        }
-
-        // As the game's prefab: each list's grid, the item's buy button and icon (which send to the panel), the
-        // one-click buy part pointing at the panel and its -, +, max buttons with their colliders.
-        private static void ShopPrefab()
-        {
-            ShopPanel shop = Prefab<ShopPanel>("shopui");
-            PlayerData.AppShopData = null; // the shop lists a program keeps once asked for: none yet in a new run
-            foreach (UIPanel list in new[] { shop.m_listOnePanel, shop.m_listTwoPanel, shop.m_listThreePanel, shop.m_listFourPanel, shop.m_listFivePanel })
-            {
-                Part(list.gameObject, "grid", typeof(UIGrid));
-            }
-            Part(shop.shopControl, "btn_buy", typeof(UIForwardEvents), typeof(UIButtonMessage));
-            Part(shop.shopControl, "spr_icon", typeof(UIForwardEvents), typeof(UIButtonMessage), typeof(UISprite));
-            shop.yijianBuy.Shop_panel = shop;
-            foreach (UISprite button in shop.yijianBuy.Spr_Minus_Add_Max)
-            {
-                Part(button.gameObject, null, typeof(BoxCollider));
-            }
-        }
-
-        // As the game's prefab: the grids of the hero list and the friend list.
-        private static void TeamPrefab()
-        {
-            HeroIntoBattlePanel team = Prefab<HeroIntoBattlePanel>("teamui");
-            Part(team.panel1, "grid", typeof(UIGrid));
-            Part(team.panel2, "grid", typeof(UIGrid));
-            Prefab<FriendBattleControl>("FriendBattleControl").Frame.gameObject.SetActive(false);
-            Prefab<HeroControl>("HeroControl").Frame.gameObject.SetActive(false);
-        }
-
-        private static T Prefab<T>(string ui) where T : Component
-        {
-            return ((GameObject)Resources.Load("UI/" + ui)).GetComponent<T>();
-        }
-
-        // The object at `path` under `parent` (made if missing) carrying the scripts; a game script's NGUI widget and
-        // GameObject fields that are null are bound to blank children, as the prefab has them.
-        private static GameObject Part(GameObject parent, string path, params Type[] scripts)
-        {
-            GameObject go = parent;
-            foreach (string name in string.IsNullOrEmpty(path) ? new string[0] : path.Split('/'))
-            {
-                Transform t = go.transform.Find(name);
-                if (t == null)
-                {
-                    t = new GameObject(name).transform;
-                    t.parent = go.transform;
-                }
-                go = t.gameObject;
-            }
-            foreach (Type script in scripts)
-            {
-                Component c = go.GetComponent(script) ?? go.AddComponent(script);
-                foreach (FieldInfo f in script.Assembly == typeof(GameManager).Assembly ? script.GetFields(BindingFlags.Instance | BindingFlags.Public) : new FieldInfo[0])
-                {
-                    Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (f.GetValue(c) != null || (t != typeof(GameObject) && t.Assembly != typeof(UIWidget).Assembly))
-                    {
-                        continue;
-                    }
-                    Array widgets = Array.CreateInstance(t, f.FieldType.IsArray ? 5 : 1);
-                    for (int i = 0; i < widgets.Length; i++)
-                    {
-                        GameObject w = Part(go, f.FieldType.IsArray ? f.Name + "/" + i : f.Name);
-                        widgets.SetValue(t == typeof(GameObject) ? w : (object)w.AddComponent(t), i);
-                    }
-                    f.SetValue(c, f.FieldType.IsArray ? widgets : widgets.GetValue(0));
-                }
-            }
-            return go;
         }
 
         #endregion

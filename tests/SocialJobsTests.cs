@@ -25,41 +25,46 @@ namespace Tests
         [Fact]
         public void FriendsFindAddGiftAndVisit()
         {
-            using (Online game = new Online(5, PrepareFriends,
-                "friend.getEnergyList", "{'list':{'1':{'uid':'30003','name':'giver'}}}",
-                "friend.getFriendList", "{'list':['30002']}",
-                "friend.getFriendMsg", "{'msgs':{'30002':{'role':{'uid':'30002','r_name':'buddy','level':6,'sex':1}}}}",
-                "friend.randFriend", "{'users':[{'uid':'30001','r_name':'rand','level':4,'sex':1}]}",
-                "friend.addFriendByName", "{'role':{'uid':'30004','r_name':'{{name}}','level':9,'sex':0}}",
+            using (Online game = new Online(5, Friends, FriendList, FriendMsgs, FriendInfos,
+                "friend.getEnergyList", "{'list':{'1':{'uid':'30003','name':'giver'},'2':{'uid':'30004','name':'other'}}}",
+                "friend.randFriend", "{'users':[{'uid':'30001','r_name':'rand','level':4,'sex':1},{'uid':'30005','r_name':'rand2','level':3,'sex':0}]}",
+                "friend.addFriendByName", "{'role':{'uid':'30007','r_name':'{{name}}','level':9,'sex':0}}",
                 "friend.getEnergy", "{'energy':2}"))
             {
-                FriendFindPanel panel = game.Tap<FriendFindPanel>(EmMainUIBtnFuncType.FriendUI);
-                game.Run(() => panel.GetEngryTip.text == "1"); // energy given by friends, listed as the panel starts
-                panel.GetComponentInChildren<EnergyListUI>().SendMessage("OnGetEnergyClick");
-                game.Run(() => PlayerData.FriendEnergyList.Count == 0);
-                Assert.True(game.Sent("getEnergy&sendUid=30003"));
-
-                panel.SendMessage("OnOperationSelect", Tab("btn_1")); // the friends tab, open first
-                FriendUI buddy = null;
-                game.Run(() => (buddy = panel.GetComponentInChildren<FriendUI>()) != null);
+                FriendFindPanel panel = game.Tap<FriendFindPanel>(EmMainUIBtnFuncType.FriendUI); // the friends tab, open first
+                game.Run(() => panel.GetEngryTip.text == "2"); // energy given by friends, listed as the panel starts
+                Transform friends = panel.transform.Find("obj/anim/friendlist/panel/grid");
+                game.Run(() => friends.childCount == 2);
+                FriendUI buddy = friends.GetChild(0).GetComponent<FriendUI>();
                 Assert.Equal("buddy", buddy.LabName.text);
-                buddy.SendMessage("OnClickSendEnergy"); // give a friend energy
+
+                Tap(panel, "obj/anim/energy"); // take a friend's gift
+                Assert.True(panel.transform.Find("obj/anim/friendlist2").gameObject.activeSelf);
+                panel.GetComponentInChildren<EnergyListUI>().transform.Find("btn_get").SendMessage("OnClick");
+                game.Run(() => PlayerData.FriendEnergyList.Count == 1);
+                Assert.True(game.Sent("getEnergy&sendUid=30003"));
+                Assert.Equal("1", panel.GetEngryTip.text);
+                Tap(panel, "obj/anim/friendlist2/btn_back");
+
+                buddy.ActiveEnergy.SendMessage("OnClick"); // give a friend energy
                 game.Run(() => game.Sent("sendEnergy&targetUid=30002"));
                 Assert.Contains("30002", AppRoot.GetInstance<CacheData>().FriendSendEngrys.list);
 
-                panel.SendMessage("OnOperationSelect", Tab("btn_2")); // random players: add one
-                RandFriendUI rand = null;
-                game.Run(() => (rand = panel.GetComponentInChildren<RandFriendUI>()) != null);
-                rand.SendMessage("OnAddFriendBtnClick", rand.AddFriendBtn.gameObject);
+                Tap(panel, "obj/anim/btn_2"); // random players: add one
+                Transform randList = panel.transform.Find("obj/anim/randfriendlist/panel/grid");
+                game.Run(() => randList.childCount == 2);
+                RandFriendUI rand = randList.GetChild(0).GetComponent<RandFriendUI>();
+                rand.AddFriendBtn.SendMessage("OnClick");
                 game.Run(() => AppRoot.GetInstance<CacheData>().FriendUidDatas.list.Contains("30001"));
                 Assert.True(game.Sent("addFriend&target_uid=30001"));
+                Assert.False(rand.AddFriendBtn.GetComponent<UIImageButton>().isEnabled);
 
-                panel.SendMessage("OnOperationSelect", Tab("btn_3")); // find one by name
-                RandFriendUI found = Search(game, panel, "found");
+                RandFriendUI found = Search(game, panel, "found"); // find one by name
                 game.Run(() => found.gameObject.activeSelf);
                 Assert.Equal("found", found.LabName.text);
 
-                buddy.SendMessage("OnHomeFriendBtnClick", buddy.HomeEvent.gameObject); // visit the friend's town
+                Tap(panel, "obj/anim/btn_1"); // back to the friends: visit one's town
+                friends.GetChild(0).GetComponent<FriendUI>().HomeEvent.SendMessage("OnClick");
                 game.Run(() => Application.loadedLevelName == "Game_TownFriend", 1500);
                 Assert.Equal("Game_TownFriend", Application.loadedLevelName);
                 Assert.True(game.Sent("visit&target_uid=30002"));
@@ -69,57 +74,82 @@ namespace Tests
         [Fact]
         public void FriendsAlreadyMadeAreNotOfferedAndARefusedAddChangesNothing()
         {
-            using (Online game = new Online(5, PrepareFriends,
-                "friend.getFriendList", "{'list':['30002']}",
-                "friend.getFriendMsg", "{'msgs':{'30002':{'role':{'uid':'30002','r_name':'buddy','level':6,'sex':1}}}}",
+            using (Online game = new Online(5, Friends, FriendList, FriendMsgs, FriendInfos,
                 "friend.randFriend", "{'users':[{'uid':'30002','r_name':'buddy','level':6},{'uid':'30001','r_name':'rand','level':4}]}",
                 "friend.addFriendByName", "{'role':{'uid':'30002','r_name':'buddy','level':6}}",
                 "friend.addFriend", "{'state':5}"))
             {
                 FriendFindPanel panel = game.Tap<FriendFindPanel>(EmMainUIBtnFuncType.FriendUI);
-                panel.SendMessage("OnOperationSelect", Tab("btn_1"));
                 game.Run(() => panel.GetComponentInChildren<FriendUI>() != null);
+                Assert.False(panel.transform.Find("obj/anim/energy").gameObject.activeSelf); // no gift to take
 
-                panel.SendMessage("OnOperationSelect", Tab("btn_2"));
+                Tap(panel, "obj/anim/btn_2");
                 Transform randList = panel.transform.Find("obj/anim/randfriendlist/panel/grid");
                 game.Run(() => randList.childCount > 0);
                 game.Run(() => false, 5);
                 Assert.Equal(1, randList.childCount); // the friend is left out
                 RandFriendUI rand = randList.GetComponentInChildren<RandFriendUI>();
                 Assert.Equal("rand", rand.LabName.text);
-                rand.SendMessage("OnAddFriendBtnClick", rand.AddFriendBtn.gameObject);
+                rand.AddFriendBtn.SendMessage("OnClick");
                 game.Run(() => game.Sent("addFriend&target_uid=30001"));
                 game.Run(() => false, 5);
-                Assert.Equal(new List<string> { "30002" }, AppRoot.GetInstance<CacheData>().FriendUidDatas.list); // state 5: not added
+                Assert.Equal(new List<string> { "30002", "30006" }, AppRoot.GetInstance<CacheData>().FriendUidDatas.list); // state 5: not added
                 Assert.True(rand.AddFriendBtn.GetComponent<UIImageButton>().isEnabled);
 
-                panel.SendMessage("OnOperationSelect", Tab("btn_3"));
                 RandFriendUI found = Search(game, panel, "buddy");
                 game.Run(() => Words().Contains("您搜索的对象已经是您好友了！"));
                 Assert.False(found.gameObject.activeSelf);
             }
         }
 
-        private static RandFriendUI Search(Online game, FriendFindPanel panel, string name)
+        [Fact]
+        public void HeroesLentInTheHireTabAndTakenBackWithTheirCommission()
         {
-            panel.transform.Find("obj/anim/friendsearch/iptname").GetComponent<UILabel>().text = name;
-            panel.SendMessage("OnSearchClick", panel.gameObject);
-            game.Run(() => game.Sent("addFriendByName&name=" + name));
-            return panel.transform.Find("obj/anim/friendsearch/con").GetComponent<RandFriendUI>();
+            using (Online game = new Online(5, Friends, FriendList, FriendMsgs, FriendInfos,
+                "general.getGeneral", "{'generals':{'1':{'general_id':4999000,'level':1,'quality':1},'2':{'general_id':4200033,'level':3,'quality':1,'star_level':1,'state':2},"
+                    + "'3':{'general_id':4200034,'level':2,'quality':1,'star_level':1}}}",
+                "employ.getRegisterEmploy", "{'employs':[{'uid':'20002','general_id':4200033,'count':2,'money':150}]}"))
+            {
+                FriendFindPanel panel = game.Tap<FriendFindPanel>(EmMainUIBtnFuncType.FriendUI);
+                Tap(panel, "obj/anim/btn_4"); // 4200033 lent: 2 hires, 150 gold earned; three slots free
+                Transform slots = panel.transform.Find("obj/anim/employUI/panel/grid");
+                game.Run(() => slots.childCount == 4);
+                EmployUI lent = slots.GetChild(0).GetComponent<EmployUI>();
+                Assert.Equal("150", lent.goldText.text);
+                Assert.True(lent.activeUI.activeSelf);
+                Assert.False(slots.GetChild(1).GetComponent<EmployUI>().activeUI.activeSelf);
+
+                slots.GetChild(1).SendMessage("OnClick"); // lend another hero in a free slot: the heroes not lent
+                EmployListUI heroes = null;
+                game.Run(() => (heroes = Object.FindObjectOfType<EmployListUI>()) != null, 60);
+                Assert.Equal("4200034", heroes.imgSp1.name);
+                heroes.imgSp1.SendMessage("OnClick");
+                game.Run(() => game.Sent("registerEmploy&general_id=4200034"));
+                Assert.Equal(2, PlayerData.GetRedHero(4200034).BattleData.State);
+                Assert.True(slots.GetChild(1).GetComponent<EmployUI>().activeUI.activeSelf);
+
+                lent.btnGet1.SendMessage("OnClick"); // take the first back with its commission
+                game.Run(() => game.Sent("unRegisterEmploy&general_id=4200033"));
+                Assert.True(game.Sent("acquireCommission&general_id=4200033"));
+                Assert.Equal(5150, PlayerData.RoleData.gold);
+                Assert.Equal(0, PlayerData.GetRedHero(4200033).BattleData.State);
+                Assert.False(lent.activeUI.activeSelf);
+            }
         }
 
-        // friendui: its lists, the search box, the red point of the energy gifts; the rows of each list.
-        private static void PrepareFriends()
+        private const string Friends = "friend.getFriendList";
+        private const string FriendList = "{'list':['30002','30006']}";
+        private const string FriendMsgs = "friend.getFriendMsg";
+        private const string FriendInfos = "{'msgs':{'30002':{'role':{'uid':'30002','r_name':'buddy','level':6,'sex':1}},'30006':{'role':{'uid':'30006','r_name':'pal','level':8,'sex':0}}}}";
+
+        // The search tab: a name typed in its box, then its search button.
+        private static RandFriendUI Search(Online game, FriendFindPanel panel, string name)
         {
-            GameObject prefab = Prefab("friendui", "friendlist/panel:UIPanel", "friendlist/panel/grid:FriendUIGrid", "randfriendlist/panel/grid:UIGrid",
-                "employUI/panel/grid:UIGrid", "friendlist2/panel/grid:UIGrid", "friendsearch/iptname:UILabel", "friendsearch/con:RandFriendUI");
-            FriendFindPanel template = prefab.GetComponent<FriendFindPanel>();
-            template.FindControl = Row<RandFriendUI>().gameObject;
-            template.FindControl.GetComponent<RandFriendUI>().AddFriendBtn.gameObject.AddComponent<UIImageButton>();
-            Part(prefab, "obj/anim/friendsearch/con").GetComponent<RandFriendUI>().AddFriendBtn.gameObject.AddComponent<UIImageButton>();
-            template.ListControl = Row<FriendUI>().gameObject;
-            template.EnergyControl = Row<EnergyListUI>().gameObject;
-            template.GetEngryTip = Part(prefab, "obj/anim/energy/tip", "UILabel").GetComponent<UILabel>();
+            Tap(panel, "obj/anim/btn_3");
+            panel.transform.Find("obj/anim/friendsearch/iptname").GetComponent<UILabel>().text = name;
+            Tap(panel, "obj/anim/friendsearch/btn_search");
+            game.Run(() => game.Sent("addFriendByName&name=" + name));
+            return panel.transform.Find("obj/anim/friendsearch/con").GetComponent<RandFriendUI>();
         }
 
         #endregion
@@ -670,6 +700,12 @@ namespace Tests
 
         #region Helpers
 
+        // A tap on the panel's button or tab at that path.
+        private static void Tap(Component panel, string path)
+        {
+            panel.transform.Find(path).SendMessage("OnClick");
+        }
+
         private static UICheckbox Tab(string name)
         {
             UICheckbox tab = new GameObject(name).AddComponent<UICheckbox>();
@@ -833,13 +869,14 @@ namespace Tests
                 Host.Run(frames, until);
             }
 
-            /// <summary>Taps a main-UI button and returns the panel it shows.</summary>
+            /// <summary>Taps a main-UI button and returns the panel it shows, a frame later.</summary>
             public T Tap<T>(EmMainUIBtnFuncType button) where T : SUIPanel
             {
                 Host.TapMainUIButton(button);
                 T panel = null;
                 Run(() => (panel = Object.FindObjectOfType<T>()) != null, 60);
                 Assert.NotNull(panel);
+                Run(() => false, 1); // shown: its buttons started
                 return panel;
             }
 

@@ -28,7 +28,7 @@
 //       the prefab's objects at those child paths (made as needed) the components named, with those inspector
 //       values; a field bound by name finds the child of that name that is already there, as in the prefab. In
 //       "values" and "parts", a string "#path" given for a GameObject, Transform or component field points at the
-//       prefab's own object at that child path ("#" the prefab itself).
+//       prefab's own object at that child path ("#" the prefab itself), and null leaves the field unbound (None).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,6 +44,7 @@ namespace UnityEngine
         private static int s_bindDepth = BindDepth;
         private static JObject s_names;
         private static GameObject s_prefab;
+        private static readonly HashSet<(object, FieldInfo)> s_leftNone = new HashSet<(object, FieldInfo)>();
         private const int ListBindCount = 3;
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -182,6 +183,10 @@ namespace UnityEngine
                     JToken token = data[f.Name];
                     if (token != null)
                     {
+                        if (token.Type == JTokenType.Null && (object)s_prefab != null)
+                        {
+                            s_leftNone.Add((target, f));
+                        }
                         f.SetValue(target, Convert(token, f.FieldType));
                     }
                 }
@@ -288,6 +293,7 @@ namespace UnityEngine
                     }
                 }
             }
+            GameObject outer = s_prefab; // a row that a value loads is made inside this one
             s_prefab = go;
             JObject parts = json["parts"] as JObject;
             List<KeyValuePair<Component, JObject>> partValues = new List<KeyValuePair<Component, JObject>>();
@@ -342,7 +348,11 @@ namespace UnityEngine
             AddToBound(go.transform, json["children"] as JObject, json["components"] as JObject, count);
             s_bindDepth = BindDepth;
             s_names = null;
-            s_prefab = null;
+            s_prefab = outer;
+            if ((object)outer == null)
+            {
+                s_leftNone.Clear();
+            }
             JArray inactive = json["inactive"] as JArray;
             for (int i = 0; inactive != null && i < inactive.Count; i++)
             {
@@ -428,7 +438,7 @@ namespace UnityEngine
                         {
                             continue;
                         }
-                        if (f.GetValue(c) != null)
+                        if (f.GetValue(c) != null || s_leftNone.Contains((c, f)))
                         {
                             continue;
                         }

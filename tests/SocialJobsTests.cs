@@ -159,7 +159,7 @@ namespace Tests
         [Fact]
         public void MailReadTakeAttachmentsAndDelete()
         {
-            using (Online game = new Online(5, PrepareMail, Mails, MailList,
+            using (Online game = new Online(5, Mails, MailList,
                 "mial.chargeAttachment", "{'gold':100,'items':[{'b_index':9,'item_id':'5500060','item_count':2}]}"))
             {
                 EmailPanel panel = game.Tap<EmailPanel>(EmMainUIBtnFuncType.EmailUI);
@@ -172,24 +172,27 @@ namespace Tests
                 gift.SendMessage("OnClick"); // read it
                 game.Run(() => PlayerData.Emails["m1"].is_read == 1);
                 Transform open = panel.transform.Find("obj/anim/xitong/list/Grid");
+                Assert.True(open.gameObject.activeInHierarchy);
                 Assert.Equal("gift", open.Find("lab_neirong").GetComponent<UILabel>().text);
                 Assert.Equal(3, open.childCount); // the text, the gold and the pills
 
-                panel.ShouquWp(); // take the attachments
+                Tap(panel, "obj/anim/xitong/btn_shouqu"); // take the attachments
                 game.Run(() => PlayerData.Emails["m1"].attachment == null);
                 Assert.True(game.Sent("chargeAttachment&mail_id=m1"));
                 Assert.Equal(5100, PlayerData.RoleData.gold);
                 Assert.Equal(2, PlayerData.GetPropByIndex(9).Count);
-                Assert.False(gift.transform.Find("btn_wp").gameObject.activeSelf);
+                Assert.False(gift.spr_wp.activeSelf);
+                Assert.True(list.gameObject.activeInHierarchy); // back to the list
 
                 list.GetChild(1).Find("btn_gou").SendMessage("OnClick"); // tick the old one and delete it
-                panel.OnClickClearMailsBtn();
+                Tap(panel, "obj/anim/page_shoujianxiang/Spr/btn_clear");
                 Assert.True(panel.ShowDel.activeSelf); // the "delete?" box
-                panel.SendMessage("BrtDel");
+                Tap(panel, "ShowDel/obj/btn_del");
                 game.Run(() => !PlayerData.Emails.ContainsKey("m2"));
                 Assert.True(game.Sent("deleteMail&mail_id=m2"));
                 game.Run(() => list.childCount == 1, 5);
                 Assert.Equal(1, list.childCount);
+                Assert.False(panel.ShowDel.activeSelf);
 
                 panel.Close();
                 Assert.False(AppRoot.GetInstance<RedPointManager>().BoolEmailRed); // nothing unread or untaken is left
@@ -199,7 +202,7 @@ namespace Tests
         [Fact]
         public void MailAttachmentsRefusedStayAndNothingTickedDeletesNothing()
         {
-            using (Online game = new Online(5, PrepareMail, Mails, MailList, "mial.chargeAttachment", "{'state':3}"))
+            using (Online game = new Online(5, Mails, MailList, "mial.chargeAttachment", "{'state':3}"))
             {
                 EmailPanel panel = game.Tap<EmailPanel>(EmMainUIBtnFuncType.EmailUI);
                 Transform list = panel.transform.Find("obj/anim/page_shoujianxiang/list/Grid");
@@ -207,14 +210,19 @@ namespace Tests
                 list.GetChild(0).SendMessage("OnClick");
                 game.Run(() => PlayerData.Emails["m1"].is_read == 1);
 
-                panel.ShouquWp();
+                Tap(panel, "obj/anim/xitong/btn_shouqu");
                 game.Run(() => game.Sent("chargeAttachment&mail_id=m1"));
                 game.Run(() => false, 5);
                 Assert.Equal(5000, PlayerData.RoleData.gold);
                 Assert.NotNull(PlayerData.Emails["m1"].attachment);
+                Tap(panel, "obj/anim/xitong/btn_close");
 
-                panel.OnClickClearMailsBtn(); // nothing ticked
-                panel.SendMessage("BrtDel");
+                Tap(panel, "obj/anim/page_shoujianxiang/Spr/btn_clear"); // nothing ticked
+                Assert.False(panel.ShowDel.activeSelf);
+                Tap(panel, "obj/anim/page_shoujianxiang/Spr/btn_clearGou"); // all ticked, then none
+                Assert.True(list.GetChild(1).Find("btn_gou").GetComponent<UICheckbox>().isChecked);
+                Tap(panel, "obj/anim/page_shoujianxiang/Spr/btn_clearGou");
+                Tap(panel, "obj/anim/page_shoujianxiang/Spr/btn_clear");
                 game.Run(() => false, 5);
                 Assert.False(panel.ShowDel.activeSelf);
                 Assert.False(game.Sent("deleteMail"));
@@ -226,23 +234,6 @@ namespace Tests
         private const string Mails = "mial.getMail";
         private const string MailList = "{'mails':[{'mail_id':'m1','content':'gift','is_read':0,'send_time':1400000000,"
             + "'attachment':{'gold':100,'items':[{'item_id':'5500060','count':'2'}]}},{'mail_id':'m2','content':'old','is_read':1,'send_time':1400000000}]}";
-
-        // emailui: the inbox and the open mail with their grids; a mail's row (tick box, attachment mark); an attachment's row.
-        private static void PrepareMail()
-        {
-            GameObject prefab = Prefab("emailui", "page_shoujianxiang/list/Grid:UIGrid", "page_shoujianxiang/Spr/btn_clearGou:UICheckbox",
-                "xitong/list/Grid:UIGrid", "xitong/list/Grid/lab_neirong:UILabel");
-            EmailPanel template = prefab.GetComponent<EmailPanel>();
-            EmailPageOneUi row = Row<EmailPageOneUi>();
-            row.spr_wp = Part(row.gameObject, "btn_wp");
-            Part(row.gameObject, "btn_gou", "UICheckbox").AddComponent<EmailControlOneGou>().GetComponent<UICheckbox>().startsChecked = false;
-            template.page0Control = row.gameObject;
-            template.page2Control = NewPart("page2Control");
-            Part(template.page2Control, "lab_name", "UILabel");
-            Part(template.page2Control, "spr_icon", "UISprite");
-            Part(template.ShowDel, "obj/lab_des2");
-            template.ShowDel.SetActive(false); // the "delete?" box, hidden until asked
-        }
 
         #endregion
 

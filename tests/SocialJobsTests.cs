@@ -242,7 +242,7 @@ namespace Tests
         [Fact]
         public void ChatGoesOverTheSocketToEveryPlayer()
         {
-            using (Online game = new Online(5, () => InputLabel(Prefab("chatui").GetComponent<ChatPanel>().InputMsg)))
+            using (Online game = new Online(5))
             using (TcpClient other = new TcpClient())
             {
                 game.Run(() => game.Logged(" heart "), 1800); // ChatManager.Connect logged the socket in on entering the town (the heartbeat goes once it is)
@@ -251,8 +251,8 @@ namespace Tests
                 game.Run(() => game.Logged("socket connected: " + other.Client.LocalEndPoint));
 
                 ChatPanel panel = game.Tap<ChatPanel>(EmMainUIBtnFuncType.ChatUi);
-                panel.InputMsg.label.text = "hello";
-                panel.SendMessage("OnSendBtnClick", panel.gameObject);
+                panel.InputMsg.label.text = "hello"; // typed, then sent
+                Tap(panel, "btn_send");
                 game.Run(() => panel.LabRecords.text == "me:hello"); // passed on by the server to every client, this one too
                 Assert.Equal(string.Empty, panel.InputMsg.label.text);
                 byte[] heard = new byte[256];

@@ -282,27 +282,30 @@ namespace Tests
         [Fact]
         public void LeagueSearchApplyCreateContributeAndShop()
         {
-            using (Online game = new Online(20, PrepareLeague, LeagueList, Leagues,
+            using (Online game = new Online(20, LeagueList, Leagues,
                 "league.searchLeague", "{'league':{'league_name':'{{league_name}}','level':2},'memberCount':30}",
                 "league.createLeague", "{'league':{'league_name':'{{league_name}}','level':1}}",
                 "league.getLeagueInfo", "{'league':{'league_name':'Lions','level':1,'resource':0},'cmd_name':'me','members':{'20002':{'uid':'20002','position':9,"
-                    + "'flower_count':10}},'memberInfos':{'20002':{'r_name':'me','level':20}},'otherInfo':{'hasContribute':'0'}}",
+                    + "'flower_count':10},'30002':{'uid':'30002','position':1}},'memberInfos':{'20002':{'r_name':'me','level':20},'30002':{'r_name':'buddy','level':6}},"
+                    + "'otherInfo':{'hasContribute':'0'}}",
                 "league.contribute", "{'contribute':10,'useGold':2000}",
-                "league.shopItemList", "{'itemList':[{'1':{'shop_id':'7','tag_id':'2','name':'pill','gold':'4','item_id':'5500060','item_count':'1'}}]}",
+                "league.shopItemList", "{'itemList':[{'1':{'shop_id':'7','tag_id':'2','name':'pill','gold':'4','item_id':'5500060','item_count':'1'},"
+                    + "'2':{'shop_id':'8','tag_id':'2','name':'pill','gold':'9','item_id':'5500060','item_count':'1'}}]}",
                 "league.buyItem", "{'bagItem':{'b_index':11,'item_id':'5500060','item_count':1}}"))
             {
                 LeaguePanel panel = game.Tap<LeaguePanel>(EmMainUIBtnFuncType.LeagueUi); // no league yet: the list of leagues
                 LeagueListControll first = panel.M_LeagueListControll[0];
                 game.Run(() => first.Lab_leagueName.text == "Wolves");
-                Assert.False(panel.M_LeagueListControll[1].gameObject.activeSelf);
+                Assert.Equal("Bears", panel.M_LeagueListControll[1].Lab_leagueName.text);
+                Assert.False(panel.M_LeagueListControll[2].gameObject.activeSelf);
 
-                panel.ApplyIntoLeague(Part(first.gameObject, "Btn/btn_shenqing")); // apply to join it
+                Tap(first, "Btn/btn_shenqing"); // apply to join it
                 game.Run(() => first.Spr_yishenqing.activeSelf);
                 Assert.True(game.Sent("apply&league_name=Wolves"));
                 Assert.True(LocalStoreData.SLeague.HasKey("Wolves"));
 
                 panel.Input_sousuo_0.label.text = "Bears"; // search
-                panel.OnClickSousuo(new GameObject("btn_sousuo_0"));
+                Tap(panel, "obj/anim/0/btn_sousuo_0");
                 game.Run(() => first.Lab_leagueName.text == "Bears");
                 Assert.True(first.IsMax); // 30 of 30 members
 
@@ -314,22 +317,23 @@ namespace Tests
                 Assert.True(panel.League_GO[1].activeSelf);
                 UILabel mine = panel.transform.Find("obj/anim/1/0/Lab/lab_wdgx").GetComponent<UILabel>();
                 Assert.Equal("0/0", mine.text);
+                Assert.Equal(2, panel.Member_grid.transform.childCount);
 
-                panel.SendMessage("OnJuanxianSelect", Tab("btn_1")); // contribute gold
-                panel.OnClickjx(panel.gameObject);
+                game.Run(() => false, 1); // the info page's buttons started: contribute gold
+                Tap(panel, "obj/anim/1/0/jx/btn_1");
+                Tap(panel, "obj/anim/1/0/Btn/btn_jx");
                 Assert.Equal("1000", panel.Lab_jx_today.text);
                 panel.Lab_jx_value.text = "20000";
-                panel.Jx_yes();
+                Tap(panel, "Jx_tip/btn_yes");
                 game.Run(() => PlayerData.RoleData.gold == 3000);
                 Assert.True(game.Sent("contribute&type=1&value=20000"));
                 Assert.Equal("10/10", mine.text);
                 Assert.Equal("990", panel.Lab_jx_today.text);
 
-                panel.SendMessage("OnOperationSelect", Tab("btn_3")); // the league shop: buy with contribution
-                ShopControl item = null;
-                game.Run(() => (item = panel.Shop_grid.GetComponentInChildren<ShopControl>()) != null);
-                panel.OnClickBuy(item.transform.Find("btn_buy").gameObject);
-                panel.yijianBuy.yijianTure();
+                Tap(panel, "obj/anim/1/btn_3"); // the league shop: buy with contribution
+                game.Run(() => panel.Shop_grid.transform.childCount == 2);
+                Tap(panel.Shop_grid.transform.GetChild(0), "btn_buy");
+                Tap(panel, "yijianBuy/btn_yes");
                 game.Run(() => PlayerData.GetPropByIndex(11) != null);
                 Assert.True(game.Sent("buyItem&shop_id=7&tag_id=2&count=1"));
                 Assert.Equal(6, panel.My_Member.contribute);
@@ -339,7 +343,7 @@ namespace Tests
         [Fact]
         public void LeagueCreatedOnlyFromLevel20AndASearchMayFindNone()
         {
-            using (Online game = new Online(19, PrepareLeague, LeagueList, Leagues))
+            using (Online game = new Online(19, LeagueList, Leagues))
             {
                 LeaguePanel panel = game.Tap<LeaguePanel>(EmMainUIBtnFuncType.LeagueUi);
                 game.Run(() => panel.M_LeagueListControll[0].Lab_leagueName.text == "Wolves");
@@ -350,52 +354,23 @@ namespace Tests
                 Assert.Equal(300, PlayerData.RoleData.gold_bond);
 
                 panel.Input_sousuo_0.label.text = "Nobody";
-                panel.OnClickSousuo(new GameObject("btn_sousuo_0")); // answered without a league
+                Tap(panel, "obj/anim/0/btn_sousuo_0"); // answered without a league
                 game.Run(() => Words().Contains("未找到此军团"));
                 Assert.Equal("Wolves", panel.M_LeagueListControll[0].Lab_leagueName.text);
             }
         }
 
         private const string LeagueList = "league.getLeagueListByPage";
-        private const string Leagues = "{'allCount':1,'result':{'1':{'league_name':'Wolves','level':1,'member_count':3}}}";
+        private const string Leagues = "{'allCount':2,'result':{'1':{'league_name':'Wolves','level':1,'member_count':3},'2':{'league_name':'Bears','level':1,'member_count':5}}}";
 
         // The name typed in the "create league" input box, then its confirm button.
         private static void CreateLeague(Online game, LeaguePanel panel, string name)
         {
-            panel.OnClickCreatLeague(panel.gameObject);
+            Tap(panel, "obj/anim/0/btn_create");
             ConfirmLeaguePanel box = null;
             game.Run(() => (box = Object.FindObjectOfType<ConfirmLeaguePanel>()) != null);
             box.InputName.label.text = name;
-            box.SendMessage("OnConfirmBtnClick", box.BtnConfirm);
-        }
-
-        // LeagueUi: the head labels, the apply list button, 5 leagues a page and 5 tabs, the shop's loaded flags, the
-        // search box; a member's and a shop item's rows; the buy-count box (League_panel only); the name input box.
-        private static void PrepareLeague()
-        {
-            GameObject prefab = Prefab("LeagueUi", "1/3/Lab/lab_wdgx:UILabel", "1/0/Spr/spr_res:UISprite", "1/0/Btn/btn_reqList/lab_number:UILabel",
-                "1/0/Btn/btn_reqList/spr_number:UISprite", "1/0/Lab/lab_name:UILabel", "1/0/Lab/lab_level:UILabel", "1/0/Lab/lab_cmd:UILabel",
-                "1/0/Lab/lab_members:UILabel", "1/0/Lab/lab_res:UILabel", "1/0/Lab/lab_wdgx:UILabel", "1/0/Lab/lab_info:UILabel");
-            LeaguePanel template = prefab.GetComponent<LeaguePanel>();
-            template.M_LeagueListControll = Elements<LeagueListControll>(prefab, "M_LeagueListControll", 5);
-            template.Lab_DownBtns = Elements<UILabel>(prefab, "Lab_DownBtns", 5);
-            template.isClicked = new bool[5];
-            InputLabel(template.Input_sousuo_0);
-            template.Prefab_member = Row<MemberControl>().gameObject;
-            Part(template.Prefab_member, "Btn/btn_songhua", "UIButtonMessage").AddComponent<UIForwardEvents>();
-            template.Prefab_member.AddComponent<UIButtonMessage>();
-            template.Prefab_member.AddComponent<UIForwardEvents>();
-            template.shopControl = Row<ShopControl>().gameObject;
-            template.shopControl.AddComponent<UICheckbox>();
-            template.shopControl.AddComponent<UIForwardEvents>();
-            Part(template.shopControl, "btn_buy", "UIButtonMessage").AddComponent<UIForwardEvents>();
-            Part(template.shopControl, "spr_icon", "UIButtonMessage").AddComponent<UIForwardEvents>();
-            Object.DestroyImmediate(template.yijianBuy.Shop_panel.gameObject);
-            foreach (UISprite button in template.yijianBuy.Spr_Minus_Add_Max)
-            {
-                button.gameObject.AddComponent<BoxCollider>();
-            }
-            InputLabel(Prefab("confirmui_League").GetComponent<ConfirmLeaguePanel>().InputName);
+            box.BtnConfirm.SendMessage("OnClick");
         }
 
         #endregion

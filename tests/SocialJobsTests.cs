@@ -380,11 +380,10 @@ namespace Tests
         [Fact]
         public void RankingsListTheBestAndGiveTheRankAward()
         {
-            using (Online game = new Online(5, PrepareRanks,
+            using (Online game = new Online(5,
                 "rank.rank", "{'myRank':40,'rank':['900,30001,top,30,1,Wolves,2','800,20002,me,5,1,,-1']}", "rank.awards", "{'goldBond2':50}"))
             {
-                RankingListPanel panel = game.Tap<RankingListPanel>(EmMainUIBtnFuncType.RankingListUi);
-                panel.SendMessage("OnOperationSelect", Tab("btn_1")); // the ranking tab
+                RankingListPanel panel = game.Tap<RankingListPanel>(EmMainUIBtnFuncType.RankingListUi); // the ranking tab, open first
                 game.Run(() => panel.m_rankGrid.transform.childCount == 2);
                 Transform top = panel.m_rankGrid.transform.GetChild(0);
                 Assert.Equal("top", top.Find("Lab/lab_name").GetComponent<UILabel>().text);
@@ -394,7 +393,8 @@ namespace Tests
                 Assert.Equal("jb1", panel.transform.Find("obj/anim/Me/me/Spr/spr_jibie").GetComponent<UISprite>().spriteName);
                 Assert.Equal("bt1", panel.awards_btns[4].spriteName); // rank 40: the award of the best 50 is to take
 
-                panel.OnAwardsBtnClick(panel.awards_btns[4].transform.parent.gameObject);
+                Tap(panel, "obj/anim/btn_2"); // the awards tab
+                Tap(panel, "obj/anim/awards/btn4");
                 game.Run(() => PlayerData.RoleData.gold_bond == 350);
                 Assert.Equal("bt2", panel.awards_btns[4].spriteName);
             }
@@ -403,38 +403,18 @@ namespace Tests
         [Fact]
         public void RankingsGiveNoAwardToThoseNotRanked()
         {
-            using (Online game = new Online(5, PrepareRanks, "rank.rank", "{'myRank':-1,'rank':['900,30001,top,30,1,Wolves,0']}"))
+            using (Online game = new Online(5, "rank.rank", "{'myRank':-1,'rank':['900,30001,top,30,1,Wolves,0']}"))
             {
                 RankingListPanel panel = game.Tap<RankingListPanel>(EmMainUIBtnFuncType.RankingListUi);
-                panel.SendMessage("OnOperationSelect", Tab("btn_1"));
                 game.Run(() => panel.m_rankGrid.transform.childCount == 1);
                 Assert.Equal("没上榜", panel.transform.Find("obj/anim/Me/me/Lab/lab_paiming").GetComponent<UILabel>().text);
                 Assert.False(panel.transform.Find("obj/anim/Me/me/Spr/spr_jibie").GetComponent<UISprite>().enabled);
                 Assert.All(panel.awards_btns, award => Assert.Equal("bt2", award.spriteName));
 
-                panel.OnAwardsBtnClick(panel.awards_btns[0].transform.parent.gameObject);
+                Tap(panel, "obj/anim/btn_2");
+                Tap(panel, "obj/anim/awards/btn0");
                 game.Run(() => false, 10);
                 Assert.False(game.Sent("awards"));
-            }
-        }
-
-        // AllRankingListui: my own line, 5 award buttons (the sprite "bg" of each), the tabs' loaded flags; a rank's row.
-        private static void PrepareRanks()
-        {
-            GameObject prefab = Prefab("AllRankingListui", "Me/me/Lab/lab_paiming:UILabel", "Me/me/Lab/lab_name:UILabel", "Me/me/Lab/lab_level:UILabel",
-                "Me/me/Lab/lab_rongyu:UILabel", "Me/me/Spr/spr_jibie:UISprite");
-            RankingListPanel template = prefab.GetComponent<RankingListPanel>();
-            template.isClicked = new bool[2];
-            template.awards_btns = new UISprite[5];
-            for (int i = 0; i < 5; i++)
-            {
-                template.awards_btns[i] = Part(prefab, "obj/anim/awards/btn" + i + "/bg", "UISprite").GetComponent<UISprite>();
-            }
-            template.rankControl = NewPart("rankControl");
-            foreach (string part in new[] { ":RankControlUi", "Lab/lab_rongyu:UILabel", "Lab/lab_name:UILabel", "Lab/lab_level:UILabel", "Lab/lab_paiming:UILabel",
-                "Spr/spr_jibie:UISprite", "Spr/spr_paiming:UISprite", "Spr/spr_bg:UISprite", "paiming/grid:UIGrid", "paiming/grid/0:UISprite", "paiming/grid/1:UILabel" })
-            {
-                Part(template.rankControl, part.Split(':')[0], part.Split(':')[1]);
             }
         }
 

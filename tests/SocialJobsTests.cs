@@ -421,12 +421,13 @@ namespace Tests
         [Fact]
         public void NoticesShownOnEnteringTheTownAreReadThenClosed()
         {
-            using (Online game = new Online(7, PrepareNotices,
-                "notice.getNotice", "{'notices':[{'notice_id':5,'title':'Update','content':'line1\\\\nline2','time_start':1400000000,'time_end':1400086400}]}"))
+            using (Online game = new Online(7,
+                "notice.getNotice", "{'notices':[{'notice_id':5,'title':'Update','content':'line1\\\\nline2','time_start':1400000000,'time_end':1400086400},"
+                    + "{'notice_id':6,'title':'Event','content':'','time_start':1400000000,'time_end':1400086400}]}"))
             {
                 NoticePanel panel = null; // RedPointManager.InitNotice on the first entry to the town, from level 7
-                game.Run(() => (panel = Object.FindObjectOfType<NoticePanel>()) != null && panel.Grid_1.transform.childCount == 1);
-                NoticeControll notice = panel.Grid_1.GetComponentInChildren<NoticeControll>();
+                game.Run(() => (panel = Object.FindObjectOfType<NoticePanel>()) != null && panel.Grid_1.transform.childCount == 2);
+                NoticeControll notice = panel.Grid_1.transform.GetChild(0).GetComponent<NoticeControll>();
                 Assert.Equal("5", notice.name);
                 Assert.Equal("Update", notice.Lab_title.text);
                 Assert.False(PlayerData.PopCompleted); // the notices hold the new-player guide back
@@ -435,7 +436,7 @@ namespace Tests
                 Assert.Equal("line1\nline2", panel.M_noticeChild.Lab_content.text);
                 Assert.True(panel.M_gb[2].transform.parent.GetComponent<BoxCollider>().enabled);
 
-                panel.OnClickBtnZhidao(panel.M_sender); // "got it": no sign-in today
+                panel.M_sender.SendMessage("OnClick"); // "got it": no sign-in today
                 game.Run(() => PlayerData.PopCompleted);
                 Assert.True(game.Sent("checkinList"));
                 game.Run(() => panel == null, 5);
@@ -446,27 +447,13 @@ namespace Tests
         [Fact]
         public void NoticesAreNotAskedForBelowLevel7()
         {
-            using (Online game = new Online(6, PrepareNotices, "notice.getNotice", "{'notices':[{'notice_id':5,'title':'Update','content':''}]}"))
+            using (Online game = new Online(6, "notice.getNotice", "{'notices':[{'notice_id':5,'title':'Update','content':''}]}"))
             {
                 game.Run(() => PlayerData.PopCompleted); // the seven-day sign-in check comes instead
                 Assert.True(game.Sent("checkinList"));
                 Assert.False(game.Sent("getNotice"));
                 Assert.Null(Object.FindObjectOfType<NoticePanel>());
             }
-        }
-
-        // Noticeui: the list and the opened notice on their own draggable parents, its "got it" button; a notice's row.
-        private static void PrepareNotices()
-        {
-            GameObject prefab = Prefab("Noticeui");
-            Part(prefab, "obj/list", "UIDragObject");
-            Part(prefab, "obj/detail", "UIDragObject").AddComponent<BoxCollider>();
-            NoticePanel template = prefab.GetComponent<NoticePanel>();
-            template.M_gb = new[] { Part(prefab, "obj/list/all"), Part(prefab, "obj/detail/title"), Part(prefab, "obj/detail/content") };
-            template.M_sender.AddComponent<BoxCollider>();
-            NoticeControll row = Row<NoticeControll>();
-            row.M_ufe.gameObject.AddComponent<UIButtonMessage>();
-            template.Perfab1 = row.gameObject;
         }
 
         #endregion

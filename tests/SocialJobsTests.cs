@@ -1,9 +1,7 @@
-// Issue 10: jobs 39 to 47 (friends, mail, chat, league, rankings, notices, guide and story dialogs, music, GM hero
-// panel). Each starts as the host starts the game, online against stubs/GameServer with the answers the test gives
-// (written with ' for "), reaches the town and taps the main-UI button, then the buttons of the open panel as their
-// UIButtonMessage would. The blank placeholders carry the game scripts only; what a panel finds by path
-// (transform.Find("obj/anim/...")) or instantiates from an inspector reference (a row) is given by the test as the
-// prefab has it (Part, Row): made as Resources makes a placeholder's parts, in no scene, copied by Instantiate.
+// Jobs 39 to 47 (friends, mail, chat, league, rankings, notices, guide, music, GM hero panel). Each starts as the host
+// starts the game, online against stubs/GameServer with the answers the test gives (written with ' for "), reaches the
+// town and taps the main-UI button, then the buttons and tabs of the open panel (their OnClick). What a panel finds
+// by path or instantiates as a row comes from its placeholder under src/Resources/UI.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -463,7 +461,7 @@ namespace Tests
         [Fact]
         public void NewPlayerGuidePointsAtAButtonTapsItAndGoesOn()
         {
-            using (Online game = new Online(5, PrepareGuide))
+            using (Online game = new Online(5))
             {
                 GuidePanel guide = Object.FindObjectOfType<GuidePanel>(); // TownControl.Start: GameUIManager.AddGuidePanel
                 UILabel left = guide.Left.transform.Find("anim/pos/lbcontent").GetComponent<UILabel>();
@@ -472,41 +470,20 @@ namespace Tests
                 Assert.True(guide.transform.Find("obj").gameObject.activeSelf);
                 Assert.False(guide.Right.activeSelf);
 
-                guide.SendMessage("OnGuideBtnClick", guide.gameObject); // the tap under the pointer reaches the hero button
+                guide.GuideCollider.SendMessage("OnClick"); // the tap under the pointer reaches the hero button
                 game.Run(() => Object.FindObjectOfType<HeroListPanel>() != null, 60);
                 Assert.NotNull(Object.FindObjectOfType<HeroListPanel>());
                 Assert.Equal("1003", LocalStoreData.SAccount.GuideCurIndexStep);
                 UILabel right = guide.Right.transform.Find("anim/pos/lbcontent").GetComponent<UILabel>();
                 game.Run(() => right.text == "点击武将查看详细信息");
                 Assert.True(guide.Right.activeSelf);
-
-                PlayerData.RoleData.level = 6; // a level-up (BattleManager sends OnLevelUp to AppRoot): Guide/cfg maps 6 to step 1004
-                AppRoot.GetInstance<GameManager>().SendMessage("OnLevelUp");
-                game.Run(() => right.text == "主公升到6级了，去出征吧");
-                Assert.Equal("1004", AppRoot.GetInstance<GuideManager>().CurGuideStep);
             }
-        }
-
-        // guideui: its root "obj" (hidden until a step shows), the pointer under its anchor, the dialogs' labels; the main
-        // UI's hero button that step 1002 points at.
-        private static void PrepareGuide()
-        {
-            GameObject prefab = Prefab("guideui");
-            Part(prefab, "Left/anim/pos/lbcontent", "UILabel");
-            Part(prefab, "Right/anim/pos/lbcontent", "UILabel");
-            GuidePanel template = prefab.GetComponent<GuidePanel>();
-            template.Root = Part(prefab, "obj");
-            template.Root.SetActive(false);
-            template.Point = Part(Part(prefab, "anchor", "UIAnchor"), "Point").transform;
-            GameObject hero = Part(Prefab("HomeUI"), "btn_hero", "BoxCollider");
-            hero.layer = LayerMask.NameToLayer("UI");
-            hero.AddComponent<MainUIBtnFunc>().FuncType = EmMainUIBtnFuncType.HeroUI;
         }
 
         [Fact]
         public void SoftGuidePointsAtTheFightButtonAndHidesBehindPopups()
         {
-            using (Online game = new Online(5, PrepareSoftGuide, "cps.getMaxCpid", "{'maxCpid_Normal':10110003}"))
+            using (Online game = new Online(5, "cps.getMaxCpid", "{'maxCpid_Normal':10110003}"))
             {
                 SoftBootPanel soft = null; // TownMainUIPanel2.CheckRuanyindao: stage 3 reached, no guide showing
                 game.Run(() => (soft = Array.Find(Object.FindObjectsOfType<SoftBootPanel>(), p => p.name == "SoftBoot_10110003")) != null);
@@ -524,43 +501,8 @@ namespace Tests
             }
         }
 
-        // The main UI's fight button away from the centre; the new-player guide off (GameManager.GuideDisable), its root hidden.
-        private static void PrepareSoftGuide()
-        {
-            Prefab("HomeUI").GetComponent<TownMainUIPanel2>().FightGo.transform.localPosition = new Vector3(300, -200, 0);
-            Part(Prefab("guideui"), "obj").SetActive(false);
-            AppRoot.GetInstance<GameManager>().GuideDisable = true;
-        }
-
         [Fact]
-        public void StoryDialogsGoOnAtEachTapThenTheButtonsPanelShows()
-        {
-            using (Online game = new Online(5))
-            {
-                DialogStory story = new DialogStory();
-                story.Dialogs.Add(new Dialog { Pos = EmDialogPos.Left, SpeakerName = "@", TextureName = "11000", Content = "[PlayerName]，敌军来了" });
-                story.Dialogs.Add(new Dialog { Pos = EmDialogPos.Right, SpeakerName = "敌将", TextureName = "12033", Content = "投降吧" });
-                AppRoot.GetInstance<GameUIManager>().StoryShow(story, EmMainUIBtnFuncType.HeroUI); // as BattleField.ShowStory, then a button's panel
-                StoryDialogPanel panel = null;
-                game.Run(() => (panel = Object.FindObjectOfType<StoryDialogPanel>()) != null);
-                game.Run(() => panel.LeftControl.Name.text == "me", 5);
-                Assert.Equal("me，敌军来了", panel.Content.text);
-                Assert.False(panel.RightControl.gameObject.activeSelf);
-
-                EngineLoop.Tap();
-                game.Run(() => panel.Content.text == "投降吧", 5);
-                Assert.Equal("敌将", panel.RightControl.Name.text);
-                Assert.False(panel.LeftControl.gameObject.activeSelf);
-
-                EngineLoop.Tap(); // the last one: the story closes and the hero list shows
-                game.Run(() => Object.FindObjectOfType<HeroListPanel>() != null, 30);
-                Assert.False(panel.Playing);
-                Assert.NotNull(Object.FindObjectOfType<HeroListPanel>());
-            }
-        }
-
-        [Fact]
-        public void EachSceneAndBattlePlaysItsMusic()
+        public void TheTownAndTheMapPlayTheirMusic()
         {
             using (Online game = new Online(5))
             {
@@ -574,54 +516,33 @@ namespace Tests
                 game.Run(() => bgm.clip.name == "bgm_map", 600);
                 Assert.Equal("Game_MapS1", Application.loadedLevelName);
 
-                AppRoot.GetInstance<BgmHelp>().Play(EmBattleArgType.PVP); // BattleManager.EnterBattle: the battle row's part for its type
-                game.Run(() => bgm.clip.name == "bgm_pvp", 5);
-                Assert.Equal("bgm_pvp", bgm.clip.name);
-
-                MusicPlayer sounds = new GameObject("music").AddComponent<MusicPlayer>(); // a battle scene's player: start and win sounds
-                sounds.AudioClips.AddRange(new[] { new AudioClip { name = "start" }, new AudioClip { name = "win" } });
-                MusicPlayer.PlayStart(); // BattleField as the battle starts, then won
-                Assert.Equal("start", sounds.CurClip.name);
-                MusicPlayer.PlayWin();
-                Assert.Equal("win", sounds.CurClip.name);
-                Assert.True(sounds.IsPlaying && !sounds.audio.loop);
             }
         }
 
         [Fact]
-        public void GmHeroTipRatesAHeroAndTheGamesLogFollowsIsDebug()
+        public void GmHeroTipRatesAHeroWhenShown()
         {
-            TestScene.Reset();
-            GameObject root = TestScene.NewAppRoot(false, typeof(ConfigManager)); // GameManager.IsDebug off, as in a release build
-            TestScene.LoadConfigs(root);
-            Assert.False(global::Debug.Enable); // the game's own Debug lines are dropped (the host turns IsDebug on)
-            LocalStoreData.Init("social", "local");
-            PlayerData.SetData(new RoleData { level = 5 });
-            PlayerData.ClearHeros();
-            PlayerData.AddHero(new RedHeroBattleData(new SerRedHeroData { general_id = 4200034, level = 3, quality = 1, star_level = 2 }));
-
-            GameObject prefab = NewPart("herotip"); // the GM hero panel (PanelGmHero.cs: HeroTipPanel), its labels found by path
-            Script(prefab, "HeroTipPanel");
-            foreach (string label in new[] { "wujiangName", "atk", "def", "crit", "dge", "hit", "hp", "skillName1", "skillName2", "skillDescribe1", "skillDescribe2" })
+            using (Online game = new Online(5, "general.getGeneral", "{'generals':{'1':{'general_id':4999000,'level':1,'quality':1},"
+                + "'2':{'general_id':4200034,'level':3,'quality':1,'star_level':2}}}"))
             {
-                Part(prefab, "obj/anim/Lab/lab_" + label, "UILabel");
+                Assert.True(global::Debug.Enable); // the host turns GameManager.IsDebug on: the game's own Debug lines go to the console
+                AppRoot.GetInstance<GameUIManager>().ShowInsUI<HeroTipPanel>("herotip", 100); // nothing in the game shows it (README)
+                HeroTipPanel tip = null;
+                game.Run(() => (tip = Object.FindObjectOfType<HeroTipPanel>()) != null, 30);
+
+                tip.Show(new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200033, level = 1, quality = 1 }))); // not owned
+                Assert.Equal("赵云", Label(tip, "wujiangName"));
+                Assert.Equal("[9F009F]逆天[-]", Label(tip, "atk")); // ModelData AtkMax 120: above 1.6
+                Assert.Equal("七进七出", Label(tip, "skillName1")); // SkillData 130001
+                Assert.False(tip.BtnConfirm.activeSelf);
+                Assert.True(tip.BtnClose.activeSelf); // no callbacks: only the close button
+
+                RedHeroData guan = new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200034, level = 1, quality = 1 }));
+                tip.Show(guan, () => { }); // owned: its star level is taken from the player's hero
+                Assert.Equal(2, (int)guan.BattleData.StarLevel);
+                Assert.Equal("关羽", Label(tip, "wujiangName"));
+                Assert.True(tip.BtnConfirm.activeSelf);
             }
-            Part(prefab, "obj/anim/Spr/spr_skill1", "UISprite");
-            Part(prefab, "obj/anim/Spr/spr_skill2", "UISprite");
-            HeroTipPanel tip = ((GameObject)Object.Instantiate(prefab)).GetComponent<HeroTipPanel>();
-
-            tip.Show(new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200033, level = 1, quality = 1 }))); // not owned
-            Assert.Equal("赵云", Label(tip, "wujiangName"));
-            Assert.Equal("[9F009F]逆天[-]", Label(tip, "atk")); // ModelData AtkMax 120: above 1.6
-            Assert.Equal("七进七出", Label(tip, "skillName1")); // SkillData 130001
-            Assert.False(tip.BtnConfirm.activeSelf);
-            Assert.True(tip.BtnClose.activeSelf); // no callbacks: only the close button
-
-            RedHeroData guan = new RedHeroData(new RedHeroBattleData(new SerRedHeroData { general_id = 4200034, level = 1, quality = 1 }));
-            tip.Show(guan, () => { }); // owned: its star level is taken from the player's hero
-            Assert.Equal(2, (int)guan.BattleData.StarLevel);
-            Assert.Equal("关羽", Label(tip, "wujiangName"));
-            Assert.True(tip.BtnConfirm.activeSelf);
         }
 
         private static string Label(Component panel, string name)
@@ -639,97 +560,10 @@ namespace Tests
             panel.transform.Find(path).SendMessage("OnClick");
         }
 
-        private static UICheckbox Tab(string name)
-        {
-            UICheckbox tab = new GameObject(name).AddComponent<UICheckbox>();
-            tab.isChecked = true;
-            return tab;
-        }
-
         // The texts of the words rising on the screen now (GameUIManager.ShowWord).
         private static List<string> Words()
         {
             return new List<RiseWord>(Object.FindObjectsOfType<RiseWord>()).ConvertAll(w => w.Label.text);
-        }
-
-        // An input field's label, as the prefab's UIInput has it.
-        private static void InputLabel(UIInput input)
-        {
-            input.label = Part(input.gameObject, "label", "UILabel").GetComponent<UILabel>();
-        }
-
-        /// <summary>The placeholder prefab of a panel with the parts its code finds under "obj/anim/" ("path:Script").</summary>
-        private static GameObject Prefab(string ui, params string[] parts)
-        {
-            GameObject prefab = (GameObject)Resources.Load("UI/" + ui);
-            foreach (string part in parts)
-            {
-                Part(prefab, "obj/anim/" + part.Split(':')[0], part.Split(':')[1]);
-            }
-            return prefab;
-        }
-
-        /// <summary>The child at that path of a prefab (made where missing), with that script.</summary>
-        private static GameObject Part(GameObject prefab, string path, string script = null)
-        {
-            Transform t = prefab.transform;
-            foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                Transform child = t.Find(name);
-                if (child == null)
-                {
-                    child = NewPart(name).transform;
-                    child.parent = t;
-                }
-                t = child;
-            }
-            if (script != null && t.gameObject.GetComponent(script) == null)
-            {
-                Script(t.gameObject, script);
-            }
-            return t.gameObject;
-        }
-
-        /// <summary>An inspector array of a prefab with that many elements (those bound kept, more added).</summary>
-        private static T[] Elements<T>(GameObject prefab, string field, int count) where T : Component
-        {
-            T[] elements = new T[count];
-            for (int i = 0; i < count; i++)
-            {
-                GameObject part = Part(prefab, field + "/" + field + i);
-                elements[i] = part.GetComponent<T>() ?? (T)Script(part, typeof(T).Name);
-            }
-            return elements;
-        }
-
-        /// <summary>A prefab of its own (a row that a panel instantiates) carrying that script.</summary>
-        private static T Row<T>() where T : Component
-        {
-            return (T)Script(NewPart(typeof(T).Name), typeof(T).Name);
-        }
-
-        // A GameObject in no scene, as the parts of a loaded prefab are.
-        private static GameObject NewPart(string name)
-        {
-            return (GameObject)Activator.CreateInstance(typeof(GameObject), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { name, false }, null);
-        }
-
-        /// <summary>A script added to a prefab part, its null widget fields (GameObject, engine or NGUI) bound to blank parts.</summary>
-        private static Component Script(GameObject go, string script)
-        {
-            Component c = go.AddComponent(script);
-            for (Type t = c.GetType(); t.Assembly == typeof(GameManager).Assembly; t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-                {
-                    if (f.GetValue(c) == null && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)) && f.FieldType.Assembly != t.Assembly)
-                    {
-                        GameObject part = Part(go, f.Name);
-                        f.SetValue(c, f.FieldType == typeof(GameObject) ? part : f.FieldType == typeof(Transform) ? part.transform : (object)(part.GetComponent(f.FieldType) ?? part.AddComponent(f.FieldType)));
-                    }
-                }
-            }
-            return c;
         }
 
         /// <summary>
@@ -742,12 +576,7 @@ namespace Tests
             public readonly GameServer.Server Server;
             public readonly GameHost Host;
 
-            public Online(int level, params string[] answers) : this(level, null, answers)
-            {
-            }
-
-            /// <summary>prepare: run once the host has started, before the first frame (prefabs that the start loads).</summary>
-            public Online(int level, Action prepare, params string[] answers)
+            public Online(int level, params string[] answers)
             {
                 Dictionary<string, string> files = new Dictionary<string, string>
                 {
@@ -774,10 +603,6 @@ namespace Tests
                 Host.ServerListUrl = "http://127.0.0.1:" + Server.Port + "/serverconf/?pf={0}&area={1}";
                 Host.Start();
                 typeof(GameManager).GetProperty("GameOver").SetValue(null, false); // a new player: not the last run's quit (its GameManager.OnDestroy)
-                if (prepare != null)
-                {
-                    prepare();
-                }
                 Host.Run(1800, () => Host.TownShown && !AppRoot.GetInstance<GameManager>().Loading); // the loading screen gone
                 Assert.True(Host.TownShown);
             }

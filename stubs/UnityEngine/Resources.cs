@@ -30,7 +30,7 @@
 //       values; a field bound by name finds the child of that name that is already there, as in the prefab; the path
 //       "#" is the prefab itself, and a list of values for one component adds that many of it. In
 //       "values" and "parts", a string "#path" given for a GameObject, Transform or component field points at the
-//       prefab's own object at that child path ("#" the prefab itself), and null leaves the field None (not bound).
+//       prefab's own object at that child path ("#" the prefab itself), and null leaves the field unbound (None).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,8 +45,8 @@ namespace UnityEngine
         private const int BindDepth = 2;
         private static int s_bindDepth = BindDepth;
         private static JObject s_names;
-        private static readonly HashSet<KeyValuePair<object, FieldInfo>> s_none = new HashSet<KeyValuePair<object, FieldInfo>>();
         private static GameObject s_prefab;
+        private static readonly HashSet<(object, FieldInfo)> s_leftNone = new HashSet<(object, FieldInfo)>();
         private const int ListBindCount = 3;
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -203,11 +203,11 @@ namespace UnityEngine
                     JToken token = data[f.Name];
                     if (token != null)
                     {
-                        f.SetValue(target, Convert(token, f.FieldType));
-                        if (token.Type == JTokenType.Null)
+                        if (token.Type == JTokenType.Null && (object)s_prefab != null)
                         {
-                            s_none.Add(new KeyValuePair<object, FieldInfo>(target, f));
+                            s_leftNone.Add((target, f));
                         }
+                        f.SetValue(target, Convert(token, f.FieldType));
                     }
                 }
             }
@@ -321,6 +321,7 @@ namespace UnityEngine
                     }
                 }
             }
+            GameObject outer = s_prefab; // a row that a value loads is made inside this one
             s_prefab = go;
             JObject parts = json["parts"] as JObject;
             List<KeyValuePair<Component, JObject>> partValues = new List<KeyValuePair<Component, JObject>>();
@@ -384,7 +385,11 @@ namespace UnityEngine
             AddToBound(go.transform, json["children"] as JObject, json["components"] as JObject, count);
             s_bindDepth = BindDepth;
             s_names = null;
-            s_prefab = null;
+            s_prefab = outer;
+            if ((object)outer == null)
+            {
+                s_leftNone.Clear();
+            }
             JArray inactive = json["inactive"] as JArray;
             for (int i = 0; inactive != null && i < inactive.Count; i++)
             {
@@ -470,7 +475,7 @@ namespace UnityEngine
                         {
                             continue;
                         }
-                        if (f.GetValue(c) != null || s_none.Contains(new KeyValuePair<object, FieldInfo>(c, f)))
+                        if (f.GetValue(c) != null || s_leftNone.Contains((c, f)))
                         {
                             continue;
                         }

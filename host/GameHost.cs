@@ -198,6 +198,10 @@ public class GameHost
                 }
                 TownBuildings(town);
                 TownResources(town);
+                GameObject townCamera = new GameObject("Main Camera"); // Camera.main: TownBase's CameraDrag, the team panels' hero drag
+                townCamera.tag = "MainCamera";
+                townCamera.AddComponent<Camera>();
+                townCamera.AddComponent<CameraDrag>();
                 town.gameObject.SetActive(true);
                 break;
             case "Game_Burning": // GameUIManager.Show(SpecialBattle2), PVEBurningArg.BackLevel

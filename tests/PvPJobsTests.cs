@@ -125,6 +125,7 @@ namespace Tests
                 PickTeamAndAttack(plunder, plunder.m_heroGrid);
                 BattleField battle = Fight<BattlePvPPanel>(host);
                 Assert.True(battle.IsWin);
+                Assert.Equal("bgm_pvp", AppRoot.GetInstance<BgmHelp>().GetComponent<AudioSource>().clip.name); // BattleManager.EnterBattle
                 Assert.True(Sent("c=startAttack&targetUid=30003"));
                 Assert.True(Sent("&fight_info=&targetUid=30003&is_revenge=0")); // the report that a replay would read: empty
                 Assert.Equal(5000 - 375 + 500, PlayerData.RoleData.gold); // BattleManager.DealResultValueInPVP

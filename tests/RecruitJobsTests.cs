@@ -356,11 +356,11 @@ namespace Tests
 
         private const string ShopItems = "{\"state\":0,\"shopItems\":{\"1\":{\"shop_id\":\"11\",\"tag_id\":\"{{tag_id}}\",\"name\":\"经验丹（小）\",\"gold_bond\":\"20\",\"tokens\":\"0\",\"gold\":\"0\",\"item_id\":\"5500060\",\"item_count\":\"1\",\"state\":\"1\"}}}";
 
-        // The battle preparation of a daily battle (stage 10110003): the daily battles' panel, its stage button.
+        // The battle preparation of a daily battle (stage 20010001): the daily battles' panel, its stage button.
         private HeroIntoBattlePanel Preparation()
         {
             DayBattlePanel daily = Tap<DayBattlePanel>(EmMainUIBtnFuncType.DialyBattle);
-            daily.SendMessage("OnBattleHardBtnClick", new GameObject("10110003"));
+            daily.transform.Find("Controls/bscomtrol2/levels/20010001").SendMessage("OnClick");
             m_host.Run(100, () => Sent("c=getEmploys"));
             m_host.Run(5);
             return Object.FindObjectOfType<HeroIntoBattlePanel>();

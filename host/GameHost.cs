@@ -182,9 +182,7 @@ public class GameHost
                 sounds.AudioClips.Add(new AudioClip { name = "start" });
                 sounds.AudioClips.Add(new AudioClip { name = "win" });
                 BattleBuildings();
-                GameObject camera = new GameObject("Main Camera");
-                camera.tag = "MainCamera";
-                camera.AddComponent<Camera>();
+                GameObject camera = MainCamera();
                 camera.AddComponent<GodViewBehivor>();
                 camera.AddComponent<CameraDrag>();
                 battle.gameObject.SetActive(true);
@@ -198,17 +196,11 @@ public class GameHost
                 }
                 TownBuildings(town);
                 TownResources(town);
-                GameObject townCamera = new GameObject("Main Camera"); // Camera.main: TownBase's CameraDrag, the team panels' hero drag
-                townCamera.tag = "MainCamera";
-                townCamera.AddComponent<Camera>();
-                townCamera.AddComponent<CameraDrag>();
+                MainCamera().AddComponent<CameraDrag>(); // TownBase's CameraDrag; the team panels drag heroes through it
                 town.gameObject.SetActive(true);
                 break;
             case "Game_Burning": // GameUIManager.Show(SpecialBattle2), PVEBurningArg.BackLevel
-                GameObject burningCamera = new GameObject("MainCamera"); // BcMapField.Awake: Camera.main's CameraDrag
-                burningCamera.tag = "MainCamera";
-                burningCamera.AddComponent<Camera>();
-                burningCamera.AddComponent<CameraDrag>();
+                MainCamera().AddComponent<CameraDrag>(); // BcMapField.Awake: Camera.main's CameraDrag
                 BcMapField burningMap = CreateSceneScript<BcMapField>("Map"); // found as "bg/Map"
                 burningMap.transform.parent = new GameObject("bg").transform;
                 Object.DestroyImmediate(burningMap.mainUI.gameObject); // the burning panel, found once shown
@@ -234,9 +226,7 @@ public class GameHost
             case "Game_Def": // GameUIManager.Show(ToDefSecen)
                 BattleDefField defence = CreateSceneScript<BattleDefField>("DefenceManager"); // found as "/DefenceManager"
                 defence.NodeLoader = Resources.Load("Prefabs/NodeLoader") as GameObject; // the saved formation's nodes
-                GameObject defenceCamera = new GameObject("Main Camera"); // Camera.main, through which a hero is dragged
-                defenceCamera.tag = "MainCamera";
-                defenceCamera.AddComponent<Camera>();
+                MainCamera(); // through which a hero is dragged
                 defence.gameObject.SetActive(true);
                 break;
             case "Game_Bar": // BarManager.CreateBar, after the bar's drink request
@@ -410,6 +400,15 @@ public class GameHost
             maps.Add(go);
         }
         return maps;
+    }
+
+    // The scene's main camera (Camera.main: tagged MainCamera).
+    private static GameObject MainCamera()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        return camera;
     }
 
     // A scene's NGUI button: its collider, and its UIButtonMessage sending functionName to the target.

@@ -93,10 +93,15 @@ namespace Tests
             return Object.FindObjectOfType<T>();
         }
 
-        // The bag's item that shows the player's one prop.
-        private static GameObject BagItem(TownBagPanel bag)
+        // The bag opened from the main UI and its item of the player's one prop tapped: the item's tip.
+        private static PropViewPanel ItemTip(Town t)
         {
-            return bag.GetComponentsInChildren<PropUIData>().First(p => p.Prop != null).gameObject;
+            t.Host.TapMainUIButton(EmMainUIBtnFuncType.BagUI);
+            t.Run(30);
+            TownBagPanel bag = Find<TownBagPanel>();
+            bag.SendMessage("OnPropMouseDown", bag.GetComponentsInChildren<PropUIData>().First(p => p.Prop != null).gameObject);
+            t.Run(5);
+            return Find<PropViewPanel>();
         }
 
         // A building of the town (home/Building/<name>), tapped as the player taps it.
@@ -324,12 +329,7 @@ namespace Tests
         {
             using (Town t = StartTown(Answers("bag.getBag.json", "{\"state\":0,\"bag\":{\"4\":{\"b_index\":4,\"item_id\":\"5500030\",\"item_count\":3}}}")))
             {
-                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BagUI);
-                t.Run(30);
-                TownBagPanel bag = Find<TownBagPanel>();
-                bag.SendMessage("OnPropMouseDown", BagItem(bag));
-                t.Run(5);
-                PropViewPanel tip = Find<PropViewPanel>();
+                PropViewPanel tip = ItemTip(t);
                 tip.SendMessage("OnBtn2Click", tip.Btn2); // 出售 three 金币袋: the batch count
                 OneClickUse use = tip.Show_Use[1].GetComponent<OneClickUse>();
                 Assert.Equal("批量出售", use.Lab_tip.text);
@@ -521,15 +521,11 @@ namespace Tests
                 Assert.Empty(PlayerData.Dict_System); // shown as often as it repeats
 
                 // a level-up: an exp item of the bag used, its answer bringing the next level
-                t.Host.TapMainUIButton(EmMainUIBtnFuncType.BagUI);
-                t.Run(30);
-                TownBagPanel bag = Find<TownBagPanel>();
-                bag.SendMessage("OnPropMouseDown", BagItem(bag));
-                t.Run(5);
-                PropViewPanel tip = Find<PropViewPanel>();
+                PropViewPanel tip = ItemTip(t);
                 tip.SendMessage("OnBtn1Click", tip.Btn1);
                 t.Run(30, () => PlayerData.Lv == 4);
                 Assert.True(t.Sent("c=useValueItem&b_index=5"));
+                TownBagPanel bag = Find<TownBagPanel>();
                 bag.SendMessage("OnCloseBtnClick", bag.gameObject); // the bag's close button
                 AppRoot.GetInstance<GameUIManager>().ShowLevelUpUI(0, PlayerData.RoleData, LitJson.JsonMapper.ToObject<LevelUpData>(levelUp)); // as a battle's reward shows it
                 t.Run(5);

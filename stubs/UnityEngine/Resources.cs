@@ -211,7 +211,11 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (JProperty value in IsStandIn(type) ? data.Properties() : new JProperty[0])
+            if (!IsStandIn(type))
+            {
+                return;
+            }
+            foreach (JProperty value in data.Properties())
             {
                 PropertyInfo property = type.GetProperty(value.Name);
                 if (property != null && property.CanWrite)

@@ -179,6 +179,14 @@ namespace Tests
                 host.Run(600, () => Application.loadedLevelName == "Game_MapS1" && AppRoot.GetInstance<CacheData>().isLoadOK);
                 Assert.Equal(1, AppRoot.GetInstance<CacheData>().MapData["Map1(Clone)"].infos["10110003"].star);
                 Assert.True(Find<MapController>().NextBtn.activeSelf); // the map's last stage cleared: on to the next map
+
+                Find<MapController>().NextBtn.SendMessage("OnClick");
+                host.Run(300, () => AppRoot.GetInstance<CacheData>().isLoadOK);
+                Assert.Equal("Map2(Clone)", AppRoot.GetInstance<CacheData>().SelectMapName);
+                Assert.Equal("10210001", Find<MapController>().mapUI.mapField.m_nodeUILst[0].name);
+                Find<MapController>().BackBtn.SendMessage("OnClick");
+                host.Run(300, () => AppRoot.GetInstance<CacheData>().isLoadOK);
+                Assert.Equal("Map1(Clone)", AppRoot.GetInstance<CacheData>().SelectMapName);
             }
         }
 

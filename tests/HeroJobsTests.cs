@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -203,6 +204,7 @@ namespace Tests
                 HeroPiecePanel pieces = g.Tap<HeroPiecePanel>(EmMainUIBtnFuncType.HeroPieceUi);
                 g.Send(pieces.M_uicheckBox[1], "OnClick", null); // the 蜀 tab
                 Assert.Equal(3, pieces.M_grid[1].transform.childCount);
+                Assert.Equal(new[] { false, true, false, false }, pieces.M_grid.Select(grid => grid.gameObject.activeInHierarchy).ToArray());
                 Assert.Equal("关羽", pieces.Lab_heroName.text); // the middle one is chosen
 
                 g.Send(pieces, "OnHeroSelectBtnClick", pieces.M_grid[1].transform.Find("2").gameObject);

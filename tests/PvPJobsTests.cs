@@ -191,6 +191,13 @@ namespace Tests
                 Assert.Equal("1/10", panel.Lab_gk.text); // BattleSpecial/30110001: Num
                 Assert.Equal("80", panel.Lab_pay.text); // the answer's redCliff.pay
 
+                Transform picked = panel.m_heroGrid.transform.GetChild(0);
+                picked.SendMessage("OnClick");
+                Assert.Equal(1, panel.Grid_wujiang.transform.childCount);
+                picked.SendMessage("OnClick"); // tapped again: out of the team
+                host.Run(60, () => panel.Grid_wujiang.transform.childCount == 0);
+                Assert.Equal(0, panel.Grid_wujiang.transform.childCount);
+
                 PickTeamAndAttack(panel, panel.m_heroGrid);
                 BattleField battle = Fight<BattleRewardPanel>(host);
                 Assert.True(Sent("c=beforeBattle&cp_id=30110001"));

@@ -304,7 +304,7 @@ public class TeamMapPanel : PopUIPanel
         for (int i = 0; i < count; i++)
         {
             Transform trs = Grid_wujiang.transform.GetChild(i);
-            TeamMapControl bottomMap = trs.GetComponent<TeamMapControl>();
+            HeroControl bottomMap = trs.GetComponent<HeroControl>();
             if (bottomMap.Data.BattleData.GeneralID == hero.Data.BattleData.GeneralID)
             {
                 hero.Select(false);

@@ -36,20 +36,7 @@ public class UIGrid : MonoBehaviour
 
     public void Reposition()
     {
-        Transform myTrans = transform;
-        List<Transform> list = new List<Transform>();
-        for (int i = 0; i < myTrans.childCount; ++i)
-        {
-            Transform t = myTrans.GetChild(i);
-            if (t != null && (!hideInactive || NGUITools.GetActive(t.gameObject)))
-            {
-                list.Add(t);
-            }
-        }
-        if (sorted)
-        {
-            list = list.OrderBy(t => t.name, StringComparer.Ordinal).ToList();
-        }
+        List<Transform> list = Children(transform, hideInactive, sorted);
 
         int x = 0;
         int y = 0;
@@ -71,5 +58,20 @@ public class UIGrid : MonoBehaviour
         {
             drag.UpdateScrollbars(true);
         }
+    }
+
+    // The children that a grid or table lays out: the active ones (all when hideInactive is off), by name when sorted.
+    internal static List<Transform> Children(Transform parent, bool hideInactive, bool sorted)
+    {
+        List<Transform> list = new List<Transform>();
+        for (int i = 0; i < parent.childCount; ++i)
+        {
+            Transform t = parent.GetChild(i);
+            if (t != null && (!hideInactive || NGUITools.GetActive(t.gameObject)))
+            {
+                list.Add(t);
+            }
+        }
+        return sorted ? list.OrderBy(t => t.name, StringComparer.Ordinal).ToList() : list;
     }
 }

@@ -2,7 +2,6 @@
 // (0 = one column), each cell as large as the widgets it holds; Height is the height of the last layout.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public class UITable : MonoBehaviour
@@ -26,20 +25,7 @@ public class UITable : MonoBehaviour
 
     public void Reposition()
     {
-        Transform myTrans = transform;
-        List<Transform> list = new List<Transform>();
-        for (int i = 0; i < myTrans.childCount; ++i)
-        {
-            Transform t = myTrans.GetChild(i);
-            if (t != null && (!hideInactive || NGUITools.GetActive(t.gameObject)))
-            {
-                list.Add(t);
-            }
-        }
-        if (sorted)
-        {
-            list = list.OrderBy(t => t.name, StringComparer.Ordinal).ToList();
-        }
+        List<Transform> list = UIGrid.Children(transform, hideInactive, sorted);
 
         float yOffset = 0f;
         int index = 0;

@@ -197,6 +197,11 @@ namespace UnityEngine
             }
         }
 
+        public bool pathPending
+        {
+            get { return false; }
+        }
+
         public NavMeshPathStatus pathStatus
         {
             get { return NavMeshPathStatus.PathComplete; }

@@ -42,7 +42,7 @@ public class MapAIControl : MonoBehaviour
     }
     void Update()
     {
-        if (m_agent.enabled && m_agent.pathStatus == NavMeshPathStatus.PathComplete && m_agent.remainingDistance <= 0)
+        if (m_start && m_agent.enabled && !m_agent.pathPending && m_agent.pathStatus == NavMeshPathStatus.PathComplete && m_agent.remainingDistance <= 0)
         {
             Destroy(this.gameObject);
         }

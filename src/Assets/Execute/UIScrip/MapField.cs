@@ -104,6 +104,10 @@ public class MapField : MonoBehaviour
         MapHardConfigItem mapHardConfig = ConfigManager.GetConfig<MapHardConfigItem>(m_nodeUILst[0].name);
         if (mapHardConfig.LastID != -1)
         {
+            if (lv.Length > 0 && !lv.EndsWith(","))
+            {
+                lv += ",";
+            }
             lv += mapHardConfig.LastID;
             IsMapBData = true;
             bMapID = mapHardConfig.LastID;

@@ -151,6 +151,12 @@ public class HeroExpControl : MonoBehaviour
             Lab_Lv.text = string.Empty;
             Lab_manji.text = "已满级";
         }
+        else
+        {
+            collider.enabled = true;
+            M_Mask.SetActive(false);
+            m_isMax = false;
+        }
         
     }
 

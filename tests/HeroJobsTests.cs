@@ -209,6 +209,10 @@ namespace Tests
 
                 g.Send(pieces, "OnHeroSelectBtnClick", pieces.M_grid[1].transform.Find("2").gameObject);
                 Assert.Equal("张飞", pieces.Lab_heroName.text);
+                g.Send(pieces, "OnClickWushuangji", null); // his special skill shown, then the screen is free again
+                g.Host.Run(120);
+                Assert.False(pieces.GetComponent<BoxCollider>().enabled);
+                Assert.False(pieces.HeroRightDrag.IsWushuangji);
                 Assert.True(pieces.Btn_lingqu.GetComponent<BoxCollider>().enabled);
                 g.Send(pieces, "OnClickPiece", null);
 

@@ -706,6 +706,12 @@ public class HeroPiecePanel : PopUIPanel
             yield return new WaitForSeconds(time + 0.3f);
             OnAniEnd();
         }
+        else
+        {
+            GetComponent<BoxCollider>().enabled = false;
+            HeroLeftDrag.IsWushuangji = false;
+            HeroRightDrag.IsWushuangji = false;
+        }
     }
 
     private void OnAniEnd()

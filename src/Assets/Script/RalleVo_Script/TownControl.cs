@@ -485,7 +485,7 @@ public class TownControl : TownBase
             Vector3 position = _09.position;
             position.z = 0f;
 
-            Shouzhi.transform.localPosition = position;
+            Shouzhi.transform.position = position;
         }
         else if (m_mGuideType == GuideType.BarTujian)
         {
@@ -493,7 +493,7 @@ public class TownControl : TownBase
             Vector3 position = _09.position;
             position.z = 0f;
 
-            Shouzhi.transform.localPosition = position;
+            Shouzhi.transform.position = position;
         }
     }
 

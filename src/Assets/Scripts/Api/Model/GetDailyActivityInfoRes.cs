@@ -14,11 +14,11 @@ public class GetDailyActivityInfoRes : GameResponseBase
     public Dictionary<string, List<int>> info { get; set; }
     public bool IsOpen(string type)
     {
-        return info[type] != null && info[type][0] == 1;
+        return info.ContainsKey(type) && info[type] != null && info[type].Count > 0 && info[type][0] == 1;
     }
     public int GetCount(string type)
         {
-            if (info[type] == null)
+            if (!info.ContainsKey(type) || info[type] == null)
                 return 0;
             
             if (info[type].Count < 2)

@@ -553,7 +553,8 @@ public class BuildInfoPanel : BuildPanel
                 Close();
                 break;
             default:
-                throw new System.ArgumentOutOfRangeException();
+                Close();
+                break;
         }
     }
 

@@ -15,10 +15,10 @@ public class AniEventConfigItem : ConfigItem
         int offset = 1;
         while (true)
         {
-            if (string.IsNullOrEmpty(contents[offset])) break;
+            if (offset >= contents.Length || string.IsNullOrEmpty(contents[offset])) break;
             AniEvent ae = new AniEvent();
             ae.Frame = System.Convert.ToInt32(contents[offset]);
-            if (!string.IsNullOrEmpty(contents[offset + 1]))
+            if (offset + 1 < contents.Length && !string.IsNullOrEmpty(contents[offset + 1]))
                 ae.Type = System.Convert.ToInt32(contents[offset + 1]);
             AniEvents.Add(ae);
             offset += 2;

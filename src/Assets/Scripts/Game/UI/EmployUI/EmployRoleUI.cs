@@ -97,7 +97,7 @@ public class EmployRoleUI : SUIMaskPanel
             {
                 NetworkManager NM = AppRoot.GetInstance<NetworkManager>();
 
-                if (eUI.hd.BattleData != null && eUI.hd.BattleData.GeneralID != 0 && eUI.hd != rhd)
+                if (eUI.hd != null && eUI.hd.BattleData != null && eUI.hd.BattleData.GeneralID != 0 && eUI.hd != rhd)
                 {
                     eUI.hd.BattleData.State = 0;
                     StartCoroutine(NM.UnRegisterEmploy(UnRegisterOk, eUI.hd.BattleData.GeneralID.ToString()));

@@ -16,7 +16,7 @@ public class Building_info_controll : MonoBehaviour
         BlackHeroData blackData = PlayerData.GetBlackHero(cfgData.ID);
         if (blackData == null)
         {
-            if (cfgData.OpenLevelNeed > campLv)
+            if (cfgData.OpenLevelNeed > (infoUp == 0 ? campLv : campLv + 1))
             {
                 gameObject.SetActive(false);
             }
@@ -90,11 +90,11 @@ public class Building_info_controll : MonoBehaviour
             }
             else
             {
-                if (cfgData.OpenLevelNeed > campLv)
+                if (cfgData.OpenLevelNeed > campLv + 1)
                 {
                     gameObject.SetActive(false);
                 }
-                else if (cfgData.OpenLevelNeed <= campLv)
+                else if (cfgData.OpenLevelNeed <= campLv + 1)
                 {
                     int LvMax_1 = GetSoliderCanMaxLv(cfgData.ID, campLv + 1);
                     if (cfgData.OpenLevelNeed == campLv + 1)

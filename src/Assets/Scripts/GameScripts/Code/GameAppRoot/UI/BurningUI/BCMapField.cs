@@ -70,6 +70,10 @@ public class BcMapField : MonoBehaviour
     internal void GetBurningInfoRes(BurningInfo obj)
     {
         m_bm.BurningInfo = obj;
+        if (m_burningBattle != null)
+        {
+            Init();
+        }
     }
 
     public void Init()
@@ -211,7 +215,10 @@ public class BcMapField : MonoBehaviour
     internal void GetBurningBattleInfoRes(BurningBattleInfo obj)
     {
         m_burningBattle = obj;
-        Init();
+        if (m_bm.BurningInfo != null)
+        {
+            Init();
+        }
     }
 
     internal void OnClickShowNodeUI(GameObject sender)

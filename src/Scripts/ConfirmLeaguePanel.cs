@@ -10,6 +10,6 @@ public class ConfirmLeaguePanel : InputPanelBase
 
     public override string Reslut
     {
-        get { return InputName.label.text; }
+        get { return InputName.text; }
     }
 }

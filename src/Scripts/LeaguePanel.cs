@@ -1142,16 +1142,16 @@ public class LeaguePanel : PopUIPanel
     {
         if (sender.name == "btn_sousuo_0")
         {
-            if(!string.IsNullOrEmpty(Input_sousuo_0.label.text))
+            if(!string.IsNullOrEmpty(Input_sousuo_0.text))
             {
-                StartCoroutine(m_net.SearchLeague(OnSearchLeagueRes, Input_sousuo_0.label.text));
+                StartCoroutine(m_net.SearchLeague(OnSearchLeagueRes, Input_sousuo_0.text));
             }
         }
         else 
         {
-            if(!string.IsNullOrEmpty(Input_sousuo.label.text))
+            if(!string.IsNullOrEmpty(Input_sousuo.text))
             {
-                StartCoroutine(m_net.SearchLeague(OnSearchLeagueRes2, Input_sousuo.label.text));
+                StartCoroutine(m_net.SearchLeague(OnSearchLeagueRes2, Input_sousuo.text));
             }
         }
     }

@@ -4,4 +4,11 @@ using UnityEngine;
 public class UIInput : MonoBehaviour
 {
     public UILabel label;
+
+    // No default text is shown here, so the typed text is the label's.
+    public string text
+    {
+        get { return label.text; }
+        set { label.text = value; }
+    }
 }

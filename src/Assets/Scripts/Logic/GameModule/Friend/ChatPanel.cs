@@ -55,13 +55,13 @@ public class ChatPanel : PopUIPanel
     /// </summary>
     internal void OnSendBtnClick(GameObject sender)
     {
-        string msg = InputMsg.label.text;
+        string msg = InputMsg.text;
         if (string.IsNullOrEmpty(msg))
         {
             return;
         }
         m_chat.Send(msg);
-        InputMsg.label.text = string.Empty;
+        InputMsg.text = string.Empty;
     }
 
     protected override void OnClose()

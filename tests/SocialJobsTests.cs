@@ -132,6 +132,11 @@ namespace Tests
                 Assert.Equal(5150, PlayerData.RoleData.gold);
                 Assert.Equal(0, PlayerData.GetRedHero(4200033).BattleData.State);
                 Assert.False(lent.activeUI.activeSelf);
+
+                Tap(panel, "obj/anim/btn_1"); // the friends tab, then the hire tab again: its four slots, once
+                Tap(panel, "obj/anim/btn_4");
+                game.Run(() => slots.childCount != 4, 10);
+                Assert.Equal(4, slots.childCount);
             }
         }
 

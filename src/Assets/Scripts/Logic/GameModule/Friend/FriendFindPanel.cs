@@ -168,7 +168,7 @@ public class FriendFindPanel : PopUIPanel
         obj.transform.localPosition = new Vector3(0f,0f,0f);
         obj.transform.localScale = Vector3.one;
         var rc = obj.GetComponent<RandFriendUI>();
-        if (!m_cacheData.FriendUidDatas.list.Contains(rfd.uid))
+        if (m_cacheData.FriendUidDatas.list == null || !m_cacheData.FriendUidDatas.list.Contains(rfd.uid))
         {
             rc.SetRandFriend(rfd.r_name, rfd.level, rfd.fight_power, rfd.uid, rfd.sex);
         }
@@ -269,6 +269,8 @@ public class FriendFindPanel : PopUIPanel
 
     void FrushEmploylst()
     {
+        ClearLstData(m_employGrid);
+        employUILst.Clear();
         if (m_cacheData.EmployDatas.employs == null)
             StartCoroutine(Network.GetRegisterEmploy(InitEmployGrid));
         else
@@ -320,7 +322,7 @@ public class FriendFindPanel : PopUIPanel
         m_cacheData.RandFriendDatas = obj;
         foreach (FriendBaseData rfd in obj.users)
         {
-            if (!m_cacheData.FriendUidDatas.list.Contains(rfd.uid))
+            if (m_cacheData.FriendUidDatas.list == null || !m_cacheData.FriendUidDatas.list.Contains(rfd.uid))
             {
                 AddRandFriendControl(rfd);
             }
@@ -493,7 +495,7 @@ public class FriendFindPanel : PopUIPanel
     void OnGetSearchInfo(FriendSearchRes obj)
     {
         FriendBaseData data = obj.role;
-        if (!m_cacheData.FriendUidDatas.list.Contains(data.uid))
+        if (m_cacheData.FriendUidDatas.list == null || !m_cacheData.FriendUidDatas.list.Contains(data.uid))
         {
             m_searchres.gameObject.SetActive(true);
             m_searchres.ShopAddFBtn();

@@ -54,11 +54,11 @@ public class MapPricePanel : PopUIPanel {
             string strIconID=string.Empty;
             
             PropConfigItem propConfigItem = ConfigManager.GetConfig<PropConfigItem>(id);
-            if (id == 4999000)
+            if (id == 4999000 && null != propConfigItem)
             {
                 strIconID = propConfigItem.Icon = (4999000 + PlayerData.Sex).ToString();
             }
-            else
+            else if (null != propConfigItem)
             {
                 strIconID = propConfigItem.Icon;
             }

@@ -20,6 +20,7 @@ public class BuffModelScale : BuffStatus
     {
         BNode.gameObject.transform.localScale = baseScale;
         BNode.RemoveBuffData(this);
+        base.DettchBuff();
         UnityEngine.Object.Destroy(this);
     }
 }

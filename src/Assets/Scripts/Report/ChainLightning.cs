@@ -65,16 +65,17 @@ public class ChainLightning : MonoBehaviour
     {
         if (objs.Count > 0 && num > 0)
         {
-            int rand = Random.Range(0, tmp.Count - 1);
+            int rand = Random.Range(0, tmp.Count);
             float distance = Vector3.Distance(AttObjs[AttObjs.Count - 1].transform.position, tmp[rand].transform.position);
+            GameObject picked = tmp[rand];
             tmp.RemoveAt(rand);
             if (distance > 5f)
             {
                 RandNode(num - 1, tmp);
                 return;
             }
-            AttObjs.Add(objs[rand]);
-            objs.RemoveAt(rand);
+            AttObjs.Add(picked);
+            objs.Remove(picked);
             Link(index);
         }
     }

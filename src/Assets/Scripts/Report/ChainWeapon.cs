@@ -58,6 +58,7 @@ public class ChainWeapon : MonoBehaviour
             bNode.BroadcastMessage("HitEnemy", AttObjs[index], SendMessageOptions.DontRequireReceiver);
             Destroy(createWeapon);
             Destroy(gameObject);
+            return;
         }
         for (int i = 0; i != objs.Count; i++)
         {
@@ -76,7 +77,7 @@ public class ChainWeapon : MonoBehaviour
         }
         if (objs.Count > 0)
         {
-            int rand1 = UnityEngine.Random.Range(0, objs.Count - 1);
+            int rand1 = UnityEngine.Random.Range(0, objs.Count);
             AttObjs.Add(objs[rand1]);
             objs.RemoveAt(rand1);
             Link(index);
@@ -89,7 +90,7 @@ public class ChainWeapon : MonoBehaviour
             return;
         }
         bNode.BroadcastMessage("HitEnemy", AttObjs[index], SendMessageOptions.DontRequireReceiver);
-        if (objs.Count == 0)
+        if (AttObjs.Count <= index + 1)
         {
             Destroy(createWeapon);
             Destroy(gameObject);

@@ -13,6 +13,8 @@ public class EffectCamera3D : MonoBehaviour
     public GameObject effectObj;// 被攻击左边余光，会影响父节点，需要还原
     public bool isShowSkill;
     private Transform backUpTran;
+    private Vector3 backUpPos;
+    private Quaternion backUpRot;
 
     /// <summary>
     /// 晃动摄像机窗口
@@ -52,6 +54,8 @@ public class EffectCamera3D : MonoBehaviour
             ShowCam.camera.enabled = true;
             MainCamera.camera.farClipPlane = 0;
             backUpTran = transform;
+            backUpPos = transform.position;
+            backUpRot = transform.rotation;
         }
         else if (!isShowSkill)
         {
@@ -79,8 +83,8 @@ public class EffectCamera3D : MonoBehaviour
         }
         else
         {
-            transform.position = backUpTran.position;
-            transform.rotation = backUpTran.rotation;
+            transform.position = backUpPos;
+            transform.rotation = backUpRot;
         }
     }
     public void SetTimeScale(float time)

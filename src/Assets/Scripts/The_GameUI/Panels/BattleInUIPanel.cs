@@ -114,7 +114,7 @@ public abstract class BattleInUIPanel : BattleUIPanelCommon
 					List<SpecialHeroData> specials = new List<SpecialHeroData>();
 					foreach(UIRedHeroData redgo in this.RedHeroDatas)
 					{
-						if(redgo.Data == Field.Arg.Employe)
+						if(redgo.Data == null || redgo.Data == Field.Arg.Employe)
 						{
 							continue;
 						}
@@ -159,7 +159,7 @@ public abstract class BattleInUIPanel : BattleUIPanelCommon
 
 					foreach(UIRedHeroData redgo in this.RedHeroDatas)
 					{
-						if(redgo.Data == Field.Arg.Employe)
+						if(redgo.Data == null || redgo.Data == Field.Arg.Employe)
 						{
 							continue;
 						}

@@ -68,6 +68,7 @@ public class BarUIPanel : PopUIPanel {
     void OnDrinkLstRes(SerData.WineQualificationsList obj)
     {
         wineData = obj;
+        defTime = Time.time;
     }
 
     void Update()

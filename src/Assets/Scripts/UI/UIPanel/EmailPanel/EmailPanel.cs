@@ -447,7 +447,7 @@ public class EmailPanel : PopUIPanel {
                 nowReadEmail.FindChild("btn_wp").gameObject.SetActive(false);
                 nowReadEmail.GetComponent<EmailPageOneUi>().Spr_redPoint.enabled = false;
             }
-        }else {
+        }else if (nowReadEmail != null) {
             nowReadEmail.FindChild("btn_wp").gameObject.SetActive(false);
             nowReadEmail.GetComponent<EmailPageOneUi>().Spr_redPoint.enabled = false;
         }

@@ -257,10 +257,10 @@ public class TaskPanel2 : PopUIPanel
 		{
 			yield return StartCoroutine(m_net.ReciveTask(node.ID, OnReciveTaskRes22));
 		}
+		StartCoroutine(m_net.GetRecivedTasks(OnGetRecivedTasks));
 	}
 	private void OnReciveTaskRes22(TaskReciveRes obj)
 	{
-		StartCoroutine(m_net.GetRecivedTasks(OnGetRecivedTasks));
 	}
 	private void ShuaxinRedPoints()
 	{
@@ -481,7 +481,7 @@ public class TaskPanel2 : PopUIPanel
 		{
 			TaskControll control = Grid1.transform.GetChild(i).GetComponent<TaskControll>();
 			TaskBasicConfigItem2 cfgItem = ConfigManager.GetConfig<TaskBasicConfigItem2>(control.TaskID);
-			if (type == cfgItem.TaskType && CheckZhuxianIsComplete(cfgItem.CompleteType, cfgItem.Com_type1, cfgItem.Com_type2))
+			if (type == cfgItem.CompleteType && CheckZhuxianIsComplete(cfgItem.CompleteType, cfgItem.Com_type1, cfgItem.Com_type2))
 			{
 				control.Btns[0].SetActive(false);
 				control.Btns[1].SetActive(true);

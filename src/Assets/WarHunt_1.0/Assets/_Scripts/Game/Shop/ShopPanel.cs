@@ -259,27 +259,27 @@ public class ShopPanel : PopUIPanel
                 case 1: //装备
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 1));
+                    StartCoroutine(Network.GetShopEquipList(res => { if (m_oldTagId == 1) OnGetShopListOneRes(res); }, 1));
                     break;
                 case 2: //技能
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 2));
+                    StartCoroutine(Network.GetShopEquipList(res => { if (m_oldTagId == 2) OnGetShopListOneRes(res); }, 2));
                     break;
                 case 3: //材料
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 3));
+                    StartCoroutine(Network.GetShopEquipList(res => { if (m_oldTagId == 3) OnGetShopListOneRes(res); }, 3));
                     break;
                 case 4: //礼包
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 4));
+                    StartCoroutine(Network.GetShopEquipList(res => { if (m_oldTagId == 4) OnGetShopListOneRes(res); }, 4));
                     break;
                 case 5: //资源
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 5));
+                    StartCoroutine(Network.GetShopEquipList(res => { if (m_oldTagId == 5) OnGetShopListOneRes(res); }, 5));
                     break;
             }
         }

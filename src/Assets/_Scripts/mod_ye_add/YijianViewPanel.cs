@@ -45,6 +45,10 @@ public class YijianViewPanel : MonoBehaviour
             {
                 m_maxNum = Mathf.FloorToInt(League_panel.My_Member.contribute / m_gold) > 99 ? 99 : Mathf.FloorToInt(League_panel.My_Member.contribute / m_gold);
             }
+            else
+            {
+                m_maxNum = m_minNum;
+            }
 
 
             if (League_panel.My_Member != null && m_gold <= League_panel.My_Member.contribute)

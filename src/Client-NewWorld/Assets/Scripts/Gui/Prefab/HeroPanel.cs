@@ -749,7 +749,7 @@ public class HeroPanel : PopUIPanel
 
         var data = GetAllEquipAttribute(m_data);
 
-        if (PlayerData.Lv >= 30 && (int)m_data.BattleData.WeaponLevel != 0)
+        if (PlayerData.Lv >= 30 && (int)m_data.BattleData.WeaponLevel != 0 && cfg1 != null)
         {
             var wuqiAtk = cfg.HeAtk * cfg1.Atk;
             var wuqiHp = cfg.HeHp * cfg1.HP;
@@ -927,7 +927,7 @@ public class HeroPanel : PopUIPanel
                 if (cfgTemp.BufferID != 0)
                 {
                     var buff = ConfigManager.GetConfig<BuffConfigItem>(cfgTemp.BufferID);
-                    var coefficient1 = Mathf.Pow((buff.Coefficient1), 2) + buff.Coefficient2 * (int)m_data.BattleData.SmallSkillLv2 +
+                    var coefficient1 = Mathf.Pow((buff.Coefficient1), 2) + buff.Coefficient2 * (int)m_data.BattleData.SmallSkillLvl +
                                          buff.Coefficient3;
                     if (buff.ApdAtk)
                     {
@@ -957,7 +957,7 @@ public class HeroPanel : PopUIPanel
                 if (cfgTemp.BufferID2 != 0)
                 {
                     var b = ConfigManager.GetConfig<BuffConfigItem>(cfgTemp.BufferID2);
-                    var coefficient1 = Mathf.Pow((b.Coefficient1), 2) + b.Coefficient2 * (int)m_data.BattleData.SmallSkillLv2 +
+                    var coefficient1 = Mathf.Pow((b.Coefficient1), 2) + b.Coefficient2 * (int)m_data.BattleData.SmallSkillLvl +
                                          b.Coefficient3;
                     if (b.ApdAtk)
                     {
@@ -987,7 +987,7 @@ public class HeroPanel : PopUIPanel
                 if (cfgTemp.BufferID3 != 0)
                 {
                     var b = ConfigManager.GetConfig<BuffConfigItem>(cfgTemp.BufferID3);
-                    var coefficient1 = Mathf.Pow((b.Coefficient1), 2) + b.Coefficient2 * (int)m_data.BattleData.SmallSkillLv2 +
+                    var coefficient1 = Mathf.Pow((b.Coefficient1), 2) + b.Coefficient2 * (int)m_data.BattleData.SmallSkillLvl +
                                          b.Coefficient3;
                     if (b.ApdAtk)
                     {

@@ -116,6 +116,7 @@ public class AutoUpdateManager : MonoBehaviour
                     }
                 }
             }
+            LocalStoreData.SGame.Version = needversion.FullVersion;
             Loading = false;
         }
         else

@@ -242,6 +242,14 @@ public class EventsOperators : PopUIPanel
             }
 
         }
+        else if (LocalStoreData.SOperator.HasKey("BussinessData" + (tag + 1)))
+        {
+            ConfigBussinessDataRes obj = JsonMapper.ToObject<ConfigBussinessDataRes>(LocalStoreData.SOperator.GetString("BussinessData" + (tag + 1)), true);
+            if (obj.infos != null)
+            {
+                Lab_time.text = obj.infos.endTime != null ? "结束时间:" + obj.infos.endTime.Split(' ')[0] : "永久开放";
+            }
+        }
 
     }
 
@@ -425,7 +433,14 @@ public class EventsOperators : PopUIPanel
 
                 if (obj2.energy_info != null)
                 {
-                    if (obj2.energy_info.ContainsKey("1"))
+                    bool claimed1 = false, claimed2 = false;
+                    foreach (var claim in obj2.energy_info)
+                    {
+                        int hour = int.Parse(claim.Key);
+                        claimed1 |= hour < 15;
+                        claimed2 |= hour >= 15 && hour < 20;
+                    }
+                    if (claimed1)
                     {
                         Btn_energy[0].SetActive(false);
                         Btn_energy[1].SetActive(true);
@@ -436,14 +451,14 @@ public class EventsOperators : PopUIPanel
                         Btn_energy[1].SetActive(false);
                     }
 
-                    if (obj2.energy_info.ContainsKey("2"))
+                    if (claimed2)
                     {
                         Btn_energy[2].SetActive(false);
-                        Btn_energy[3].SetActive(false);
+                        Btn_energy[3].SetActive(true);
                     }
                     else
                     {
-                        Btn_energy[2].SetActive(false);
+                        Btn_energy[2].SetActive(true);
                         Btn_energy[3].SetActive(false);
                     }
                 }
@@ -451,7 +466,7 @@ public class EventsOperators : PopUIPanel
                 {
                     Btn_energy[0].SetActive(true);
                     Btn_energy[1].SetActive(false);
-                    Btn_energy[2].SetActive(false);
+                    Btn_energy[2].SetActive(true);
                     Btn_energy[3].SetActive(false);
                 }
 

@@ -199,6 +199,7 @@ public class Loader
                         break;
                     }
                     timer += Time.deltaTime;
+                    if (timer > m_timeout) break;
                     yield return 1;
                 }
             }

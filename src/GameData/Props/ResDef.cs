@@ -49,6 +49,7 @@ namespace GameData
             var prop = new ResPropData()
                            {
                                Name = nameStr+"X"+count,
+                               Count = count,
                                Icon = icon
                            };
             return prop;

@@ -394,6 +394,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TeamMapRestartsARoundThatHasEnded()
+        {
+            GameHost host = new GameHost();
+            Dictionary<string, string> answers = new Dictionary<string, string>
+            {
+                { "redcliff.getRedCliffInfo.json", "{\"state\":0,\"nextCpId\":30110001,\"count\":0,\"maxCount\":3,\"redCliff\":{\"pay\":80,\"hp\":0}}" },
+            };
+            using (GameServer.Server server = StartInTown(host, answers))
+            {
+                host.Click(EmMainUIBtnFuncType.SpecialBattle);
+                host.Run(300, () => Find<TeamMapPanel>() != null && Find<TeamMapPanel>().Lab_gk.text != "");
+                TeamMapPanel panel = Find<TeamMapPanel>();
+                for (int round = 0; round < 2; round++) // restarted, the round's info is asked for again and the panel goes on
+                {
+                    panel.SendMessage("OnAtkBtnClick", panel.gameObject);
+                    host.Run(300, () => ConfirmMessage() != null);
+                    Assert.Equal("此轮战斗已经结束，是否重新开始？", ConfirmMessage());
+                    Find<ConfirmPanel>().SendMessage("OnConfirmBtnClick", Find<ConfirmPanel>().BtnConfirm);
+                    host.Run(300, () => Sent("c=doneRedCliff") && Find<ConfirmPanel>() == null);
+                    host.Run(30);
+                }
+            }
+        }
+
+        [Fact]
         public void DailyBattleNeedsACountLeftAndTheEnergy()
         {
             GameHost host = new GameHost();

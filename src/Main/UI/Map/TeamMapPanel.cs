@@ -430,7 +430,7 @@ public class TeamMapPanel : PopUIPanel
 
     private void OnReStartSuccess(GameResponseBase obj)
     {
-        OnGetSpecialBattleInfoRequireRes(null);
+        StartCoroutine(m_net.GetSpecialBattleInfoRequire(OnGetSpecialBattleInfoRequireRes));
     }
 
     private void OnChooseCompleted(GameResponseBase obj)

@@ -318,6 +318,8 @@ public class LoginPanel : MonoBehaviour
                 switch (Logininfo.Platform)
                 {
                     case EmPlatform.ePlatform_None:
+                        AppRoot.GetInstance<GameUIManager>().HideNetLoading();
+                        CancelInvoke("WaitCountDown");
                         break;
                     case EmPlatform.ePlatform_Weixin:
                         HideCountDown(EmFlag.eFlag_WX_UserCancel);

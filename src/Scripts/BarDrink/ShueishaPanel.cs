@@ -407,7 +407,7 @@ public partial class ShueishaPanel : PopUIPanel
         CheckCan_bar_zhaomu();
         if (m_selectObj != null)
         {
-            SelectRole(m_selectObj);
+            SetRoleProperty(Convert.ToInt32(m_selectObj.name), m_selectObj.GetComponent<ShueishaRole>().selectIndex);
         }
         base.OnUIShow(args);
     }

@@ -35,7 +35,7 @@ public class GodViewBehivor : MonoBehaviour
         Vector3 dir = (pos - transform.position).normalized;
         while (true)
         {
-            if (Vector2.Distance(pos,transform.position)<0.5)
+            if (Vector3.Distance(pos,transform.position)<0.5)
             {
                 yield break;
             }
@@ -95,7 +95,7 @@ public class GodViewBehivor : MonoBehaviour
 
     private void CheckKeyBoard()
     {
-        if (Input.GetKeyUp(BindData.BackBindKey))
+        if (Input.GetKeyUp(BindData.BackBindKey) && BindData.Target != null)
         {
             TargetBasedMove();
             return;
@@ -112,15 +112,15 @@ public class GodViewBehivor : MonoBehaviour
         Vector3 newPos = target.transform.position;
         if (!BindData.BindX)
         {
-            newPos.x = transform.position.x;
+            newPos.x = transform.position.x + Offset.x;
         }
         if (!BindData.BindY)
         {
-            newPos.y = transform.position.y;
+            newPos.y = transform.position.y + Offset.y;
         }
         if (!BindData.BindZ)
         {
-            newPos.z = transform.position.z;
+            newPos.z = transform.position.z + Offset.z;
         }
 
         SetPosition(newPos - Offset);
@@ -217,6 +217,11 @@ public class GodViewBehivor : MonoBehaviour
         else if (pos.y > top)
         {
             dir.z = 1;
+        }
+        if (PlanType == EmPlanType.XY)
+        {
+            dir.y = dir.z;
+            dir.z = 0;
         }
         return dir;
     }

@@ -43,7 +43,9 @@ public class ConfirmApplyPanel : MonoBehaviour
         int count = trs.childCount;
         for (int i = count - 1; i >= 0; i--)
         {
-            Destroy(trs.GetChild(i).gameObject);
+            Transform child = trs.GetChild(i);
+            child.parent = null;
+            Destroy(child.gameObject);
         }
     }
 }

@@ -118,6 +118,8 @@ public class LevelUpPanel : SUIMaskPanel
         iTween.MoveTo(objNew, iTween.Hash("x", 0, "delay", time, "islocal", true, "time", time * 2));
         iTween.MoveTo(objLatest, iTween.Hash("x", 0, "delay", time * 2, "islocal", true, "time", time * 3));
 
+        while (m_herogo == null)
+            yield return null;
         m_herogo.animation.Play("victory11");
         yield return new WaitForSeconds(m_herogo.animation.GetClip("victory11").length);
         m_herogo.animation.Play("idle12");

@@ -109,11 +109,11 @@ public class BuffAttribute : BuffStatus
         if (bci.AddEnergy == 1)
         {
             Debug.Log("AttachBuff:" + bci.AddEnergy);
-            BNode.sencodAngry +=Coefficient;
+            BNode.sencodAngry +=addEngry;
         }
         else if (bci.AddEnergy == 2)
         {
-            BNode.attAngry += Coefficient;
+            BNode.attAngry += addEngry;
         }
         BNode.AddBuff(bci.CoverID, this);
     }
@@ -137,11 +137,11 @@ public class BuffAttribute : BuffStatus
         BNode.MoveSpeed -= (int)addMoveSpeed;
         if (bci.AddEnergy == 1)
         {
-            BNode.sencodAngry -= Coefficient;
+            BNode.sencodAngry -= addEngry;
         }
         else if (bci.AddEnergy == 2)
         {
-            BNode.attAngry -= Coefficient;
+            BNode.attAngry -= addEngry;
         }
         BNode.RemoveBuffData(this);
         Destroy(this);

@@ -4,8 +4,12 @@ using UnityEngine;
 public abstract class InputPanelBase : CommonPopPanelBase
 {
     public abstract string Reslut { get;}
+    private Action<string> yesAction;
+    private Action noAction;
     protected void BindBtns(Action<string> onYes, Action onNo)
     {
+        yesAction = onYes;
+        noAction = onNo;
         if (onYes != null)
         {
             Yestar = onYes.Target as MonoBehaviour;
@@ -33,9 +37,19 @@ public abstract class InputPanelBase : CommonPopPanelBase
     protected override void MsgSend(bool yesOrNo)
     {
         if (yesOrNo)
-            Yestar.SendMessage(Yesfunc, Reslut);
+        {
+            if (Yestar != null)
+                Yestar.SendMessage(Yesfunc, Reslut);
+            else
+                yesAction(Reslut);
+        }
         else
-            Notar.SendMessage(Nofunc);
+        {
+            if (Notar != null)
+                Notar.SendMessage(Nofunc);
+            else
+                noAction();
+        }
     }
 
     public void Bind(Action<string> onYes, Action onNo)

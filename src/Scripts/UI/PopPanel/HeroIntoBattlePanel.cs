@@ -75,6 +75,7 @@ public class HeroIntoBattlePanel : PopUIPanel
         }
         else
         {
+            panel2.gameObject.SetActive(true);
             Lb.gameObject.SetActive(false);
             Bg2.SetActive(false);
         }
@@ -440,10 +441,9 @@ public class HeroIntoBattlePanel : PopUIPanel
     private void RemoveHero(HeroControl hero)
     {
         int childNum = grid_wujiang.transform.childCount;
-        const int number = 1;
         for (int i = 0; i < childNum; i++)
         {// 君主在这里算第0个
-            var child = grid_wujiang.transform.GetChild(i + number);
+            var child = grid_wujiang.transform.GetChild(i);
             var control = child.GetComponent<HeroControl>();
             if (control.Data.BattleData.GeneralID == hero.Data.BattleData.GeneralID)
             {

@@ -125,7 +125,7 @@ public class UIRedHeroData : UIHeroData
             State = EmUiRedHeroEffect.Dead;
             return;
         }
-        if (State != EmUiRedHeroEffect.Danger && m_node.Hp <= m_node.HpMax * 0.3f)
+        if (State != EmUiRedHeroEffect.Danger && State != EmUiRedHeroEffect.Skill && m_node.Hp <= m_node.HpMax * 0.3f)
         {
             State = EmUiRedHeroEffect.Danger;
         }

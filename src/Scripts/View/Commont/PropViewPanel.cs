@@ -82,7 +82,8 @@ public class PropViewPanel : SUIMaskPanel
         else
         {
             PropConfigItem frame = ConfigManager.GetConfig<PropConfigItem>(data.RealID);
-            SpFrame.spriteName = "frame" + frame.Grade;
+            if (frame != null)
+                SpFrame.spriteName = "frame" + frame.Grade;
         }
         
 

@@ -315,6 +315,7 @@ public class PlunderControl : PopUIPanel, INetReciver
     private GameObject m_backgo;
     public void ShowData(SerData.PvPSearchRes data, EmPVPType type, GameObject backgo = null)
     {
+        m_hate = null;
         m_pvpdata = data;
         m_pvpType = type;
         m_backgo = backgo;
@@ -335,6 +336,9 @@ public class PlunderControl : PopUIPanel, INetReciver
 
     public void ShowData(string type,string star,string bgName ,int energy,string mapid,int besttime,bool dialybattle = false)
     {
+        m_hate = null;
+        m_pvpdata = null;
+        m_pvpType = EmPVPType.Normal;
         m_type = type;
         m_mapid = mapid;
         m_star = star;
@@ -378,6 +382,7 @@ public class PlunderControl : PopUIPanel, INetReciver
     void DoAttack()
     {
         var manager = AppRoot.GetInstance<GameManager>();
+        m_hero.Clear();
         if (m_hate != null)
         {
             manager.ShowCloud();

@@ -88,5 +88,7 @@ public abstract class AttackAction : BattleNodeAction
     {
         base.OnDective();
         StopAllCoroutines();
+        m_atking = false;
+        SetTrailsVisible(false);
     }
 }

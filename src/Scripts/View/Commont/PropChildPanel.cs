@@ -45,7 +45,8 @@ public class PropChildPanel : MonoBehaviour
 
     private PropUIData GetOrAddProp()
     {
-        return  GetComponent<PropUIData>() ?? gameObject.AddComponent<PropUIData>();
+        var prop = GetComponent<PropUIData>();
+        return prop != null ? prop : gameObject.AddComponent<PropUIData>();
     }
 
     public void InitData(GameData.EquipmentData data,ViewBtn btn1 = null ,ViewBtn btn2 = null)

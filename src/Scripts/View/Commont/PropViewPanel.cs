@@ -36,7 +36,8 @@ public class PropViewPanel : SUIMaskPanel
 
     private PropUIData GetOrAddProp()
     {
-        return GetComponent<PropUIData>() ?? gameObject.AddComponent<PropUIData>();
+        var prop = GetComponent<PropUIData>();
+        return prop != null ? prop : gameObject.AddComponent<PropUIData>();
     }
 
     public void ShowInfo(GameData.IProp data, ViewBtn btn1, ViewBtn btn2, bool btn3 = false,string lbPiece = "")

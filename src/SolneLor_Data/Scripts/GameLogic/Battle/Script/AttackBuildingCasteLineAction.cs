@@ -16,12 +16,14 @@ public class AttackBuildingCasteLineAction : AttackAction
         }
         var tarpos = Target.transform.position;
         var fo = CreateFlyObject();
-        var flyatk = fo.GetComponent<FlyAttack>() ?? fo.AddComponent<FlyAttack>();
+        var flyatk = fo.GetComponent<FlyAttack>();
+        if (flyatk == null) flyatk = fo.AddComponent<FlyAttack>();
         flyatk.BNode = Node;
         flyatk.Side = Node.Side;
         flyatk.NeedDestroy = true;
         flyatk.Delay = Delay;
-        var rig = fo.GetComponent<Rigidbody>() ?? fo.AddComponent<Rigidbody>();
+        var rig = fo.GetComponent<Rigidbody>();
+        if (rig == null) rig = fo.AddComponent<Rigidbody>();
         rig.useGravity = false;
         SetCasteWay(fo, Target,tarpos);
         yield return new WaitForSeconds(Node.AtkRate);
@@ -37,7 +39,8 @@ public class AttackBuildingCasteLineAction : AttackAction
 
     private void SetCasteWay(GameObject flygo, BattleNode target,Vector3 targetpos)
     {
-        var attack = flygo.GetComponent<Line>() ?? flygo.AddComponent<Line>();
+        var attack = flygo.GetComponent<Line>();
+        if (attack == null) attack = flygo.AddComponent<Line>();
         attack.Speed = Speed;
         attack.Delay = Delay;
         if (target != null)

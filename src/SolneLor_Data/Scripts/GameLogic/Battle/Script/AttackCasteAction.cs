@@ -14,19 +14,22 @@ public abstract class AttackCasteAction<T> : AttackAction where T : MoveWay
         }
         var tarpos = Target.transform.position;
         var fo = CreateFlyObject();
-        var flyatk = fo.GetComponent<FlyAttack>() ?? fo.AddComponent<FlyAttack>();
+        var flyatk = fo.GetComponent<FlyAttack>();
+        if (flyatk == null) flyatk = fo.AddComponent<FlyAttack>();
         flyatk.BNode = Node;
         flyatk.Side = Node.Side;
         flyatk.NeedDestroy = true;
         flyatk.Delay = Delay;
-        var rig = fo.GetComponent<Rigidbody>() ?? fo.AddComponent<Rigidbody>();
+        var rig = fo.GetComponent<Rigidbody>();
+        if (rig == null) rig = fo.AddComponent<Rigidbody>();
         rig.useGravity = false;
         SetCasteWay(fo, Target, tarpos);
     }
 
     private void SetCasteWay(GameObject flygo, BattleNode target, Vector3 targetpos)
     {
-        var attack = flygo.GetComponent<T>() ?? flygo.AddComponent<T>();
+        var attack = flygo.GetComponent<T>();
+        if (attack == null) attack = flygo.AddComponent<T>();
         InitMoveWayArg(attack);
         if (target != null)
         {

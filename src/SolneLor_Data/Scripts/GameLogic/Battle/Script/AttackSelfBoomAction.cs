@@ -44,7 +44,7 @@ public class AttackSelfBoomAction : AttackAction
             var hurt = node.GetComponent<HurtAction>();
             if (hurt == null)
             {
-                yield break;
+                continue;
             }
             var hit = hurt.BeAttatk(Node, null, true);
             if (hit != null)
@@ -57,5 +57,6 @@ public class AttackSelfBoomAction : AttackAction
             }
         }
         Node.SetState<DeathAction>();
+        yield break;
     }
 }

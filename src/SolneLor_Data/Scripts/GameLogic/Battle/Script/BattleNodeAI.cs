@@ -215,7 +215,7 @@ public abstract class BattleNodeAI : StateManagerScript<BattleNodeAction>
                 else
                 {
                     lhpPer = (float) node.Hp/(float) node.HpMax;
-                    if (hploss > lhpPer)
+                    if (hploss > lhpPer && !BattleField.Building.Contains(node.name))
                     {
                         tnode = node;
                         hploss = lhpPer;

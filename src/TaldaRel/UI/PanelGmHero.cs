@@ -81,12 +81,18 @@ public class HeroTipPanel : ConfirmPanelBase
 			var modelitem = hero_data.ModelData;
 			BattleNodeData node_data = BattleNodeGenerater.GetDataFrom(hero_data);
 			m_labWujiangName.text = modelitem.Name;
-			m_labAtk.text = qiangruo(modelitem.AtkMax);
-			m_labDef.text = qiangruo(modelitem.Def);
-			m_labCrit.text = qiangruo(modelitem.Crit);
-			m_labDge.text = qiangruo(modelitem.Dge);
-			m_labHit.text = qiangruo(modelitem.Hit);
-			m_labHP.text = qiangruo(modelitem.HP);
+			m_labAtk.text = qiangruo(modelitem.AtkMax * x);
+			m_labDef.text = qiangruo(modelitem.Def * x);
+			m_labCrit.text = qiangruo(modelitem.Crit * x);
+			m_labDge.text = qiangruo(modelitem.Dge * x);
+			m_labHit.text = qiangruo(modelitem.Hit * x);
+			m_labHP.text = qiangruo(modelitem.HP * x);
+			var bigskillitem = ConfigManager.GetConfig<SkillConfigItem>(modelitem.BigSkillID);
+			var litskillitem = ConfigManager.GetConfig<SkillConfigItem>(modelitem.LitSkillID);
+			m_labSkillName1.text = bigskillitem.SkillName;
+			m_labSkillName2.text = litskillitem.SkillName;
+			m_labSkillDes1.text = bigskillitem.Des;
+			m_labSkillDes2.text = litskillitem.Des;
 			m_sprSkill1.spriteName = modelitem.BigSkillID.ToString();
 			m_sprSkill2.spriteName = modelitem.LitSkillID.ToString();
 		}

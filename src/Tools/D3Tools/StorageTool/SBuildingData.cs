@@ -7,7 +7,7 @@ public class SBuildingData : PlayerStoreData
     {
     }
 
-	private static readonly Dictionary<string, int> s_buildings = new Dictionary<string, int>();
+	private readonly Dictionary<string, int> m_buildings = new Dictionary<string, int>();
 
 
     protected override PlayerPrefsKey Prefix
@@ -23,9 +23,9 @@ public class SBuildingData : PlayerStoreData
 
     public int GetBuildingLevel(string buildingid)
     {
-        if (s_buildings.ContainsKey(buildingid))
+        if (m_buildings.ContainsKey(buildingid))
         {
-            return s_buildings[buildingid];
+            return m_buildings[buildingid];
         }
         int level = 1;
         if (!HasKey(buildingid))
@@ -42,11 +42,11 @@ public class SBuildingData : PlayerStoreData
 
     void Sync(string buildingid, int level)
     {
-        if (!s_buildings.ContainsKey(buildingid))
+        if (!m_buildings.ContainsKey(buildingid))
         {
-            s_buildings.Add(buildingid, 0);
+            m_buildings.Add(buildingid, 0);
         }
-        s_buildings[buildingid] = level;
+        m_buildings[buildingid] = level;
     }
 
     public void SetCollectTime(int buildType, System.DateTime now)

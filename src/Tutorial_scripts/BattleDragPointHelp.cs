@@ -93,7 +93,7 @@ public class BattleDragPointHelp : MonoBehaviour
             {
                 m_curtime -= m_movetime;
             }
-            m_ui.Point.transform.localPosition = Vector3.Lerp(m_oripos, m_tarpos, m_curtime / m_movetime);
+            m_ui.Point.transform.position = Vector3.Lerp(m_oripos, m_tarpos, m_curtime / m_movetime);
         }
     }
 }

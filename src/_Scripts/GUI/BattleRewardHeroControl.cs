@@ -59,12 +59,9 @@ public class BattleRewardHeroControl : MonoBehaviour
         }
         Debug.Log(st + "/" + ed);
         bool tf = true;
-        float time = 0;
+        float time = Totle;
         while (true)
         {
-            time += Time.deltaTime;
-            if (time >= Totle)
-                break;
             var cur = Mathf.Lerp(st, ed, time / Totle);
             if (cur >= 1)
             {
@@ -76,6 +73,8 @@ public class BattleRewardHeroControl : MonoBehaviour
                 cur -= 1;
             }
             SpExp.fillAmount = cur;
+            if (time >= Totle)
+                break;
         }
     }
     private IEnumerator AddExp(float st, float ed)

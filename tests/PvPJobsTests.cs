@@ -147,6 +147,7 @@ namespace Tests
                 { "pvp.revenge.json", Target("30003") },
             };
             PvPBattleAnswers(answers, "30003");
+            answers["pvp.endAttack.json"] = answers["pvp.endAttack.json"].Replace("\"tokens\":12", "\"tokens\":200"); // to the highest rank
             using (GameServer.Server server = StartInTown(host, answers))
             {
                 host.Click(EmMainUIBtnFuncType.RevengeUI);
@@ -170,6 +171,8 @@ namespace Tests
                 Assert.True(Sent("targetUid=30003&is_revenge=1"));
                 Assert.Equal(5000 + 500, PlayerData.RoleData.gold); // a revenge costs no search
                 Assert.Equal(1, PlayerData.PVPCount);
+                host.Run(300, () => Find<BattlePvPPanel>().ADhonor.text != "");
+                Assert.Equal("300/300", Find<BattlePvPPanel>().ADhonor.text); // RankData's last rank: 300
             }
         }
 

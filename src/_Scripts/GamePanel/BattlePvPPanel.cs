@@ -112,7 +112,7 @@ public class BattlePvPPanel : GamePanel
             RankConfig rc = ConfigManager.GetConfigs<RankConfig>();
             foreach (RankConfigItem rcdata in rc.Datas)
             {
-                if (AddHonor < rcdata.level)
+                if (getplayerhonor + AddHonor < rcdata.level)
                 {
                     nextData = rcdata;
                     break;
@@ -144,7 +144,7 @@ public class BattlePvPPanel : GamePanel
                     newguanjieImg = rc.Datas[i].img;//新的 班的图片
                     newxiaoguanjie = rc.Datas[i].Num.ToString();
                     guanjie = rc.Datas[i].Name;  //班的名字
-                    honoer = rc.Datas[i+1].level;
+                    honoer = i + 1 < rc.Datas.Count ? rc.Datas[i+1].level : rc.Datas[i].level;
                     newmoney = rc.Datas[i].money;
                 }else
                 {

@@ -184,10 +184,28 @@ public class RankingListPanel : PopUIPanel
             {
                 for (int i = 0, length = obj.rank.Count; i < length; i++)
                 {
-                    RankControlUi singleControl = m_rankGrid.transform.GetChild(i).GetComponent<RankControlUi>();
+                    Transform row;
+                    if (i < m_rankGrid.transform.childCount)
+                    {
+                        row = m_rankGrid.transform.GetChild(i);
+                    }
+                    else
+                    {
+                        GameObject contrlobj = Instantiate(rankControl) as GameObject;
+                        contrlobj.transform.parent = m_rankGrid.transform;
+                        contrlobj.transform.localScale = Vector3.one;
+                        row = contrlobj.transform;
+                    }
+                    row.gameObject.SetActive(true);
+                    RankControlUi singleControl = row.GetComponent<RankControlUi>();
                     singleControl.SetRankInfo(obj.realrank[i].rongyu, obj.realrank[i].uid, obj.realrank[i].name, obj.realrank[i].level, obj.realrank[i].paiming_fresh ,i+1);
 
                 }
+                for (int i = obj.rank.Count; i < m_rankGrid.transform.childCount; i++)
+                {
+                    m_rankGrid.transform.GetChild(i).gameObject.SetActive(false);
+                }
+                m_rankGrid.Reposition();
 
             }
 

@@ -743,8 +743,12 @@ public sealed class TownMainUIPanel2 : GamePanel
 
         m_cur = go;
 
-        if (m_cur != null && m_cur == MenuDefault)
+        if (m_cur != null)
         {
+            if (m_cur != MenuDefault)
+            {
+                m_cur.SetActive(true);
+            }
             StartCoroutine(PlayMenuItem());
         }
     }

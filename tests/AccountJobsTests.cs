@@ -1,4 +1,4 @@
-// Issue 6, jobs 2, 4, 5 and 6 (../shared/jobs.md, section A): the server list and the login (account, WeChat; QQ is
+// The server list and the login (account, WeChat; QQ is
 // StartTests'), role creation after a login without a role, the resource update check before the login, and the
 // settings panel. Each starts as the host starts the game, online against stubs/GameServer with the answers given
 // here (the server's log shows the requests sent) or offline; the player's taps are the panels' own handlers.
@@ -70,7 +70,7 @@ namespace Tests
             return panel;
         }
 
-        #region Job 2: server list and login
+        #region Server list and login
 
         [Fact]
         public void AccountLoginOnAServerPickedFromTheListSetsPlayerData()
@@ -190,7 +190,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 4: role creation
+        #region Role creation
 
         [Fact]
         public void LoginWithoutRoleCreatesTheRoleChosenOnTheCreationScene()
@@ -255,7 +255,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 5: resource update check
+        #region Resource update check
 
         [Fact]
         public void NewerResourceVersionOfTheServerFetchesItsPatchBeforeTheLogin()
@@ -306,7 +306,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 6: settings
+        #region Settings
 
         [Fact]
         public void SettingsShowThePlayerTurnTheMusicOffAndLogOut()

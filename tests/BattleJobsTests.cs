@@ -1,4 +1,4 @@
-// Issue 9, jobs 30 to 32: the world map with its stages, stars and boxes; a PvE stage's battle and its reward; the
+// The world map with its stages, stars and boxes; a PvE stage's battle and its reward; the
 // tutorial battle and its dialogs. Each from the start (GameHost online against stubs/GameServer); then the rules
 // they rest on: a stage's level, attacks and energy, the sweep, a lost battle and an error answer.
 using System;
@@ -103,7 +103,7 @@ namespace Tests
             return Find<BattleField>();
         }
 
-        #region Job 30: the map
+        #region The map
 
         [Fact]
         public void MapShowsStagesStarsAndBoxes()
@@ -145,7 +145,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 31: a stage's battle and its reward
+        #region A stage's battle and its reward
 
         [Fact]
         public void StageBattleIsWonAndItsRewardApplied()
@@ -281,7 +281,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 32: the tutorial battle
+        #region The tutorial battle
 
         [Fact]
         public void FirstLoginPlaysTheTutorialBattleWithItsDialogs()

@@ -1,4 +1,4 @@
-// Issue 8, jobs 25 to 29: the wheel table, VIP, seven-day and accumulated sign-in, daily sign-in, operator events
+// The wheel table, VIP, seven-day and accumulated sign-in, daily sign-in, operator events
 // and business rewards, tasks and achievements. Each job starts as the program starts it (GameHost online against
 // stubs/GameServer with the answers given here, then a main-UI button or the open panel's own handler), then the
 // rules and error paths the jobs rest on.
@@ -65,7 +65,7 @@ namespace Tests
             return Object.FindObjectOfType<T>();
         }
 
-        #region 25 wheel table
+        #region Wheel table
 
         [Fact]
         public void WheelTableGoldDrawsForFreeAndLoadsTheTableScene()
@@ -116,7 +116,7 @@ namespace Tests
 
         #endregion
 
-        #region 26 VIP
+        #region VIP
 
         [Fact]
         public void VipButtonShowsTheVipPagesAndItsCloseButtonTheMainUI()
@@ -165,7 +165,7 @@ namespace Tests
 
         #endregion
 
-        #region 27 seven-day and accumulated sign-in
+        #region Seven-day and accumulated sign-in
 
         [Fact]
         public void SevenDaySignInPopsUpInTownAndTodaysRewardIsAdded()
@@ -251,7 +251,7 @@ namespace Tests
 
         #endregion
 
-        #region 28 daily sign-in, operator events, business rewards
+        #region Daily sign-in, operator events, business rewards
 
         // Twenty days of the month's sign-in rewards, 100 gold each.
         private static string DayAwards()
@@ -387,7 +387,7 @@ namespace Tests
 
         #endregion
 
-        #region 29 tasks and achievements
+        #region Tasks and achievements
 
         private TaskPanel2 OpenTasks()
         {

@@ -1,4 +1,4 @@
-// Issue 3: the game's own framework, one test per part, each through the game's own code as the program joins it:
+// The game's own framework, one test per part, each through the game's own code as the program joins it:
 // config tables loaded by ConfigManager.LoadCfgs (Loader -> Resources) and a row found by id; a request sent by
 // NetworkManager to stubs/GameServer, its answer decoded for the callback and an error answer routed to the
 // requester's INetReciver instead; a panel shown, found in its layer and closed through GameUIManager (SUIManager).

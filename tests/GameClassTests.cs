@@ -1,4 +1,4 @@
-// Issue 4: the rules that the game's classes carry and a job rests on, each through the game's own code: a battle
+// The rules that the game's classes carry and a job rests on, each through the game's own code: a battle
 // node's damage, dodge and death (AttackNormalAction -> HurtAction -> BattleNodeAI/DeathAction on a BattleFieldCommon);
 // achievements counted by TaskManager when a PvE reward levels the player up (BattleManager -> RedPointManager) and
 // the task red point that reads the count. (A hero's exp crossing a level: HeroJobsTests, from the bag's exp pill.)

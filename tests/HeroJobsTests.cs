@@ -1,4 +1,4 @@
-// Issue 7: jobs 13 to 19, heroes and items. Each runs online as the program joins it: the host logs in against
+// Heroes and items. Each runs online as the program joins it: the host logs in against
 // stubs/GameServer (heroes and bag from its answers), a main-UI button is tapped, then the open panel's buttons are
 // sent their handlers as their UIButtonMessage would, down to the result (the request sent, PlayerData, the panel
 // shown). Then the rules the jobs rest on: a need not met, an error answer, the exp pills running out.

@@ -1,4 +1,4 @@
-// Issue 9, jobs 33 to 38: PvP search and fight, revenge and plunder, team-map special battles, the burning
+// PvP search and fight, revenge and plunder, team-map special battles, the burning
 // expedition, daily battles and battle report replay, each from the start (GameHost online against stubs/GameServer).
 using System;
 using System.Collections.Generic;

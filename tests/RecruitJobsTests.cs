@@ -1,9 +1,9 @@
-// Issue 8, jobs 20 to 24: the bar (drink with a hero, the bar scene), the recruit hall, hiring a friend's hero in the
+// The bar (drink with a hero, the bar scene), the recruit hall, hiring a friend's hero in the
 // battle preparation, the lottery (free, one and ten draws) and the shop. Each starts from the host logged in online
 // against stubs/GameServer and reaching the town, taps the job's button (a main-UI or building button), then the
 // buttons, tabs and rows of the panel (or its own handlers, as their UIButtonMessage sends them), and reads the result:
 // the request the server logged, PlayerData, LocalStoreData, the panel shown. The player's data comes from the answers.
-// (Lending one's own heroes for hire, the other side of job 22, is the friends screen's employ tab: SocialJobsTests.)
+// (Lending one's own heroes for hire, the other side of hiring, is the friends screen's employ tab: SocialJobsTests.)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +30,7 @@ namespace Tests
         private readonly List<string> m_requests = new List<string>();
         private GameHost m_host;
 
-        #region 20 bar
+        #region Bar
 
         [Fact]
         public void BarDrinkRequestTakesTheHeroIntoTheBarSceneAndBackToTown()
@@ -81,7 +81,7 @@ namespace Tests
 
         #endregion
 
-        #region 21 recruit hall
+        #region Recruit hall
 
         [Fact]
         public void RecruitHallBuysTheSelectedHeroForWine()
@@ -134,7 +134,7 @@ namespace Tests
 
         #endregion
 
-        #region 22 hire a friend's hero
+        #region Hire a friend's hero
 
         [Fact]
         public void FriendsHeroIsHiredInTheBattlePreparationAndJoinsTheBattle()
@@ -183,7 +183,7 @@ namespace Tests
 
         #endregion
 
-        #region 23 lottery
+        #region Lottery
 
         [Fact]
         public void LotteryFreeOneAndTenDraws()
@@ -247,7 +247,7 @@ namespace Tests
 
         #endregion
 
-        #region 24 shop
+        #region Shop
 
         [Fact]
         public void ShopListsATabAndBuysItemsForIngots()

@@ -1,4 +1,4 @@
-// Jobs 39 to 47 (friends, mail, chat, league, rankings, notices, guide, music, GM hero panel). Each starts as the host
+// Friends, mail, chat, league, rankings, notices, guide, music, the GM hero panel. Each starts as the host
 // starts the game, online against stubs/GameServer with the answers the test gives (written with ' for "), reaches the
 // town and taps the main-UI button, then the buttons and tabs of the open panel (their OnClick). What a panel finds
 // by path or instantiates as a row comes from its placeholder under src/Resources/UI.

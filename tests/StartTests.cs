@@ -1,4 +1,4 @@
-// Issue 5: the start. The game starts as the host starts it (GameHost: AppRoot with its managers, the frame loop) and
+// The start. The game starts as the host starts it (GameHost: AppRoot with its managers, the frame loop) and
 // reaches the town with its main UI: offline through GameManager.LocalTest, online by logging in against
 // stubs/GameServer with the login answer that the test gives.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 6, jobs 7 to 12 (the town): each job runs from the start (GameHost online against stubs/GameServer, logged in
+// The town: each job runs from the start (GameHost online against stubs/GameServer, logged in
 // as the answers below say: level 3, gold 1020, food 875, ingot 100, energy 60/60, every building at level 1) through
 // the game's own code, on the taps that the player gives (a building of the town, a main-UI or building-menu button,
 // the button of an open panel, sent to the panel's handler as its UIButtonMessage would), to its result: PlayerData,
@@ -114,7 +114,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 7: town, buildings, levels, clocks, a friend's town
+        #region Town, buildings, levels, clocks, a friend's town
 
         [Fact]
         public void TownShowsBuildingsByLevelAndOpensAFriendsTown()
@@ -182,7 +182,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 8: building info, upgrade, collecting, its CD
+        #region Building info, upgrade, collecting, its CD
 
         [Fact]
         public void BuildingUpgradesAndItsResourcesAreCollected()
@@ -267,7 +267,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 9: camp, soldiers, one-click soldiers
+        #region Camp, soldiers, one-click soldiers
 
         [Fact]
         public void CampRecruitsASoldierAndOneClickFillsTheRest()
@@ -346,7 +346,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 10: defence formation
+        #region Defence formation
 
         private static GameObject Button(UIGrid grid, int heroId)
         {
@@ -423,7 +423,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 11: buying energy
+        #region Buying energy
 
         [Fact]
         public void BuyingEnergySpendsIngotAndAddsEnergy()
@@ -483,7 +483,7 @@ namespace Tests
 
         #endregion
 
-        #region Job 12: main UI, red points, marquee, level-up
+        #region Main UI, red points, marquee, level-up
 
         private static bool Marquee(string text)
         {

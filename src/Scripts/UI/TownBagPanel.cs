@@ -123,8 +123,7 @@ public class TownBagPanel : PopUIPanel
                         var bb = new ViewBtn();
                         bb.BtnName = "确认";
                         bb.CallBack = OnGuanbiBtn;
-                        var b5 = bb;
-                        Gui.ShowPropTip(m_dragData, b5, null, false, words);
+                        Gui.ShowPropTip(m_dragData, bb, null, false, words);
                     }
                     else
                     {
@@ -144,8 +143,7 @@ public class TownBagPanel : PopUIPanel
                         var bb = new ViewBtn();
                         bb.BtnName = "确认";
                         bb.CallBack = OnGuanbiBtn;
-                        var b6 = bb;
-                        Gui.ShowPropTip(m_dragData, b6, null, false, words);
+                        Gui.ShowPropTip(m_dragData, bb, null, false, words);
                     }
                     else
                     {

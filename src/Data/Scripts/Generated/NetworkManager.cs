@@ -285,20 +285,18 @@ public class NetworkManager : NetComponent, ILoading
 
     protected override bool ErrorCheck(GameResponseBase res)
     {
-        var req = res;
-        return req.state != 0 || !string.IsNullOrEmpty(req.err);
+        return res.state != 0 || !string.IsNullOrEmpty(res.err);
     }
 
     protected override void OnError(GameResponseBase res)
     {
-        var req = res;
-        if (req.state != 0)
+        if (res.state != 0)
         {
-            Debug.LogError("NetError:" + (ErrorMsg)req.state);
+            Debug.LogError("NetError:" + (ErrorMsg)res.state);
         }
         else
         {
-            throw new Exception(req.err);
+            throw new Exception(res.err);
         }
     }
 

@@ -108,7 +108,6 @@ public class HeroIntoBattlePanel : PopUIPanel
         {
             if (!LocalStoreData.SSoftBoot.HasKey("SoftBoot_10110008"))
             {
-                var regparent = transform;
                 var oldnewBieBtn = transform.FindChild("SoftBoot_10110008");
 
                 if (oldnewBieBtn == null)
@@ -121,7 +120,7 @@ public class HeroIntoBattlePanel : PopUIPanel
                     ceshiArr.Add(170);
                     ceshiArr.Add(200);
                     var gameui = AppRoot.GetInstance<GameUIManager>();
-                    gameui.ShowSoftBootPanel2("SoftBoot_10110008", "主公,这一关敌人很强,请好友来帮忙吧", regparent, ceshiArr, "Guide", 2, "up", 0);
+                    gameui.ShowSoftBootPanel2("SoftBoot_10110008", "主公,这一关敌人很强,请好友来帮忙吧", transform, ceshiArr, "Guide", 2, "up", 0);
                 }
                 return;
             }

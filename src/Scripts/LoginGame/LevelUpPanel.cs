@@ -54,7 +54,7 @@ public class LevelUpPanel : SUIMaskPanel
 
         sendMsgObj = obj;
         this.transform.localScale = Vector3.zero;
-        Lbori1.text = (int.Parse(PlayerData.Lv.ToString()) - 1).ToString();
+        Lbori1.text = (PlayerData.Lv - 1).ToString();
         Lbtar1.text = PlayerData.Lv.ToString();
 
         LevelConfigItem oldlv = ConfigManager.GetConfig<LevelConfigItem>(PlayerData.Lv - 1);
@@ -65,7 +65,7 @@ public class LevelUpPanel : SUIMaskPanel
             Lbtar2.text = nowlv.EnergyMax.ToString();
         }
 
-        Lbori3.text = (int.Parse(PlayerData.Lv.ToString()) - 1).ToString();
+        Lbori3.text = (PlayerData.Lv - 1).ToString();
         Lbtar3.text = PlayerData.Lv.ToString();
 
         string _diplayModel = PlayerData.GetPlayerModel();

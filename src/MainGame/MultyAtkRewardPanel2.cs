@@ -50,7 +50,7 @@ public class MultyAtkRewardPanel2 : PopUIPanel
 
     IEnumerator ShowHeroChange(List<RedHeroBattleData> oldHeros, List<SerRedHeroData> generals, int addexp)
     {
-        var index = oldHeros.TakeWhile(data => data.GeneralID != 4999000).Count();
+        var index = oldHeros.TakeWhile(data => data.GeneralID != PlayerData.PlayerHeroID).Count();
 
         RedHeroBattleData oldhero;
         if (oldHeros.Count > 0)
@@ -176,7 +176,7 @@ public class MultyAtkRewardPanel2 : PopUIPanel
         BattleConsume con = new BattleConsume();
         con.result = 1;
         con.heros = new List<int>();
-        con.heros.Add(4999000);
+        con.heros.Add(PlayerData.PlayerHeroID);
         yield return StartCoroutine(net.SweepBattlePost(cid, nandu, con, OnBattleRewardRes));
     }
 

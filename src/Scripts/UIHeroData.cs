@@ -32,7 +32,7 @@ public class UIHeroData : MonoBehaviour
         if (Icon != null)
         {
             m_model = m_data.ModelData;
-            if (m_data.Data.GeneralID == 4999000) Icon.spriteName = PlayerData.GetPlayerModel(PlayerData.Sex, 0);
+            if (m_data.Data.GeneralID == PlayerData.PlayerHeroID) Icon.spriteName = PlayerData.GetPlayerModel(PlayerData.Sex, 0);
             else Icon.spriteName = m_data.ModelData.DefaultModel;
         }
     }

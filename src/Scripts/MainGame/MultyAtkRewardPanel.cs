@@ -50,7 +50,7 @@ public class MultyAtkRewardPanel : PopUIPanel
 
     IEnumerator ShowHeroChange(List<RedHeroBattleData> oldHeros, List<SerRedHeroData> generals, int addexp)
     {
-        var index = oldHeros.TakeWhile(data => data.GeneralID != 4999000).Count();
+        var index = oldHeros.TakeWhile(data => data.GeneralID != PlayerData.PlayerHeroID).Count();
 
         RedHeroBattleData oldhero = oldHeros.Count > 0 ? oldHeros[index] : new RedHeroBattleData(new SerRedHeroData());
         if (generals.Count > 0)
@@ -185,7 +185,7 @@ public class MultyAtkRewardPanel : PopUIPanel
         BattleConsume con = new BattleConsume();
         con.result = 1;
         con.heros = new List<int>();
-        con.heros.Add(4999000);
+        con.heros.Add(PlayerData.PlayerHeroID);
 
         yield return StartCoroutine(net.SweepBattlePost(cid, nandu, con, OnBattleRewardRes));
     }

@@ -274,7 +274,7 @@ public class TutorialsBattleUIPanel : BattleInUIPanel
                 defense = 1,
                 dodge = 1,
                 fight_power = 1,
-                general_id = 4999000,
+                general_id = PlayerData.PlayerHeroID,
                 hp_max = 3000,
                 level = 10,
                 skill_lv3 = 10,

@@ -59,7 +59,7 @@ public class BattlePvPPanel : GamePanel
             int i = 0;
             foreach (RedHeroBattleData data in oldHeros)
             {
-                if (data.GeneralID == 4999000)
+                if (data.GeneralID == PlayerData.PlayerHeroID)
                 {
                     break;
                 }
@@ -322,7 +322,7 @@ public class BattlePvPPanel : GamePanel
         {
             for (int i = 0; i < generals.Count; i++)
             {
-                if (generals[i].general_id == 4999000)
+                if (generals[i].general_id == PlayerData.PlayerHeroID)
                 {
                     continue;
                 }

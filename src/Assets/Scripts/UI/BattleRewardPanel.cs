@@ -207,7 +207,7 @@ using UnityEngine;
                 int a = 0;
                 foreach (RedHeroBattleData tem in oldHeros)
                 {
-                    if (tem.GeneralID == 4999000)
+                    if (tem.GeneralID == PlayerData.PlayerHeroID)
                         break;
                     a++;
                 }
@@ -360,7 +360,7 @@ using UnityEngine;
                 int a = 0;
                 foreach (RedHeroBattleData tem in oldHeros)
                 {
-                    if (tem.GeneralID == 4999000)
+                    if (tem.GeneralID == PlayerData.PlayerHeroID)
                         break;
                     a++;
                 }
@@ -533,7 +533,7 @@ using UnityEngine;
                 int index = 0;//用来保存很多关卡里不一定都会有英雄
                 for (int i = 0; i < generals.Count; ++i)
                 {
-                    if (generals[i].general_id == 4999000)
+                    if (generals[i].general_id == PlayerData.PlayerHeroID)
                         continue;
                     if (i >= oldHeros.Count)
                         break;

@@ -24,7 +24,7 @@ namespace GameData
       }
     }
 
-    public bool IsPlayer => this.BattleData.GeneralID == 4999000;
+    public bool IsPlayer => this.BattleData.GeneralID == PlayerData.PlayerHeroID;
 
     public override string Icon => m_icon;
 
@@ -42,7 +42,7 @@ namespace GameData
         return;
       }
 
-      if (this.BattleData.GeneralID == 4999000)
+      if (this.BattleData.GeneralID == PlayerData.PlayerHeroID)
       {
         int sex = PlayerData.Sex;
         m_mname = PlayerData.GetPlayerModel(sex, this.BattleData.Grade);

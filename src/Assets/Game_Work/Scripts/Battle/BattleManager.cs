@@ -219,7 +219,7 @@ public class BattleManager : MonoBehaviour, LinKing.IGameManager, INetReciver
             quality = 2,
         };
         RedHeroBattleData bdata = new RedHeroBattleData(serdata);
-        if (id == 4999000)//姜维
+        if (id == PlayerData.PlayerHeroID)//姜维
         {
             bdata.Quality = 12;
         }

@@ -214,7 +214,7 @@ public static class BattleNodeGenerater
         var data = datas[cfgid];
         var heroData = new RedHeroData(new RedHeroBattleData(data));
         var nodeData = GetDataFrom(heroData);
-        if (nodeData.CfgID == 4999000.ToString() && sex.HasValue)
+        if (nodeData.CfgID == PlayerData.PlayerHeroID.ToString() && sex.HasValue)
         {
             nodeData.ModelID = PlayerData.GetPlayerModel(sex.Value, data.quality-1);
         }

@@ -27,7 +27,7 @@ public class HeroUpStarPanel : SUIMaskPanel {
     public void Show(HeroRes obj) {
         frameIcon.spriteName = "frame" + obj.general.quality;
         frameIcon1.spriteName = "frame" + obj.general.quality;
-        if (obj.general.general_id == 4999000) {
+        if (obj.general.general_id == PlayerData.PlayerHeroID) {
             if (PlayerData.Sex == 0) {
                 SprIcon.spriteName = obj.general.general_id.ToString();
                 SprIcon1.spriteName = obj.general.general_id.ToString();

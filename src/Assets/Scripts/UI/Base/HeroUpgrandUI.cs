@@ -51,7 +51,7 @@ public class HeroUpgrandUI:SUIMaskPanel{
         FrameIcon_NoSkill.spriteName = "frame" + (obj.general.quality - 1);
         FrameIcon1_NoSkill.spriteName = "frame" + obj.general.quality;
 	    
-        if (obj.general.general_id == 4999000) {
+        if (obj.general.general_id == PlayerData.PlayerHeroID) {
             if (PlayerData.Sex == 0) {
                 SprIcon.spriteName = obj.general.general_id.ToString();
                 SprIcon1.spriteName = obj.general.general_id.ToString();

@@ -377,7 +377,7 @@ public class BattleField : BattleFieldCommon, INetReciver
                 {
                     new RedHeroBattleData(new SerData.SerRedHeroData
                     {
-                        general_id = 4999000,
+                        general_id = PlayerData.PlayerHeroID,
                         level = 1
                     })
                 };

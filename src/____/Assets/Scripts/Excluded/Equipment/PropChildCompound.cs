@@ -196,7 +196,7 @@ public class PropChildCompound : MonoBehaviour {
         BattleConsume batConsume = new BattleConsume();
         batConsume.result = 1;
         batConsume.heros = new List<int>();
-        batConsume.heros.Add(4999000);
+        batConsume.heros.Add(PlayerData.PlayerHeroID);
         LastSaodangId = cid;
         yield return StartCoroutine(Net.SweepBattlePost(cid, nandu, batConsume, OnBattleRewardRes));
     }

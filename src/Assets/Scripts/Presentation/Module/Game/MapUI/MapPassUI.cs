@@ -419,7 +419,7 @@ using UnityEngine; using System.Collections; using System.Collections.Generic; u
         yield return this.StartCoroutine(PlayerData.WaitGetHero());
         NetworkManager net = AppRoot.GetInstance<NetworkManager>();
         BattleConsume con = new BattleConsume() { result = 1, heros = new List<int>() };
-        con.heros.Add(4999000);
+        con.heros.Add(PlayerData.PlayerHeroID);
         LastSaodangId = cid;
         mapNodeUI.attCount = mapNodeUI.attCount + 1;
 

@@ -221,7 +221,7 @@ public class GetHeroPiece : SUIMaskPanel
         NetworkManager net = AppRoot.GetInstance<NetworkManager>();
 
         BattleConsume con = new BattleConsume { heros = new List<int>(), result = 1 };
-        con.heros.Add(4999000);
+        con.heros.Add(PlayerData.PlayerHeroID);
         m_lastSaodangId = cid;
         yield return StartCoroutine(net.SweepBattlePost(cid, nandu, con, OnBattleRewardRes));
     }

@@ -242,7 +242,7 @@ public class BattleDefField : BattleFieldCommon
     /// </summary>
     public void Exit()
     {
-        GameManager.LoadLevel("Game_Town2", true);
+        GameManager.LoadLevel(GameManager.TownTag, true);
     }
 
     #endregion

@@ -107,11 +107,11 @@ public class DayBattlePanel : PopUIPanel
 
         if (m_con == Controls[2])
         {
-            ui.ShowTeamUI(battle, "Game_Town2", true, OnlyGirl);
+            ui.ShowTeamUI(battle, GameManager.TownTag, true, OnlyGirl);
         }
         else
         {
-            ui.ShowTeamUI(battle, "Game_Town2");
+            ui.ShowTeamUI(battle, GameManager.TownTag);
         }
     }
 

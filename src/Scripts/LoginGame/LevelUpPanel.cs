@@ -159,6 +159,6 @@ public class LevelUpPanel : SUIMaskPanel
     {
         Close();
         AppRoot.GetInstance<BattleManager>().BMapDirty = false;
-        GameManager.LoadLevel("Game_Town2", false, true);
+        GameManager.LoadLevel(GameManager.TownTag, false, true);
     }
 }

@@ -337,7 +337,7 @@ public class BattlePvPPanel : GamePanel
     }
     protected override void OnClose()
     {
-        GameManager.LoadLevel("Game_Town2", false, false);
+        GameManager.LoadLevel(GameManager.TownTag, false, false);
         collider.enabled = false;
     }
 

@@ -70,6 +70,6 @@ public class shengjie : SUIMaskPanel
 
 	protected override void OnClose()
 	{
-			GameManager.LoadLevel("Game_Town2", false, false);
+			GameManager.LoadLevel(GameManager.TownTag, false, false);
 	}
 }

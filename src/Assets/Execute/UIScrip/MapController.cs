@@ -124,6 +124,6 @@ public class MapController : MonoBehaviour
 
     void OnLeaveClick()
     {
-        GameManager.LoadLevel("Game_Town2", true);
+        GameManager.LoadLevel(GameManager.TownTag, true);
     }
 }

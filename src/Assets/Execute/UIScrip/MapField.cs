@@ -289,7 +289,7 @@ public class MapField : MonoBehaviour
 
     void OnBackBtnClick(GameObject sender)
     {
-        GameManager.LoadLevel("Game_Town2", true);
+        GameManager.LoadLevel(GameManager.TownTag, true);
     }
 
     void OnOperationSelect(UICheckbox sender)

@@ -554,13 +554,13 @@ using UnityEngine;
         private void OnGetSoldiers()
         {
             TownControl.Arg = EmMainUIBtnFuncType.BuildCampUI;
-            m_battle.Arg.BackLevel = "Game_Town2";
+            m_battle.Arg.BackLevel = GameManager.TownTag;
             Close();
         }
         private void OnGetsSkill()
         {
             TownControl.Arg = EmMainUIBtnFuncType.HeroUI;
-            m_battle.Arg.BackLevel = "Game_Town2";
+            m_battle.Arg.BackLevel = GameManager.TownTag;
             Close();
         }
         internal void OnFuncBtnClick(GameObject sender)
@@ -585,7 +585,7 @@ using UnityEngine;
                 case "btn6":
                     break;
             }
-            m_battle.Arg.BackLevel = "Game_Town2";
+            m_battle.Arg.BackLevel = GameManager.TownTag;
             
         }
 

@@ -444,7 +444,7 @@ public class BattleUI : MonoBehaviour
     {
         if (m_leftboss == null)
         {
-            m_leftboss = Battle.GetStaticNode("leftboss");
+            m_leftboss = Battle.GetStaticNode(BattleField.TagLeftBoss);
         }
         int value = 0;
         if (m_leftboss != null)
@@ -455,7 +455,7 @@ public class BattleUI : MonoBehaviour
 
         if (m_rightboss == null)
         {
-            m_rightboss = Battle.GetStaticNode("rightboss");
+            m_rightboss = Battle.GetStaticNode(BattleField.TagRightBoss);
 
         }
         if (m_rightboss != null)
@@ -475,7 +475,7 @@ public class BattleUI : MonoBehaviour
         int maxValue = Battle.Arg.Gold;
         if(m_rightres2 == null)
         {
-            m_rightres2 = Battle.GetStaticNode("rightres2");
+            m_rightres2 = Battle.GetStaticNode(BattleField.TagRightRes2);
         }
         if (m_rightres2 != null)
         {
@@ -496,7 +496,7 @@ public class BattleUI : MonoBehaviour
         maxValue = Battle.Arg.Food;
         if (m_rightres1 == null)
         {
-            m_rightres1 = Battle.GetStaticNode("rightres1");
+            m_rightres1 = Battle.GetStaticNode(BattleField.TagRightRes1);
         }
         if (m_rightres1 != null)
         {

@@ -163,7 +163,7 @@ public class HeroIntoBattlePanel : PopUIPanel
         ClearChild(grid_friend.transform);
         ShowMainUI();
         base.OnClose();
-        if ("Game_Town2" == Application.loadedLevelName)
+        if (GameManager.TownTag == Application.loadedLevelName)
         {
             var gameui = AppRoot.GetInstance<GameUIManager>();
             gameui.ShowInsUI<DayBattlePanel>("daybattleui", 100, new object[0]);
@@ -563,7 +563,7 @@ public class HeroIntoBattlePanel : PopUIPanel
         int friendNum = grid_friend.transform.childCount;
         wujiangNum += friendNum;
 
-        if ("Game_Town2" == Application.loadedLevelName)
+        if (GameManager.TownTag == Application.loadedLevelName)
         {
             if (wujiangNum != 5 && m_grid1.transform.childCount > 4)
             {

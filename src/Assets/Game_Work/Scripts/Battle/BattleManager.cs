@@ -290,7 +290,7 @@ public class BattleManager : MonoBehaviour, LinKing.IGameManager, INetReciver
             GameUIManager gui = AppRoot.GetInstance<GameUIManager>();
             gui.ShowConfirm("暂时搜索不到征战对象，请稍后重试", OnGotoTown, null);
             yield return new WaitForSeconds(3f);
-            GameManager.LoadLevel("Game_Town2", false, true);
+            GameManager.LoadLevel(GameManager.TownTag, false, true);
             yield break;
         }
         RoleSearchData role = infos.role;
@@ -333,7 +333,7 @@ public class BattleManager : MonoBehaviour, LinKing.IGameManager, INetReciver
         int seed = UnityEngine.Random.Range(-int.MaxValue, int.MaxValue);
         if (heroDatas != null)
         {
-            PVPBattleArg arg = new PVPBattleArg("Game_Town2", home, wall, castal, resGold, resFood, defItemsAhead, seed, 0, role.gold, role.food, heroDatas, units, type, role.uid,
+            PVPBattleArg arg = new PVPBattleArg(GameManager.TownTag, home, wall, castal, resGold, resFood, defItemsAhead, seed, 0, role.gold, role.food, heroDatas, units, type, role.uid,
                 PlayerData.Name, PlayerData.Lv.ToString(), role.r_name, role.level.ToString());
             yield return StartCoroutine(EnterBattle(arg));
         }
@@ -341,7 +341,7 @@ public class BattleManager : MonoBehaviour, LinKing.IGameManager, INetReciver
 
     private void OnGotoTown()
     {
-        GameManager.LoadLevel("Game_Town2", true, false);
+        GameManager.LoadLevel(GameManager.TownTag, true, false);
     }
 
     public void CreatePvEBattle(string id, string backlevel, string bgName, int energy, int besttime, List<RedHeroData> heros, EmPVEType dialybattle = EmPVEType.Normal)
@@ -351,7 +351,7 @@ public class BattleManager : MonoBehaviour, LinKing.IGameManager, INetReciver
     }
     public void CreatePiece(string type, string star, string bgName, int energy, string mapid, int besttime, List<RedHeroData> heros)
     {
-        StartCoroutine(WaitCreatePVEPiece(mapid, heros, type, "Game_Town2", bgName, star));
+        StartCoroutine(WaitCreatePVEPiece(mapid, heros, type, GameManager.TownTag, bgName, star));
     }
 
     private IEnumerator WaitCreatePVEPiece(string mapid, List<RedHeroData> heros, string type, string backlv, string bgname, string star)

@@ -427,7 +427,7 @@ public class RedPointManager : MonoBehaviour, IMsgLevelUp,IMsgMapNodeComplete
     }
     internal void CheckHeart()
     {
-        if (Application.loadedLevelName == "Game_Login")
+        if (Application.loadedLevelName == GameManager.LoginTag)
             return;
         StartCoroutine(m_net.SyncResRequire(OnSyncRes, m_lastId));
     }

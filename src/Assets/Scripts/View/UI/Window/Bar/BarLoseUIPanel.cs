@@ -26,6 +26,6 @@ public class BarLoseUIPanel : PopUIPanel
 
     private void OnClose()
     {
-        GameManager.LoadLevel("Game_Town2", false, false);
+        GameManager.LoadLevel(GameManager.TownTag, false, false);
     }
 }

@@ -70,6 +70,6 @@ public class BarPanel : PopUIPanel
 
     private void OnCloseBtnClick()
     {
-        GameManager.LoadLevel("Game_Town2", false, false);
+        GameManager.LoadLevel(GameManager.TownTag, false, false);
     }
 }

@@ -793,7 +793,7 @@ public sealed class TownMainUIPanel2 : GamePanel
     // 查看自己城堡
     internal void OnBackBtnClick(GameObject sender)
     {
-        GameManager.LoadLevel("Game_Town2");
+        GameManager.LoadLevel(GameManager.TownTag);
     }
 
 

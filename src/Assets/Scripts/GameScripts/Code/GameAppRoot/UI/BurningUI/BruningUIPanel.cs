@@ -76,7 +76,7 @@ public class BruningUIPanel : SUIMaskPanel
 
     internal void OnCloseBtnClick()
     {
-        GameManager.LoadLevel("Game_Town2", true, false);
+        GameManager.LoadLevel(GameManager.TownTag, true, false);
     }
 
     private void RetBurning(GameResponseBase obj)

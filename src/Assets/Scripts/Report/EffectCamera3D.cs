@@ -12,7 +12,6 @@ public class EffectCamera3D : MonoBehaviour
     public GameObject childObj; // 攻击左边余光，会影响父节点，需要还原
     public GameObject effectObj;// 被攻击左边余光，会影响父节点，需要还原
     public bool isShowSkill;
-    private Transform backUpTran;
     private Vector3 backUpPos;
     private Quaternion backUpRot;
 
@@ -53,7 +52,6 @@ public class EffectCamera3D : MonoBehaviour
         {
             ShowCam.camera.enabled = true;
             MainCamera.camera.farClipPlane = 0;
-            backUpTran = transform;
             backUpPos = transform.position;
             backUpRot = transform.rotation;
         }

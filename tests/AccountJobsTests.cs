@@ -258,10 +258,10 @@ namespace Tests
         #region Resource update check
 
         [Fact]
-        public void NewerResourceVersionOfTheServerFetchesItsPatchBeforeTheLogin()
+        public void NewerResourceVersionsOfTheServerFetchEachPatchBeforeTheLogin()
         {
             List<string> log = new List<string>();
-            Dictionary<string, string> answers = Answers(LoginAnswer("," + Role), "1.0.0.1");
+            Dictionary<string, string> answers = Answers(LoginAnswer("," + Role), "1.0.0.2");
             answers["res.json"] = "{\"mainAsset\":{\"script\":\"ResCfg\",\"data\":{\"Packs\":[{\"Name\":\"Config\",\"Files\":[\"notice\"]}]}},\"notice\":\"patched\"}";
             string saved = IOHelp.GetDownloadResPath("notice", "Config");
             using (GameServer.Server server = Serve(answers, log))
@@ -272,7 +272,8 @@ namespace Tests
 
                 host.Run(900, () => Logged(log, "api=user"));
 
-                Assert.True(Logged(log, "GET /res/pc/" + MD5Help.CalMd5("1.0.0.1") + ".unity3d"));
+                Assert.True(Logged(log, "GET /res/pc/" + MD5Help.CalMd5("1.0.0.1") + ".unity3d")); // two versions behind: each patch
+                Assert.True(Logged(log, "GET /res/pc/" + MD5Help.CalMd5("1.0.0.2") + ".unity3d"));
                 Assert.Equal("patched", File.ReadAllText(saved)); // the patch's file, saved where Loader looks first
                 Assert.False(host.Root.GetComponent<AutoUpdateManager>().Loading);
                 Assert.True(Logged(log, "api=user")); // the login goes on after the patch

@@ -91,7 +91,7 @@ public class AutoUpdateManager : MonoBehaviour
             var st = ForceUpdate ? curvesion.ResVersion : curvesion.ResVersion + 1;
             for (int i = st; i <= needversion.ResVersion; i++)
             {
-                string url = GetPatchFile(needversion.FullVersion);
+                string url = GetPatchFile(needversion.ClientVersion + "." + i);
                 m_curRes = 0;
                 WWW www = new WWW(url);
                 while (!www.isDone)

@@ -188,8 +188,8 @@ public class GameUIManager : SUIManager
     public ChatTip ShowIns<T>(string uiname, int layer, params object[] args) where T : SUIPanel
     {
         var uic = new SUIContainer<T>(uiname, layer);
-        var panel = uic.GetPanel<ChatTip>();
         StartCoroutine(ShowUI(uic, args));
+        var panel = uic.GetPanel<ChatTip>();
         return panel;
     }
 

@@ -6,8 +6,13 @@ using UnityEngine;
 /// </summary>
 public class ConfirmPanelBase : CommonPopPanelBase
 {
+    private Action yesAction;
+    private Action noAction;
+
     protected void BindBtns(Action onYes, Action onNo)
     {
+        yesAction = onYes;
+        noAction = onNo;
         Yestar = onYes != null ? onYes.Target as MonoBehaviour : null;
         Yesfunc = onYes != null ? onYes.Method.Name : null;
         BtnConfirm.SetActive(onYes != null);
@@ -18,5 +23,16 @@ public class ConfirmPanelBase : CommonPopPanelBase
 
         BtnGrid.Reposition();
         BtnClose.SetActive(onYes == null && onNo == null);
+    }
+
+    // 回调不在组件上(lambda, 静态方法)时直接调用
+    protected override void MsgSend(bool yesOrNo)
+    {
+        if (yesOrNo ? Yestar != null : Notar != null)
+            base.MsgSend(yesOrNo);
+        else if (yesOrNo && yesAction != null)
+            yesAction();
+        else if (!yesOrNo && noAction != null)
+            noAction();
     }
 }

@@ -28,11 +28,11 @@ public class ConfirmPanelBase : CommonPopPanelBase
     // 回调不在组件上(lambda, 静态方法)时直接调用
     protected override void MsgSend(bool yesOrNo)
     {
-        if (yesOrNo ? Yestar != null : Notar != null)
-            base.MsgSend(yesOrNo);
-        else if (yesOrNo && yesAction != null)
+        if (yesOrNo && Yestar == null && yesAction != null)
             yesAction();
-        else if (!yesOrNo && noAction != null)
+        else if (!yesOrNo && Notar == null && noAction != null)
             noAction();
+        else
+            base.MsgSend(yesOrNo);
     }
 }
